@@ -1,0 +1,10 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class AutoExploreManager
+{
+    public class AutoExploreData
+    {
+        
+    }
+}

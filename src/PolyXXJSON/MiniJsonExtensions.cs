@@ -1,0 +1,34 @@
+namespace PolyXXJSON
+{
+    using Polymer;
+    using System.Collections;
+    using System.Collections.Generic;
+    using UnityEngine;
+
+    public static class MiniJsonExtensions
+    {
+        public static string toJson(this Hashtable obj)
+        {
+            return MiniJSON.jsonEncode(obj);
+        }
+
+        public static string toJson(this Dictionary<string, string> obj)
+        {
+            return MiniJSON.jsonEncode(obj);
+        }
+
+        /// <summary>
+        /// Returns null when the decoded JSON is not an array, and the same for a non-object in
+        /// hashtableFromJson.
+        /// </summary>
+        public static ArrayList arrayListFromJson(this string json)
+        {
+            return MiniJSON.jsonDecode(json) as ArrayList;
+        }
+
+        public static Hashtable hashtableFromJson(this string json)
+        {
+            return MiniJSON.jsonDecode(json) as Hashtable;
+        }
+    }
+}
