@@ -325,7 +325,7 @@ public class LoginScene_Controller : MonoBehaviour
 
     private void DORSALIOLogin()
     {
-        PhoneManager.Instance.InitAndroidGalteTixSDK();
+        PhoneManager.Instance.InitAndroidYongHeSDK();
     }
 
     private void GameCenterLogin()

@@ -18,7 +18,7 @@ public class LoginScene_WebRequest : MonoBehaviour
         channel.Add(PlayerManager.GetInst().ChannelId);
         if (PlayerManager.GetInst().ChannelType == (int)GlobalDefine.LoginType.DORSALIO)
         {
-            channel.Add(PhoneManager.Instance.m_strJALRIRAUserToken);
+            channel.Add(PhoneManager.Instance.m_strCMEGUserToken);
         }
         data.Add("channel", channel);
         data.Add("clientVer", "56");
@@ -64,7 +64,7 @@ public class LoginScene_WebRequest : MonoBehaviour
 
         if (PlayerManager.GetInst().ChannelType == (int)GlobalDefine.LoginType.DORSALIO)
         {
-            channel.Add(PhoneManager.Instance.m_strJALRIRAUserToken);
+            channel.Add(PhoneManager.Instance.m_strCMEGUserToken);
         }
         data.Add("channel", channel);
         data.Add("clientVer", "56");

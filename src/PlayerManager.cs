@@ -498,6 +498,13 @@ public class PlayerManager
 		return dp;
 	}
 
+	// Store platform sent with a purchase; 1 is the Android market, as in the login request's platformType.
+	public enum Type
+	{
+		GOOGLE_MARKET = 1,
+		ONE_STORE
+	}
+
 	public class ChannelData
 	{
 		public int m_iType;

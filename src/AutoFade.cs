@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using ChemiJson;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+public class AutoFade
+{
+    public static void LoadLevel(string p0) { }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using ChemiJson;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+namespace ChemiJson
+{
+    public class JsonObjectCollection : JsonCollection
+    {
+        public JsonObject this[string name] { get { return default; } }
+        public void Add(JsonStringValue p0) { }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using ChemiJson;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+public class LobbyScene_BanishPointPanel : MonoBehaviour
+{
+    public void OnlyClosePanel() { }
+    public enum PanelState
+    {
+        InsideCitizenList,
+        Menu,
+        ChangeCitizenInfo,
+        waitCitizenList,
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using ChemiJson;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+public class LobbyScene_CouponPanel : MonoBehaviour
+{
+    public void OpenPanel() { }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using ChemiJson;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+public class LobbyScene_MutationListPanel : MonoBehaviour
+{
+    public UIReuseGrid m_pReuseGrid;
+    public enum PanelState
+    {
+        InComeWait,
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using ChemiJson;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+public class LobbyScene_RewardResultPanel
+{
+    public enum BoxType
+    {
+        Starter1,
+        Starter2,
+        Normal,
+        Rare,
+        Uniq,
+        Gold,
+        Ruby,
+        Default,
+        AdBox,
+    }
+    public enum PanelState
+    {
+        PlayMarket,
+        Storage,
+        LobbyRandomAdBox,
+        ExploreReturnBox,
+        StaterLeadPopUp,
+        LobbyMarket,
+        BanishPointGacha,
+        ChallengeReward,
+        GuideMissionReward,
+        CollectionEvent,
+        CollectionCharacter,
+    }
+}

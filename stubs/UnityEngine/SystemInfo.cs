@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI.ReuseGridExtensions;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+    public class SystemInfo
+    {
+        public static string deviceModel;
+        public static string deviceUniqueIdentifier;
+        public static string operatingSystem;
+    }
+}
