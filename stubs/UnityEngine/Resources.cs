@@ -12,5 +12,6 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return default; }
         public static T Load<T>(string path) { return default; }
+        public static GameObject NewPrefab(string path) { return default; }
     }
 }
