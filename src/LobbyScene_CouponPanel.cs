@@ -1,13 +1,30 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
+/// <summary>
+/// Coupon code entry; the code goes to the server as typed, without surrounding spaces.
+/// </summary>
 public class LobbyScene_CouponPanel : MonoBehaviour
 {
-    public void OpenPanel() { }
+    public void OpenPanel()
+    {
+        transform.Find("Input").GetComponent<UIInput>().value = string.Empty;
+    }
+
+    public void OkBtn()
+    {
+        string code = transform.Find("Input").GetComponent<UIInput>().value;
+        if (string.IsNullOrEmpty(code) || code.Trim().Length == 0)
+        {
+            return;
+        }
+        LobbyScene_Controller lobbyScene = GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();
+        ClosePanel();
+        lobbyScene.m_pLobbyWebRequest.CouponInput(code.Trim());
+    }
+
+    public void ClosePanel()
+    {
+        GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>().m_pBlackBG.SetActive(false);
+        gameObject.SetActive(false);
+    }
 }

@@ -1,15 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
+/// <summary>
+/// Sits on each category toggle of the inventory and names the item category the toggle shows.
+/// </summary>
 public class LobbyScene_ItemListShow : MonoBehaviour
 {
-    public LobbyScene_ItemListShow.ShowType m_eShowType;
     public enum ShowType
     {
         All,
@@ -18,4 +13,6 @@ public class LobbyScene_ItemListShow : MonoBehaviour
         Mask,
         Bot,
     }
+
+    public ShowType m_eShowType = ShowType.All;
 }

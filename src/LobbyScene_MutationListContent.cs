@@ -1,19 +1,72 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
 using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
+/// <summary>
+/// A cell showing a mutation: waiting outside (entry, banish) or in a cure slot (cure, then change
+/// into a citizen once the cure time is over).
+/// </summary>
 public class LobbyScene_MutationListContent : MonoBehaviour
 {
-    public LobbyScene_MutationListContent.MutationListItemCellData GetCellData() { return default; }
-    public void UpdateData(LobbyScene_MutationListContent.MutationListItemCellData p0) { }
-    public class MutationListItemCellData
+    public class MutationListItemCellData : UIReuseScrollViewCellItem
     {
-        public int Index;
         public CharacterManager.CharacterOwn m_pCharacterOwn;
+    }
+
+    MutationListItemCellData m_pCellData = null;
+
+    // Sent by the reuse grid with the cell's item.
+    public void UpdateData(MutationListItemCellData cellData)
+    {
+        m_pCellData = cellData;
+        if (cellData == null || cellData.m_pCharacterOwn == null)
+        {
+            return;
+        }
+        CharacterManager.CharacterOwn mutation = cellData.m_pCharacterOwn;
+        transform.Find("Name").GetComponent<UILabel>().text = mutation.m_pData.m_strName;
+        transform.Find("Pollution").GetComponent<UILabel>().text = mutation.m_pData.m_iStartPollutionLevel.ToString();
+        transform.Find("CitizenImg").GetComponent<UISprite>().spriteName = PublicFunction.GetCharacterSkinName(mutation.m_pData.m_iSkinColorId, mutation.m_pData.m_iSexType, 1);
+
+        bool isInCure = mutation.m_iShelterFloorId != 0;
+        int remainTime = mutation.m_iProcEndTs - SubUtill.GetServerTime();
+        transform.Find("EntryBtn").gameObject.SetActive(!isInCure);
+        transform.Find("BanishBtn").gameObject.SetActive(!isInCure);
+        transform.Find("CureBtn").gameObject.SetActive(isInCure && mutation.m_iProcEndTs == 0);
+        transform.Find("ChangeBtn").gameObject.SetActive(isInCure && mutation.m_iProcEndTs != 0 && remainTime <= 0);
+        transform.Find("CureTime").GetComponent<UILabel>().text = (isInCure && mutation.m_iProcEndTs != 0 && remainTime > 0) ? SubUtill.GetStringTimeBySecond(remainTime) : string.Empty;
+    }
+
+    public MutationListItemCellData GetCellData()
+    {
+        return m_pCellData;
+    }
+
+    LobbyScene_Controller GetLobbyScene()
+    {
+        return GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();
+    }
+
+    public void EntryBtn()
+    {
+        GetLobbyScene().m_pMutationListPanel.GetComponent<LobbyScene_MutationListPanel>().EntryMutation(m_pCellData.m_pCharacterOwn);
+    }
+
+    public void BanishBtn()
+    {
+        GetLobbyScene().m_pMutationListPanel.GetComponent<LobbyScene_MutationListPanel>().BanishMutation(m_pCellData.m_pCharacterOwn);
+    }
+
+    public void CureBtn()
+    {
+        LobbyScene_Controller lobbyScene = GetLobbyScene();
+        lobbyScene.m_pSelectCharacter = m_pCellData.m_pCharacterOwn;
+        lobbyScene.m_pLobbyWebRequest.CureMutation(false, false);
+    }
+
+    public void ChangeBtn()
+    {
+        LobbyScene_Controller lobbyScene = GetLobbyScene();
+        lobbyScene.m_pSelectCharacter = m_pCellData.m_pCharacterOwn;
+        lobbyScene.m_pLobbyWebRequest.ChangeMutation(false);
     }
 }
