@@ -1,29 +1,14 @@
 using System;
-namespace UnityEngine
-{
-    public class Behaviour : Component { public bool enabled; }
-    public class Collider : Component { }
-    public class YieldInstruction { }
-}
 namespace DG.Tweening
 {
     public class Tween { }
     public delegate T DOGetter<T>();
     public delegate void DOSetter<T>(T v);
-}
-namespace AdBrixUnityAOS { class _Unused { } }
-namespace UnityEngine.Analytics { class _Unused { } }
-namespace UnityEngine.Networking { class _Unused { } }
-namespace ChemiUtility { class _Unused { } }
-namespace UnityEngine
-{
-    public static class EngineLoop
+    public static class ShortcutExtensions
     {
-        public static void Step(float deltaTime) { }
-        public static void Post(System.Action action) { }
-        public static event System.Action OnFrame;
-        public static System.Func<string, bool> SceneBuilder;
-        public static System.Collections.Generic.IList<GameObject> Roots { get { return null; } }
-        public static void Reset() { }
+        public static Tween DOMove(this UnityEngine.Transform t, UnityEngine.Vector3 v, float d) { return null; }
+        public static Tween DOLocalMoveY(this UnityEngine.Transform t, float v, float d) { return null; }
     }
 }
+namespace AdBrixUnityAOS { class _Unused { } }
+namespace UnityEngine.Networking { class _Unused { } }

@@ -1,26 +1,166 @@
-using System;
+// Stand-in for the game engine's Transform: the parent/child tree, lookups by name and path, positions.
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
-        public int childCount;
+        internal Transform m_pParent;
+        internal readonly List<Transform> m_lChildren = new List<Transform>();
+
         public Vector3 localPosition;
-        public Vector3 localScale;
-        public Transform parent;
-        public Vector3 position;
-        public Tween DOLocalMoveY(float p0, float p1) { return default; }
-        public Tween DOMove(Vector3 targetPos, float p1) { return default; }
-        public Transform Find(string n) { return default; }
-        public Transform FindChild(string p0) { return default; }
-        public Transform GetChild(int p0) { return default; }
-        public T GetComponent<T>() { return default; }
-        public void SetParent(Transform transform) { }
+        public Vector3 localScale = Vector3.one;
+        public Quaternion localRotation = Quaternion.identity;
+
+        public Vector3 position
+        {
+            get { return m_pParent == null ? localPosition : m_pParent.position + localPosition; }
+            set { localPosition = m_pParent == null ? value : value - m_pParent.position; }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return localRotation.eulerAngles; }
+            set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
+        }
+
+        public Transform parent
+        {
+            get { return m_pParent; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t.m_pParent != null)
+                {
+                    t = t.m_pParent;
+                }
+                return t;
+            }
+        }
+
+        public int childCount
+        {
+            get { return m_lChildren.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return m_lChildren[index];
+        }
+
+        public int GetSiblingIndex()
+        {
+            return m_pParent == null ? 0 : m_pParent.m_lChildren.IndexOf(this);
+        }
+
+        public void SetAsLastSibling()
+        {
+            if (m_pParent != null)
+            {
+                m_pParent.m_lChildren.Remove(this);
+                m_pParent.m_lChildren.Add(this);
+            }
+        }
+
+        public void SetAsFirstSibling()
+        {
+            if (m_pParent != null)
+            {
+                m_pParent.m_lChildren.Remove(this);
+                m_pParent.m_lChildren.Insert(0, this);
+            }
+        }
+
+        public void SetParent(Transform newParent)
+        {
+            SetParent(newParent, true);
+        }
+
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            if (newParent == m_pParent)
+            {
+                return;
+            }
+            Vector3 world = position;
+            if (m_pParent != null)
+            {
+                m_pParent.m_lChildren.Remove(this);
+            }
+            else
+            {
+                EngineLoop.RemoveRoot(gameObject);
+            }
+            m_pParent = newParent;
+            if (newParent != null)
+            {
+                newParent.m_lChildren.Add(this);
+            }
+            else
+            {
+                EngineLoop.AddRoot(gameObject);
+            }
+            if (worldPositionStays)
+            {
+                position = world;
+            }
+            EngineLoop.RefreshTree(gameObject);
+        }
+
+        // A descendant by a path of child names ("A/B"), inactive ones included.
+        public Transform Find(string path)
+        {
+            Transform current = this;
+            foreach (string part in path.Split('/'))
+            {
+                if (part.Length == 0)
+                {
+                    continue;
+                }
+                Transform next = null;
+                foreach (Transform child in current.m_lChildren)
+                {
+                    if (child.gameObject.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                current = next;
+            }
+            return current;
+        }
+
+        public Transform FindChild(string path)
+        {
+            return Find(path);
+        }
+
+        public bool IsChildOf(Transform other)
+        {
+            for (Transform t = this; t != null; t = t.m_pParent)
+            {
+                if (t == other)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<Transform>(m_lChildren).GetEnumerator();
+        }
     }
 }
