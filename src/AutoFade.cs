@@ -1,13 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
+using UnityEngine.SceneManagement;
 
+/// <summary>
+/// Loads a level; the fade around it has nothing to draw here.
+/// </summary>
 public class AutoFade
 {
-    public static void LoadLevel(string p0) { }
+    public static void LoadLevel(string levelName)
+    {
+        SceneManager.LoadScene(levelName);
+    }
 }

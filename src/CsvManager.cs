@@ -10,5 +10,6 @@ using UnityEngine.SocialPlatforms;
 public class CsvManager
 {
     public void Destroy() { }
+    public void LoadCsvData() { } // PENDING W2
     public static CsvManager GetInst() { return default; }
 }

@@ -1,25 +1,779 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
+using UnityEngine.Networking;
 using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
+using LitJson;
 
-public class WebServer
+public class WebServer : MonoBehaviour
 {
-    public static WebServer Instance;
-    public bool GetIsRequesting() { return default; }
-    public void SetServerDomain(string p0) { }
-    public void StartWebRequest(string p0, Dictionary<string, object> data, bool p2, WebServer.RequestData.Type Play) { }
     public class RequestData
     {
         public enum Type
         {
-            Play,
-            Auth,
             Open,
+            Auth,
+            Play,
+        }
+
+        public string m_strUrl;
+        public Dictionary<string, object> m_dData;
+        public bool m_isLoading;
+        public Type m_eType;
+    }
+
+    private static WebServer m_Instance = null;
+    public static WebServer Instance
+    {
+        get
+        {
+            if (m_Instance == null)
+            {
+                m_Instance = new GameObject("WebServer").AddComponent<WebServer>();
+            }
+            return m_Instance;
+        }
+    }
+
+    private string m_strServerDomain;
+    private int m_iLoadingRequestCount;
+
+    private void Awake()
+    {
+        DontDestroyOnLoad(this);
+        m_Instance = this;
+    }
+
+    /// <summary>
+    /// The setting GAME_SERVER_URL, when set, points the game at another server than the one the code names.
+    /// </summary>
+    public void SetServerDomain(string domain)
+    {
+        string setting = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        m_strServerDomain = string.IsNullOrEmpty(setting) ? domain : setting.TrimEnd('/');
+    }
+
+    public bool GetIsRequesting()
+    {
+        return m_iLoadingRequestCount > 0;
+    }
+
+    public void StartWebRequest(string url, Dictionary<string, object> data, bool isLoading, RequestData.Type type)
+    {
+        RequestData request = new RequestData();
+        request.m_strUrl = url;
+        request.m_dData = data;
+        request.m_isLoading = isLoading;
+        request.m_eType = type;
+        StartCoroutine(SendRequest(request));
+    }
+
+    private IEnumerator SendRequest(RequestData request)
+    {
+        Dictionary<string, object> body = new Dictionary<string, object>(request.m_dData);
+        if (request.m_eType == RequestData.Type.Play)
+        {
+            body["sessId"] = PlayerManager.GetInst().m_strSessionId;
+        }
+
+        if (request.m_isLoading)
+        {
+            m_iLoadingRequestCount++;
+            OpenLoadingPanel();
+        }
+
+        UnityWebRequest www = new UnityWebRequest(m_strServerDomain + "/" + request.m_strUrl, "POST");
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(JsonMapper.ToJson(body)));
+        www.downloadHandler = new DownloadHandlerBuffer();
+        www.SetRequestHeader("Content-Type", "application/json");
+        yield return www.SendWebRequest();
+
+        if (request.m_isLoading)
+        {
+            m_iLoadingRequestCount--;
+            CloseLoadingPanel();
+        }
+
+        if (www.isNetworkError || www.isHttpError)
+        {
+            OpenOkPanel(request.m_strUrl + "\n" + www.error);
+        }
+        else
+        {
+            JsonObjectCollection answer = (JsonObjectCollection)new JsonTextParser().Parse(www.downloadHandler.text);
+            int result = int.Parse(answer["result"].GetValue().ToString());
+            if (result == 0)
+            {
+                Complete(request.m_strUrl, request.m_dData, answer);
+            }
+            else
+            {
+                Fail(request.m_strUrl, request.m_dData, result);
+            }
+        }
+        www.Dispose();
+    }
+
+    /// <summary>
+    /// Hands the answer's data to the managers the url's job reads, then calls the url's Complete handler on
+    /// the scene's web request component.
+    /// </summary>
+    private void Complete(string url, Dictionary<string, object> request, JsonObjectCollection data)
+    {
+        GameObject sceneController = GameObject.Find("SceneController");
+        LoginScene_WebRequest login = sceneController.GetComponent<LoginScene_WebRequest>();
+        LobbyScene_WebRequest lobby = sceneController.GetComponent<LobbyScene_WebRequest>();
+        PlayScene_WebRequest play = sceneController.GetComponent<PlayScene_WebRequest>();
+
+        ParseGoods(data);
+
+        switch (url)
+        {
+            // Login scene
+            case "getClientSync":
+                PlayerManager.GetInst().ParseAssetBundleVer(data);
+                login.GetAssetBundleVerComplete();
+                break;
+            case "downAssetBundle":
+                CsvManager.GetInst().LoadCsvData();
+                login.DownAssetBundleComplete();
+                break;
+            case "login":
+                PlayerManager.GetInst().ParseLoginData(data, false, request);
+                login.LoginComplete();
+                break;
+            case "regist":
+                PlayerManager.GetInst().ParseLoginData(data, true, request);
+                login.RegistComplete();
+                break;
+            case "getCountryCode":
+                PlayerManager.GetInst().ParseNationData(data);
+                login.GetNationCodeComplete();
+                break;
+            case "user/updateCountryCode":
+                PlayerManager.GetInst().m_iNationCode = ToInt(request["countryCode"]);
+                if (login != null)
+                {
+                    login.SetNationCodeComplete();
+                }
+                else
+                {
+                    lobby.SetNationCodeComplete();
+                }
+                break;
+
+            // Play scene
+            case "explore/exit":
+                PlayerManager.GetInst().m_isAllClear = data["isAllClear"] != null && ToBool(data["isAllClear"].GetValue());
+                play.ExploreExitComplete(data["isDropout"] != null && ToBool(data["isDropout"].GetValue()));
+                break;
+            case "explore/resurrection":
+                play.ExploreResurrectionComplete();
+                break;
+            case "character/cureHpRp":
+                play.InGameBuffCubeComplete();
+                break;
+            case "user/updateTutorialProcType":
+                if (play != null)
+                {
+                    play.ClearTutorialComplete();
+                }
+                else
+                {
+                    lobby.ClearTutorialComplete(ToBool(request["isOnGoing"]));
+                }
+                break;
+            case "lobby/buyMarketSale":
+                if (play != null)
+                {
+                    play.MarketBuyComplete(ToInt(request["id"]), request.ContainsKey("inAppPaidObj"));
+                }
+                else
+                {
+                    lobby.MarketBuyComplete(request);
+                }
+                break;
+
+            // Lobby scene
+            case "character/equipItem":
+                lobby.EquipItemComplete();
+                break;
+            case "item/decompose":
+                lobby.DecomposeItemComplete();
+                break;
+            case "lobby/createFuels":
+                lobby.FuelItemsComplete();
+                break;
+            case "item/sells":
+                if (request.ContainsKey("characterSrl"))
+                {
+                    lobby.CharacterSellsItemComplete((List<object>)request["items"]);
+                }
+                else
+                {
+                    lobby.InventorySellsItemComplete((List<object>)request["items"]);
+                }
+                break;
+            case "shelterFloor/procFactorySetItemRecipe":
+                lobby.ProductItemStartComplete();
+                break;
+            case "shelterFloor/procFactoryCreateItem":
+                lobby.ProductItemComplete(ToInt(request["itemRecipeId"]));
+                break;
+            case "shelterFloor/procProduction":
+                lobby.CreateGoldComplete();
+                break;
+            case "shelterFloor/procCure":
+                lobby.CureMutationComplete(ToBool(request["isDirect"]));
+                break;
+            case "shelterFloor/procCureOkAndExit":
+                lobby.ChangeMutationComplete(ToBool(request["isDirect"]));
+                break;
+            case "shelterFloor/exit":
+                lobby.RoomSlotExitComplete(ToBool(request["isDirect"]));
+                break;
+            case "shelterFloor/entry":
+                lobby.RoomSlotEntryComplete(ToBool(request["isSelectSlot"]));
+                break;
+            case "character/convertInside":
+                lobby.CitizenConvertInsideComplete(request);
+                break;
+            case "character/remove":
+                CompleteRemoveCharacter(lobby, request);
+                break;
+            case "character/reportExplore":
+                lobby.ExploreReturnComplete(request);
+                break;
+            case "shelterFloor/upgrade":
+                lobby.UpgradeFloorComplete();
+                break;
+            case "shelterFloor/unlock":
+                lobby.UnlockFloorComplete();
+                break;
+            case "explore/unlockMap":
+                lobby.UnlockMapComplete(request);
+                break;
+            case "explore/start":
+                CharacterManager.CharacterOwn explorer = lobby.m_pLobbyScene.m_pSelectCharacter;
+                lobby.ExploreStartComplete();
+                SceneTransManager.GetInst().GoToPlayScene(explorer, data);
+                break;
+            case "post/gets":
+                lobby.StorageGetComplete();
+                break;
+            case "post/reward":
+                lobby.StorageRewardComplete();
+                break;
+            case "post/removes":
+                lobby.StorageDeleteComplete();
+                break;
+            case "lobby/rewardAd":
+                lobby.RewardAdExploreEndComplete(ToInt(request["adType"]));
+                break;
+            case "mission/change":
+                lobby.MissionChangeComplete();
+                break;
+            case "mission/updates":
+                lobby.MissionCompleteComplete(request);
+                break;
+            case "lobby/upgradeInventory":
+                lobby.InventoryLevelUpComlete();
+                break;
+            case "lobby/rewardRandomEvent":
+                lobby.RandomEventComplete();
+                break;
+            case "shelterFloor/repairGateHp":
+                lobby.RepairGateHpComplete();
+                break;
+            case "character/cureRp":
+                lobby.RpCureComplete(request);
+                break;
+            case "user/dropout":
+                lobby.DropOutComplete();
+                break;
+            case "character/updateName":
+                lobby.ChangeCharacterNameComplete();
+                break;
+            case "character/desireReset":
+                lobby.DesireClearComplete();
+                break;
+            case "event/promoUwOpenWithChemi":
+                lobby.PromoWithChemiComplete();
+                break;
+            case "user/getNameByChannel":
+                lobby.GetUserComplete();
+                break;
+            case "user/updateChannel":
+                PlayerManager.GetInst().ParseUpdateChannel(request);
+                lobby.UpdateChannelComplete();
+                break;
+            case "shelterFloor/procExpUp":
+                lobby.UpdateExpComplete(request);
+                break;
+            case "lobby/refreshRandomAdTs":
+                lobby.LobbyRandomAdReNewComplete();
+                break;
+            case "character/cureAllRp":
+                lobby.AllCitizenRpCureComplete(request);
+                break;
+            case "occupation/captureStart":
+                lobby.InvasionStartComplete();
+                break;
+            case "character/lvUpByGold":
+                lobby.GoldLevelUpComplete(request);
+                break;
+            case "pvp/getWeeklyRank":
+                lobby.GetPvPRankComplete();
+                break;
+            case "user/setIdPw":
+                lobby.MappingRegistComplete();
+                break;
+            case "user/findAccount":
+                lobby.MappingGetComplete(data, request);
+                break;
+            case "user/changeAccount":
+                lobby.MappingLoginComplete();
+                break;
+            case "lobby/rewardAdPick":
+                lobby.AdRewardPrepareBuffComplete();
+                break;
+            case "lobby/rewardBanish":
+                lobby.BanishPointGachaComplete();
+                break;
+            case "user/getNameByChannels":
+                lobby.GetUserNameByChannelIdComplete(request);
+                break;
+            case "autoExplore/start":
+                lobby.AutoExploreStartComplete(request);
+                break;
+            case "autoExplore/check":
+                lobby.AutoExploreUpdateComplete(data, request);
+                break;
+            case "autoExplore/return":
+                lobby.AutoExploreReturnStartComplete();
+                break;
+            case "autoExplore/reExplore":
+                lobby.AutoExploreReExploreComplete();
+                break;
+            case "autoExplore/end":
+                lobby.AutoExploreReturnEndComplete(request);
+                break;
+            case "autoExplore/fastReturn":
+                lobby.AutoExploreFastReturnEndComplete(request);
+                break;
+            case "autoExplore/resurrection":
+                lobby.AutoExploreRevivalComplete();
+                break;
+            case "autoExplore/giveup":
+                lobby.AutoExploreGiveUpComplete(request);
+                break;
+            case "lobby/rewardChallenge":
+                lobby.ChallengeRewardGetComplete();
+                break;
+            case "lobby/rePayment":
+                lobby.RemainInAppProductGetComplete(request);
+                break;
+            case "lobby/rewardTutorial":
+                lobby.GetGuideMissionRewardComplete(request);
+                break;
+            case "lobby/rewardCoupon":
+                lobby.CouponInputComplete();
+                break;
+            case "lobby/rewardCoinPick":
+                lobby.RewardCoinPickComplete(data);
+                break;
+            case "lobby/postCounter":
+                lobby.PostCntUpdateComplete(data);
+                break;
+            case "lobby/rewardCollection":
+                lobby.GetCollectionRewardSuccess();
+                break;
+            case "lobby/rewardCharacter":
+                lobby.GetCharacterRewardSuccess();
+                break;
+            case "lobby/rewardSetCharacter":
+                lobby.GetSetCharacterRewardSuccess();
+                break;
+        }
+    }
+
+    // character/remove: the type the request carries (UI_BanishOkCancel's codes) names the list the
+    // characters leave and so the handler.
+    private void CompleteRemoveCharacter(LobbyScene_WebRequest lobby, Dictionary<string, object> request)
+    {
+        switch (ToInt(request["type"]))
+        {
+            case 1:
+                lobby.RemoveInsideCitizenListComplete(request);
+                break;
+            case 2:
+                lobby.RemoveWaitCitizenListComplete(request);
+                break;
+            case 3:
+                lobby.RemoveWaitMutationListComplete(request);
+                break;
+            case 4:
+                lobby.RemoveRescueMutationComplete();
+                break;
+            case 5:
+                lobby.RemoveInsideCitizenInfoComplete(request);
+                break;
+            case 6:
+                lobby.RemoveChangeCitizenInfoComplete();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Calls the url's Fail handler with the answer's result, or shows the WEB_SERVER_ERROR_ text where the
+    /// url has none.
+    /// </summary>
+    private void Fail(string url, Dictionary<string, object> request, int failType)
+    {
+        GameObject sceneController = GameObject.Find("SceneController");
+        LoginScene_WebRequest login = sceneController.GetComponent<LoginScene_WebRequest>();
+        LobbyScene_WebRequest lobby = sceneController.GetComponent<LobbyScene_WebRequest>();
+        PlayScene_WebRequest play = sceneController.GetComponent<PlayScene_WebRequest>();
+
+        switch (url)
+        {
+            case "getClientSync":
+                login.GetAssetBundleVerFail(failType);
+                break;
+            case "login":
+                login.LoginFail(failType);
+                break;
+            case "regist":
+                login.RegistFail(failType);
+                break;
+            case "getCountryCode":
+                login.GetNationCodeFail(failType);
+                break;
+            case "user/updateCountryCode":
+                if (login != null)
+                {
+                    login.SetNationCodeFail(failType);
+                }
+                else
+                {
+                    lobby.SetNationCodeFail(failType);
+                }
+                break;
+            case "explore/exit":
+                play.ExploreExitFail(failType);
+                break;
+            case "explore/resurrection":
+                play.ExploreResurrectionFail(failType);
+                break;
+            case "character/cureHpRp":
+                play.InGameBuffCubeFail(failType);
+                break;
+            case "user/updateTutorialProcType":
+                if (play != null)
+                {
+                    play.ClearTutorialFail(failType);
+                }
+                else
+                {
+                    lobby.ClearTutorialFail(failType);
+                }
+                break;
+            case "lobby/buyMarketSale":
+                if (play != null)
+                {
+                    play.MarketBuyFail(failType, request);
+                }
+                else
+                {
+                    lobby.MarketBuyFail(failType, request);
+                }
+                break;
+            case "character/equipItem":
+                lobby.EquipItemFail(failType);
+                break;
+            case "item/decompose":
+                lobby.DecomposeItemFail(failType);
+                break;
+            case "lobby/createFuels":
+                lobby.FuelItemsFail(failType);
+                break;
+            case "item/sells":
+                lobby.SellItemsFail(failType);
+                break;
+            case "shelterFloor/procFactorySetItemRecipe":
+                lobby.ProductItemStartFail(failType);
+                break;
+            case "shelterFloor/procFactoryCreateItem":
+                lobby.ProductItemFail(failType);
+                break;
+            case "shelterFloor/procProduction":
+                lobby.CreateGoldFail(failType);
+                break;
+            case "shelterFloor/procCure":
+                lobby.CureMutationFail(failType);
+                break;
+            case "shelterFloor/procCureOkAndExit":
+                lobby.ChangeMutationFail(failType);
+                break;
+            case "shelterFloor/exit":
+                lobby.RoomSlotExitFail(failType);
+                break;
+            case "shelterFloor/entry":
+                lobby.RoomSlotEntryFail(failType);
+                break;
+            case "character/convertInside":
+                lobby.CitizenConvertInsideFail(failType);
+                break;
+            case "character/remove":
+                lobby.RemoveCharacterFail(failType);
+                break;
+            case "character/reportExplore":
+                lobby.ExploreReturnFail(failType);
+                break;
+            case "shelterFloor/upgrade":
+                lobby.UpgradeFloorFail(failType);
+                break;
+            case "shelterFloor/unlock":
+                lobby.UnlockFloorFail(failType);
+                break;
+            case "explore/unlockMap":
+                lobby.UnlockMapFail(failType);
+                break;
+            case "explore/start":
+                lobby.ExploreStartFail(failType);
+                break;
+            case "post/gets":
+                lobby.StorageGetFail(failType);
+                break;
+            case "post/reward":
+                lobby.StorageRewardFail(failType);
+                break;
+            case "post/removes":
+                lobby.StorageDeleteFail(failType);
+                break;
+            case "lobby/rewardAd":
+                lobby.RewardAdFail(failType);
+                break;
+            case "mission/change":
+                lobby.MissionChangeFail(failType);
+                break;
+            case "mission/updates":
+                lobby.MissionCompleteFail(failType);
+                break;
+            case "lobby/upgradeInventory":
+                lobby.InventoryLevelUpFail(failType);
+                break;
+            case "lobby/rewardRandomEvent":
+                lobby.RandomEventFail(failType);
+                break;
+            case "character/cureRp":
+                lobby.RpCureFail(failType);
+                break;
+            case "user/dropout":
+                lobby.DropOutFail(failType);
+                break;
+            case "character/updateName":
+                lobby.ChangeCharacterNameFail(failType);
+                break;
+            case "character/desireReset":
+                lobby.DesireClearFail(failType);
+                break;
+            case "event/promoUwOpenWithChemi":
+                lobby.PromoWithChemiFail(failType);
+                break;
+            case "user/getNameByChannel":
+                lobby.GetUserFail(failType);
+                break;
+            case "user/updateChannel":
+                lobby.UpdateChannelFail(failType);
+                break;
+            case "shelterFloor/procExpUp":
+                lobby.UpdateExpFail(failType);
+                break;
+            case "lobby/refreshRandomAdTs":
+                lobby.LobbyRandomAdReNewFail(failType);
+                break;
+            case "character/cureAllRp":
+                lobby.AllCitizenRpCureFail(failType);
+                break;
+            case "occupation/captureStart":
+                lobby.InvasionStartFail(failType);
+                break;
+            case "character/lvUpByGold":
+                lobby.GoldLevelUpFail(failType);
+                break;
+            case "pvp/getWeeklyRank":
+                lobby.GetPvPRankFail(failType);
+                break;
+            case "user/setIdPw":
+                lobby.MappingRegistFail(failType);
+                break;
+            case "user/findAccount":
+                lobby.MappingGetFail(failType);
+                break;
+            case "user/changeAccount":
+                lobby.MappingLoginFail(failType);
+                break;
+            case "lobby/rewardAdPick":
+                lobby.AdRewardPrepareBuffFail(failType);
+                break;
+            case "lobby/rewardBanish":
+                lobby.BanishPointGachaFail(failType);
+                break;
+            case "user/getNameByChannels":
+                lobby.GetUserNameByChannelIdFail(failType);
+                break;
+            case "autoExplore/start":
+                lobby.AutoExploreStartFail(failType);
+                break;
+            case "autoExplore/check":
+                lobby.AutoExploreUpdateFail(failType);
+                break;
+            case "autoExplore/return":
+                lobby.AutoExploreReturnStartFail(failType);
+                break;
+            case "autoExplore/reExplore":
+                lobby.AutoExploreReExploreFail(failType);
+                break;
+            case "autoExplore/end":
+                lobby.AutoExploreReturnEndFail(failType);
+                break;
+            case "autoExplore/fastReturn":
+                lobby.AutoExploreFastReturnEndFail(failType);
+                break;
+            case "autoExplore/resurrection":
+                lobby.AutoExploreRevivalFail(failType);
+                break;
+            case "autoExplore/giveup":
+                lobby.AutoExploreGiveUpFail(failType);
+                break;
+            case "lobby/rewardChallenge":
+                lobby.ChallengeRewardGetFail(failType);
+                break;
+            case "lobby/rePayment":
+                lobby.RemainInAppProductGetFail(failType);
+                break;
+            case "lobby/rewardTutorial":
+                lobby.GetGuideMissionRewardFail(failType);
+                break;
+            case "lobby/rewardCoupon":
+                lobby.CouponInputFail(failType);
+                break;
+            case "lobby/rewardCoinPick":
+                lobby.RewardCoinPickFail(failType);
+                break;
+            case "lobby/postCounter":
+                lobby.PostCntUpdateFail(failType);
+                break;
+            case "lobby/rewardCollection":
+                lobby.GetCollectionRewardFail(failType);
+                break;
+            case "lobby/rewardCharacter":
+                lobby.GetCharacterRewardFail(failType);
+                break;
+            case "lobby/rewardSetCharacter":
+                lobby.GetSetCharacterRewardFail(failType);
+                break;
+            default:
+                OpenOkPanel(LanguageManager.GetInst().GetText("WEB_SERVER_ERROR_" + failType));
+                break;
+        }
+    }
+
+    // Goods the answer carries replace the player's (named as PlayerManager's members without the prefix).
+    private void ParseGoods(JsonObjectCollection data)
+    {
+        if (data["gold"] != null)
+        {
+            PlayerManager.GetInst().SetGold(ToInt(data["gold"].GetValue()));
+        }
+        if (data["ruby"] != null)
+        {
+            PlayerManager.GetInst().SetRuby(ToInt(data["ruby"].GetValue()));
+        }
+        if (data["fuel"] != null)
+        {
+            PlayerManager.GetInst().SetFuel(ToInt(data["fuel"].GetValue()));
+        }
+        if (data["banishPoint"] != null)
+        {
+            PlayerManager.GetInst().SetBanishPoint(ToInt(data["banishPoint"].GetValue()));
+        }
+    }
+
+    private static int ToInt(object value)
+    {
+        return int.Parse(value.ToString());
+    }
+
+    private static bool ToBool(object value)
+    {
+        return bool.Parse(value.ToString());
+    }
+
+    private void OpenOkPanel(string text)
+    {
+        GameObject sceneController = GameObject.Find("SceneController");
+        if (sceneController == null)
+        {
+            return;
+        }
+        if (sceneController.GetComponent<LoginScene_Controller>() != null)
+        {
+            sceneController.GetComponent<LoginScene_Controller>().OpenOkPanel(text, UI_Ok.State.Normal);
+        }
+        else if (sceneController.GetComponent<LobbyScene_Controller>() != null)
+        {
+            sceneController.GetComponent<LobbyScene_Controller>().OpenOkPanel(text, UI_Ok.State.Normal);
+        }
+        else if (sceneController.GetComponent<PlayScene_Controller>() != null)
+        {
+            sceneController.GetComponent<PlayScene_Controller>().OpenOkPanel(text, UI_Ok.State.Normal);
+        }
+    }
+
+    private void OpenLoadingPanel()
+    {
+        GameObject sceneController = GameObject.Find("SceneController");
+        if (sceneController == null)
+        {
+            return;
+        }
+        string text = LanguageManager.GetInst().GetText("LOADING");
+        if (sceneController.GetComponent<LoginScene_Controller>() != null)
+        {
+            sceneController.GetComponent<LoginScene_Controller>().OpenLoadingPanel(text);
+        }
+        else if (sceneController.GetComponent<LobbyScene_Controller>() != null)
+        {
+            sceneController.GetComponent<LobbyScene_Controller>().OpenLoadingPanel(text);
+        }
+        else if (sceneController.GetComponent<PlayScene_Controller>() != null)
+        {
+            sceneController.GetComponent<PlayScene_Controller>().OpenLoadingPanel(text);
+        }
+    }
+
+    private void CloseLoadingPanel()
+    {
+        GameObject sceneController = GameObject.Find("SceneController");
+        if (sceneController == null)
+        {
+            return;
+        }
+        if (sceneController.GetComponent<LoginScene_Controller>() != null)
+        {
+            sceneController.GetComponent<LoginScene_Controller>().CloseLoadingPanel();
+        }
+        else if (sceneController.GetComponent<LobbyScene_Controller>() != null)
+        {
+            sceneController.GetComponent<LobbyScene_Controller>().CloseLoadingPanel();
+        }
+        else if (sceneController.GetComponent<PlayScene_Controller>() != null)
+        {
+            sceneController.GetComponent<PlayScene_Controller>().CloseLoadingPanel();
         }
     }
 }

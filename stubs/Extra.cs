@@ -11,4 +11,17 @@ namespace DG.Tweening
     }
 }
 namespace AdBrixUnityAOS { class _Unused { } }
-namespace UnityEngine.Networking { class _Unused { } }
+namespace UnityEngine.Networking // PENDING W1
+{
+    public class UploadHandlerRaw { public UploadHandlerRaw(byte[] b) { } }
+    public class DownloadHandlerBuffer { public string text { get { return null; } } }
+    public class UnityWebRequest : System.IDisposable
+    {
+        public UnityWebRequest(string url, string method) { }
+        public UploadHandlerRaw uploadHandler; public DownloadHandlerBuffer downloadHandler;
+        public bool isNetworkError, isHttpError; public string error;
+        public void SetRequestHeader(string k, string v) { }
+        public AsyncOperation SendWebRequest() { return null; }
+        public void Dispose() { }
+    }
+}
