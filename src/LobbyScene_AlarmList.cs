@@ -81,7 +81,7 @@ public class LobbyScene_AlarmList : MonoBehaviour
         for (int i = 0; i < PlayerManager.GetInst().m_lCharacterList.Count; i++)
         {
             CharacterManager.CharacterOwn character = PlayerManager.GetInst().m_lCharacterList[i];
-            if (character.m_pData.m_iGrade == 1 && character.m_iShelterFloorId != 0 && character.m_iProcEndTs != 0 && character.m_iProcEndTs <= now)
+            if (character.m_pData.m_iGrade == 1 && character.m_iFloorId != 0 && character.m_iProcEndTs != 0 && character.m_iProcEndTs <= now)
             {
                 count++;
             }
@@ -94,8 +94,7 @@ public class LobbyScene_AlarmList : MonoBehaviour
         int count = 0;
         for (int i = 0; i < PlayerManager.GetInst().m_pMissionList.Count; i++)
         {
-            MissionManager.MissionData mission = PlayerManager.GetInst().m_pMissionList[i];
-            if (mission.m_iNowCount >= mission.m_iGoalCount)
+            if (PlayerManager.GetInst().m_pMissionList[i].IsComplete())
             {
                 count++;
             }

@@ -69,9 +69,9 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
         LobbyScene_Room firstRoom = m_pLobbyScene.GetRoomByNowFloor(1);
         bool isEnter = m_pLobbyScene.IsLobbyReady();
 
-        if (m_pCharacterOwn.m_iShelterFloorId != 0 && m_pLobbyScene.GetRoomById(m_pCharacterOwn.m_iShelterFloorId) != null)
+        if (m_pCharacterOwn.m_iFloorId != 0 && m_pLobbyScene.GetRoomById(m_pCharacterOwn.m_iFloorId) != null)
         {
-            LobbyScene_Room room = m_pLobbyScene.GetRoomById(m_pCharacterOwn.m_iShelterFloorId);
+            LobbyScene_Room room = m_pLobbyScene.GetRoomById(m_pCharacterOwn.m_iFloorId);
             if (isEnter)
             {
                 PlaceAt(firstRoom, new Vector2(LobbyScene_Controller.ENTRANCE_X, firstRoom.GetWalkYPos()));

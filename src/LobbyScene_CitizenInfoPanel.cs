@@ -41,7 +41,7 @@ public class LobbyScene_CitizenInfoPanel : MonoBehaviour
         transform.Find("LevelUpBack/FailCount").GetComponent<UILabel>().text = PlayerManager.GetInst().m_iLevelUpFailCount.ToString();
 
         // The exploration preparation is for citizens inside and free of work.
-        bool isExploreAble = state != PanelState.ChangeCitizen && character.m_iShelterFloorId == 0 && !PlayerManager.GetInst().m_lExploreWaitList.Contains(character);
+        bool isExploreAble = state != PanelState.ChangeCitizen && character.m_iFloorId == 0 && !PlayerManager.GetInst().m_lExploreWaitList.Contains(character);
         m_pExploreBack.SetActive(isExploreAble);
         if (isExploreAble)
         {
@@ -98,7 +98,9 @@ public class LobbyScene_CitizenInfoPanel : MonoBehaviour
     // The gold price of one coin pick of prepare buffs.
     public void PrepareGachaGoldUpdate()
     {
-        m_pExploreBack.transform.Find("GachaGold").GetComponent<UILabel>().text = GlobalManager.GetInst().GetConstValue("PREPARE_BUFF_GACHA_GOLD");
+        bool isFound;
+        int gachaGold = LobbyScene_Controller.GetConstInt("PREPARE_BUFF_GACHA_GOLD", out isFound);
+        m_pExploreBack.transform.Find("GachaGold").GetComponent<UILabel>().text = isFound ? gachaGold.ToString() : string.Empty;
         m_pExploreBack.transform.Find("Gold").GetComponent<UILabel>().text = PlayerManager.GetInst().GetGold().ToString();
     }
 

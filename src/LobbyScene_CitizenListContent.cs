@@ -27,7 +27,7 @@ public class LobbyScene_CitizenListContent : MonoBehaviour
         transform.Find("Hp").GetComponent<UILabel>().text = character.m_iHp.ToString();
         transform.Find("Rp").GetComponent<UILabel>().text = character.m_iRp.ToString();
         transform.Find("Job").GetComponent<UILabel>().text = LanguageManager.GetInst().GetText("JOB_" + character.m_pData.m_iJobId);
-        transform.Find("Working").gameObject.SetActive(character.m_iShelterFloorId != 0);
+        transform.Find("Working").gameObject.SetActive(character.m_iFloorId != 0);
     }
 
     public CitizenListItemCellData GetCellData()

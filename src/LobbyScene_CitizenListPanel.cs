@@ -67,7 +67,7 @@ public class LobbyScene_CitizenListPanel : MonoBehaviour
                         continue;
                     }
                     // Only citizens free of work and of the door can be put in a slot.
-                    if (m_ePanelState == PanelState.SlotEntry && (character.m_iShelterFloorId != 0 || player.m_lExploreWaitList.Contains(character)))
+                    if (m_ePanelState == PanelState.SlotEntry && (character.m_iFloorId != 0 || player.m_lExploreWaitList.Contains(character)))
                     {
                         continue;
                     }

@@ -543,10 +543,18 @@ public class LobbyScene_Controller : MonoBehaviour
     #endregion
 
     #region Gold production
-    int GetConstInt(string key, out bool isFound)
+    // A constant missing from the table leaves its feature off.
+    public static int GetConstInt(string key, out bool isFound)
     {
-        int value;
-        isFound = int.TryParse(GlobalManager.GetInst().GetConstValue(key), out value);
+        int value = 0;
+        try
+        {
+            isFound = int.TryParse(GlobalManager.GetInst().GetConstValue(key), out value);
+        }
+        catch (KeyNotFoundException)
+        {
+            isFound = false;
+        }
         return value;
     }
 
@@ -1178,7 +1186,7 @@ public class LobbyScene_Controller : MonoBehaviour
             }
         }
         m_pMapSelectPanel.transform.Find("MapList").GetComponent<UILabel>().text = list.ToString();
-        m_pMapSelectPanel.transform.Find("SelectMap").GetComponent<UILabel>().text = LanguageManager.GetInst().GetText("MAP_" + PlayerPrefs.GetInt("LastSelectMapId", 1));
+        m_pMapSelectPanel.transform.Find("SelectMap").GetComponent<UILabel>().text = LanguageManager.GetInst().GetText("MAP_" + MapManager.GetInst().GetNowSelectMap().m_iId);
     }
 
     // Choosing a map keeps it for the next exploration; a locked one asks to be unlocked.
@@ -1194,7 +1202,7 @@ public class LobbyScene_Controller : MonoBehaviour
             m_pLobbyWebRequest.UnlockMap(mapId);
             return;
         }
-        PlayerPrefs.SetInt("LastSelectMapId", mapId);
+        MapManager.GetInst().SetNowSelectMap(mapId);
         OpenMapSelectPanel();
     }
 

@@ -11,7 +11,7 @@ public class LobbyScene_MissionContent : MonoBehaviour
     {
         m_pMissionData = missionData;
         transform.Find("Title").GetComponent<UILabel>().text = LanguageManager.GetInst().GetText("MISSION_" + missionData.m_iId);
-        transform.Find("Progress").GetComponent<UILabel>().text = Mathf.Min(missionData.m_iNowCount, missionData.m_iGoalCount) + "/" + missionData.m_iGoalCount;
-        transform.Find("Reward/Complete").gameObject.SetActive(missionData.m_iNowCount >= missionData.m_iGoalCount);
+        transform.Find("Progress").GetComponent<UILabel>().text = Mathf.Min(missionData.m_iNowCount, missionData.m_iNeedCount) + "/" + missionData.m_iNeedCount;
+        transform.Find("Reward/Complete").gameObject.SetActive(missionData.IsComplete());
     }
 }

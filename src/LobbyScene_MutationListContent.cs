@@ -27,7 +27,7 @@ public class LobbyScene_MutationListContent : MonoBehaviour
         transform.Find("Pollution").GetComponent<UILabel>().text = mutation.m_pData.m_iStartPollutionLevel.ToString();
         transform.Find("CitizenImg").GetComponent<UISprite>().spriteName = PublicFunction.GetCharacterSkinName(mutation.m_pData.m_iSkinColorId, mutation.m_pData.m_iSexType, 1);
 
-        bool isInCure = mutation.m_iShelterFloorId != 0;
+        bool isInCure = mutation.m_iFloorId != 0;
         int remainTime = mutation.m_iProcEndTs - SubUtill.GetServerTime();
         transform.Find("EntryBtn").gameObject.SetActive(!isInCure);
         transform.Find("BanishBtn").gameObject.SetActive(!isInCure);

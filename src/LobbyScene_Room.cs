@@ -100,12 +100,12 @@ public class LobbyScene_Room : MonoBehaviour
 
     CharacterManager.CharacterOwn FindSlotCharacter(int slot)
     {
-        List<CharacterManager.CharacterOwn> characterList = PlayerManager.GetInst().m_lCharacterList;
-        for (int i = 0; i < characterList.Count; i++)
+        List<CharacterManager.CharacterOwn> slotList = m_pFloorData.m_lSlotCharacterList;
+        for (int i = 0; i < slotList.Count; i++)
         {
-            if (characterList[i].m_iShelterFloorId == m_pFloorData.m_iId && characterList[i].m_iSlot == slot)
+            if (slotList[i].m_iSlot == slot)
             {
-                return characterList[i];
+                return slotList[i];
             }
         }
         return null;
