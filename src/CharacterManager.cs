@@ -26,6 +26,10 @@ public class CharacterManager
         public int m_iRp;
         public List<ItemManager.Item> m_lEquipItem;
         public CharacterManager.CharacterData m_pData;
+        public int m_iFloorId; // PENDING W2
+        public int m_iSlot; // PENDING W2
+        public int m_iProcEndTs; // PENDING W2
+        public List<ItemManager.Item> m_lHaveItem; // PENDING W2
         public void AddHaveItem(int p0, int p1) { }
         public int GetExp() { return default; }
     }

@@ -221,7 +221,8 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
 
         float targetX = (m_iNowFloor == m_pNextPos.m_iFloor) ? m_pNextPos.m_vPos.x : LobbyScene_Elevator.ELEVATOR_X;
         Vector3 pos = transform.localPosition;
-        pos.x = Mathf.MoveTowards(pos.x, targetX, m_fMoveSpeed * Time.deltaTime);
+        float step = m_fMoveSpeed * Time.deltaTime;
+        pos.x = Mathf.Abs(targetX - pos.x) <= step ? targetX : pos.x + (targetX > pos.x ? step : -step);
         transform.localPosition = pos;
         m_strAnimation = "walk";
 

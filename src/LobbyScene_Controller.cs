@@ -617,9 +617,9 @@ public class LobbyScene_Controller : MonoBehaviour
             icon.AddComponent<UISprite>().spriteName = "lobby_icon_gold";
             icon.transform.position = position;
 
-            float angle = UnityEngine.Random.Range((float)minAngle, (float)maxAngle) * Mathf.Deg2Rad;
+            double angle = UnityEngine.Random.Range((float)minAngle, (float)maxAngle) * Mathf.PI / 180f;
             float dist = UnityEngine.Random.Range((float)minDist, (float)maxDist) * GOLD_EFFECT_SCALE;
-            Vector3 spreadPos = position + new Vector3(Mathf.Cos(angle) * dist, Mathf.Sin(angle) * dist, 0f);
+            Vector3 spreadPos = position + new Vector3((float)System.Math.Cos(angle) * dist, (float)System.Math.Sin(angle) * dist, 0f);
 
             Sequence seq = DOTween.Sequence();
             seq.Append(icon.transform.DOMove(spreadPos, 0.3f));

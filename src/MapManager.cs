@@ -10,6 +10,8 @@ using UnityEngine.SocialPlatforms;
 public class MapManager
 {
     public List<MapManager.MapData> m_lMapDataList;
+    public List<MapManager.AutoExploreInfo> m_lAutoExploreInfoList; // PENDING W2
+    public void SetNowSelectMap(int mapId) { } // PENDING W2
     public void Destroy() { }
     public static MapManager GetInst() { return default; }
     public MapManager.MapData GetMapData(int _iMapId) { return default; }
@@ -21,6 +23,7 @@ public class MapManager
     {
         public int m_iCharacterSrl;
         public int m_iThemaId;
+        public int m_iEndTs; // PENDING W2
     }
     public class MapData
     {

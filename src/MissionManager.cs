@@ -17,6 +17,9 @@ public class MissionManager
     public class MissionData
     {
         public int m_iId;
+        public int m_iNowCount; // PENDING W2
+        public int m_iNeedCount; // PENDING W2
+        public bool IsComplete() { return m_iNowCount >= m_iNeedCount; } // PENDING W2
     }
     public enum MissionType
     {

@@ -9,6 +9,7 @@ using UnityEngine.SocialPlatforms;
 
 public class RewardManager
 {
+    public List<RewardManager.RewardData> m_lGetRewardList; // PENDING W2
     public void Destroy() { }
     public static RewardManager GetInst() { return default; }
     public List<RewardManager.RewardData> GetRewardPackgeComponent(int refID) { return default; }

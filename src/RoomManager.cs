@@ -37,10 +37,12 @@ public class RoomManager
         public int m_iLevel;
         public int m_iShelterRoomId;
         public bool m_isLock;
+        public List<CharacterManager.CharacterOwn> m_lSlotCharacterList; // PENDING W2
     }
     public class RoomLevelData
     {
         public int m_iHp;
+        public int m_iSlotCount; // PENDING W2
     }
     public class RoomsData
     {

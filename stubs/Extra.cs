@@ -1,7 +1,12 @@
 using System;
 namespace DG.Tweening
 {
-    public class Tween { }
+    public class Tween
+    {
+        public void Kill() { } // PENDING W1
+        public void Play() { } // PENDING W1
+        public Tween SetLoops(int loops) { return this; } // PENDING W1
+    }
     public delegate T DOGetter<T>();
     public delegate void DOSetter<T>(T v);
     public static class ShortcutExtensions

@@ -14,7 +14,5 @@ namespace DG.Tweening
         public void AppendCallback(Action p0) { }
         public Sequence AppendInterval(float interval) { return default; }
         public Sequence Join(Tween t) { return default; }
-        public void Kill() { }
-        public void Play() { }
     }
 }
