@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using DG.Tweening;
 
 /// <summary>
@@ -34,7 +35,8 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
     public bool m_isRandomEvent;
     public CharacterManager.CharacterOwn m_pCharacterOwn;
     public GameObject m_pRandomEventIcon;
-    public GameObject m_pSkeletonAnim;      // the body the costume is put on
+    public Dictionary<string, string> m_pSkeletonAnim;  // the skeleton's slots and the attachments they wear
+    public GameObject m_pBody;              // the sprites the skeleton's attachments are drawn with
     public TextMeshOutLine m_pTextMesh;     // floating text over the head
     public float m_fMoveSpeed = 1.2f;
 
@@ -55,8 +57,42 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
         m_isRandomEvent = false;
         m_pRandomEventIcon.SetActive(false);
         m_pTextMesh.gameObject.SetActive(false);
+        m_pSkeletonAnim = new Dictionary<string, string>();
         CharacterManager.GetInst().SetEquipItemCostume(m_pSkeletonAnim, characterOwn.m_pData, characterOwn.m_lEquipItem);
         UpdateState();
+        DrawCostume();
+    }
+
+    // Each body part shows the attachment its slot wears, and is hidden when the slot is empty.
+    void DrawCostume()
+    {
+        if (m_pSkeletonAnim == null)
+        {
+            return;
+        }
+        DrawCostumePart("body", "Skin");
+        DrawCostumePart("face", "Face");
+        DrawCostumePart("hair", "Hair");
+        DrawCostumePart("suit", "Suit");
+        DrawCostumePart("mask", "Mask");
+    }
+
+    void DrawCostumePart(string slot, string partName)
+    {
+        string attachment;
+        bool isWorn = m_pSkeletonAnim.TryGetValue(slot, out attachment);
+        Transform part = m_pBody.transform.Find(partName);
+        part.gameObject.SetActive(isWorn);
+        if (isWorn)
+        {
+            part.GetComponent<UISprite>().spriteName = attachment;
+        }
+    }
+
+    // The costume is changed from outside (an equip answer), so it is drawn again each frame.
+    void LateUpdate()
+    {
+        DrawCostume();
     }
 
     /// <summary>
@@ -321,7 +357,7 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
             m_pShotSeq.Kill();
         }
         m_strAnimation = animationName;
-        Transform body = m_pSkeletonAnim.transform;
+        Transform body = m_pBody.transform;
         body.localPosition = new Vector3(0f, 0f, 0f);
         m_pShotSeq = DOTween.Sequence();
         if (animationName == "jump")
