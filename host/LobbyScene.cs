@@ -41,7 +41,7 @@ public static partial class Scenes
         GameObject cureEffect = Prefab("Effect/CureEffect");
         cureEffect.AddComponent<UISprite>().spriteName = "effect_cure";
 
-        GameObject uiRoot = Node("UI Root");
+        GameObject uiRoot = Node("UIRoot");   // no space: the host's input and toggle paths cannot hold one
         LobbyBasicPanel(controller, uiRoot);
         controller.m_pBlackBG = Node("BlackBG", uiRoot, false);
         controller.m_pBlackBG.AddComponent<UISprite>().spriteName = "black_bg";
@@ -645,5 +645,11 @@ public static partial class Scenes
             pagePanel.m_lTutorialPageList.Add(page);
         }
         Node("PrevStepBtn", step, false);
+    }
+
+    // The reward result panel, shared by the lobby and the play scene's market.
+    public static LobbyScene_RewardResultPanel RewardResultPanel(GameObject parent)
+    {
+        return Node<LobbyScene_RewardResultPanel>("RewardResultPanel", parent, false); // PENDING W3
     }
 }

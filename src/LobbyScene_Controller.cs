@@ -296,10 +296,11 @@ public class LobbyScene_Controller : MonoBehaviour
     }
 
     // What tapping a floor does: a locked floor shows its unlock conditions, an open one its panel.
+    // Floors, citizens and alarms take no tap while a panel is open (its black background takes it).
     public void TapRoom(int floorId)
     {
         LobbyScene_Room room = GetRoomById(floorId);
-        if (room == null)
+        if (room == null || m_pBlackBG.activeSelf)
         {
             return;
         }
@@ -404,7 +405,7 @@ public class LobbyScene_Controller : MonoBehaviour
     public void TapCharacter(int srl)
     {
         LobbyScene_CharacterUnit unit = GetCharacterUnit(srl);
-        if (unit == null || !unit.IsTouchAble())
+        if (unit == null || !unit.IsTouchAble() || m_pBlackBG.activeSelf)
         {
             return;
         }
@@ -773,7 +774,7 @@ public class LobbyScene_Controller : MonoBehaviour
     // Tapping an alarm opens what it counts.
     public void TapAlarm(LobbyScene_AlarmList.Type type)
     {
-        if (m_pLobbyAlarm.GetAlarm((int)type) == null)
+        if (m_pLobbyAlarm.GetAlarm((int)type) == null || m_pBlackBG.activeSelf)
         {
             return;
         }

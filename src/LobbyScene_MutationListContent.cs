@@ -46,18 +46,35 @@ public class LobbyScene_MutationListContent : MonoBehaviour
         return GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();
     }
 
+    bool IsInCure()
+    {
+        return m_pCellData.m_pCharacterOwn.m_iFloorId != 0;
+    }
+
     public void EntryBtn()
     {
+        if (IsInCure())
+        {
+            return;
+        }
         GetLobbyScene().m_pMutationListPanel.GetComponent<LobbyScene_MutationListPanel>().EntryMutation(m_pCellData.m_pCharacterOwn);
     }
 
     public void BanishBtn()
     {
+        if (IsInCure())
+        {
+            return;
+        }
         GetLobbyScene().m_pMutationListPanel.GetComponent<LobbyScene_MutationListPanel>().BanishMutation(m_pCellData.m_pCharacterOwn);
     }
 
     public void CureBtn()
     {
+        if (!IsInCure() || m_pCellData.m_pCharacterOwn.m_iProcEndTs != 0)
+        {
+            return;
+        }
         LobbyScene_Controller lobbyScene = GetLobbyScene();
         lobbyScene.m_pSelectCharacter = m_pCellData.m_pCharacterOwn;
         lobbyScene.m_pLobbyWebRequest.CureMutation(false, false);
@@ -65,6 +82,10 @@ public class LobbyScene_MutationListContent : MonoBehaviour
 
     public void ChangeBtn()
     {
+        if (!IsInCure() || m_pCellData.m_pCharacterOwn.m_iProcEndTs == 0 || m_pCellData.m_pCharacterOwn.m_iProcEndTs > SubUtill.GetServerTime())
+        {
+            return;
+        }
         LobbyScene_Controller lobbyScene = GetLobbyScene();
         lobbyScene.m_pSelectCharacter = m_pCellData.m_pCharacterOwn;
         lobbyScene.m_pLobbyWebRequest.ChangeMutation(false);
