@@ -102,7 +102,7 @@ public class LobbyScene_Controller : MonoBehaviour
         }
 
         // Unlocked floors, then the first locked one, which the player can unlock next.
-        List<RoomManager.RoomFloorData> floorList = pTrans.GetRoomFloorList();
+        List<RoomManager.RoomFloorData> floorList = GetFloorList();
         for (int i = 0; i < floorList.Count; i++)
         {
             MakeRoom(floorList[i]);
@@ -112,7 +112,7 @@ public class LobbyScene_Controller : MonoBehaviour
             }
         }
 
-        List<CharacterManager.CharacterOwn> characterList = pTrans.GetCharacterList();
+        List<CharacterManager.CharacterOwn> characterList = pTrans.GetCharacterList() ?? PlayerManager.GetInst().m_lCharacterList;
         for (int i = 0; i < characterList.Count; i++)
         {
             if (IsAutoExploring(characterList[i].m_iId))
@@ -159,6 +159,12 @@ public class LobbyScene_Controller : MonoBehaviour
     }
 
     #region Rooms
+    // The floors the scene change kept (the managers' own list when the lobby is loaded again).
+    List<RoomManager.RoomFloorData> GetFloorList()
+    {
+        return SceneTransManager.GetInst().GetRoomFloorList() ?? RoomManager.GetInst().m_lRoomFloorData;
+    }
+
     LobbyScene_Room MakeRoom(RoomManager.RoomFloorData floorData)
     {
         GameObject roomObj = Instantiate(m_pRoomRes);
@@ -225,7 +231,7 @@ public class LobbyScene_Controller : MonoBehaviour
     // After an unlock the floor below the new one is shown, locked, as the next to open.
     public void AddNextRoom()
     {
-        List<RoomManager.RoomFloorData> floorList = SceneTransManager.GetInst().GetRoomFloorList();
+        List<RoomManager.RoomFloorData> floorList = GetFloorList();
         int builtCount = m_pRooms.transform.childCount;
         if (builtCount >= floorList.Count)
         {
