@@ -1,13 +1,24 @@
-using System;
-using System.Collections;
+// Stands in for IGAWorks' iOS AdBrix plug-in (a component AdbrixManager adds): records each analytics
+// call in Calls as "Method(arg)"; nothing is sent. EngineLoop.Reset empties Calls.
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
 public class AdBrixPluginIOS : MonoBehaviour
 {
-    public static void FirstTimeExperience(string p0) { }
-    public static void Retention(string p0) { }
+    public static readonly List<string> Calls = new List<string>();
+
+    static AdBrixPluginIOS()
+    {
+        EngineLoop.OnReset += () => Calls.Clear();
+    }
+
+    public static void FirstTimeExperience(string name)
+    {
+        Calls.Add("FirstTimeExperience(" + name + ")");
+    }
+
+    public static void Retention(string name)
+    {
+        Calls.Add("Retention(" + name + ")");
+    }
 }

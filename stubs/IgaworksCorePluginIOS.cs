@@ -1,10 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for IGAWorks' iOS core plug-in: the component AdbrixManager adds so that the iOS plug-ins can
+// be reached; the game calls nothing on it.
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
 public class IgaworksCorePluginIOS : MonoBehaviour
 {

@@ -1,13 +1,24 @@
-using System;
-using System.Collections;
+// Stands in for IGAWorks' iOS LiveOps plug-in (a component AdbrixManager adds): records each call in
+// Calls as "Method(arg)"; no popup is configured, so none is shown. EngineLoop.Reset empties Calls.
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
 public class LiveOpsPluginIOS : MonoBehaviour
 {
-    public static void LiveOpsPopupShowPopups(string p0) { }
-    public static void LiveOpsSetRemotePushEnable(bool p0) { }
+    public static readonly List<string> Calls = new List<string>();
+
+    static LiveOpsPluginIOS()
+    {
+        EngineLoop.OnReset += () => Calls.Clear();
+    }
+
+    public static void LiveOpsPopupShowPopups(string spaceKey)
+    {
+        Calls.Add("LiveOpsPopupShowPopups(" + spaceKey + ")");
+    }
+
+    public static void LiveOpsSetRemotePushEnable(bool enable)
+    {
+        Calls.Add("LiveOpsSetRemotePushEnable(" + (enable ? "true" : "false") + ")");
+    }
 }

@@ -1,16 +1,46 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for Google Play Games' PlayGamesPlatform (GooglePlayGames): Activate makes it Social's
+// platform. No Google account is signed in on this device, as with the default platform (see
+// UnityEngine.SocialPlatforms.Local: a test may set Instance.AccountId).
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-    public class PlayGamesPlatform
+    public class PlayGamesPlatform : Local
     {
+        private static PlayGamesPlatform s_pInstance;
+
         public static bool DebugLogEnabled;
-        public static void Activate() { }
+
+        static PlayGamesPlatform()
+        {
+            EngineLoop.OnReset += () =>
+            {
+                s_pInstance = null;
+                DebugLogEnabled = false;
+            };
+        }
+
+        public static PlayGamesPlatform Instance
+        {
+            get
+            {
+                if (s_pInstance == null)
+                {
+                    s_pInstance = new PlayGamesPlatform();
+                }
+                return s_pInstance;
+            }
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            if (DebugLogEnabled)
+            {
+                Debug.Log("PlayGamesPlatform: activated");
+            }
+            return Instance;
+        }
     }
 }

@@ -19,14 +19,14 @@ public class UIToggle : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private bool m_isActive = true;
-    private bool m_isStarted;
+    private bool m_isToggleStarted;
 
     public bool value
     {
-        get { return m_isStarted ? m_isActive : startsActive; }
+        get { return m_isToggleStarted ? m_isActive : startsActive; }
         set
         {
-            if (!m_isStarted)
+            if (!m_isToggleStarted)
             {
                 startsActive = value;
             }
@@ -52,18 +52,18 @@ public class UIToggle : MonoBehaviour
 
     private void Start()
     {
-        if (m_isStarted)
+        if (m_isToggleStarted)
         {
             return;
         }
         m_isActive = !startsActive;
-        m_isStarted = true;
+        m_isToggleStarted = true;
         Set(startsActive, true);
     }
 
     public void Set(bool state, bool notify)
     {
-        if (!m_isStarted)
+        if (!m_isToggleStarted)
         {
             m_isActive = state;
             startsActive = state;

@@ -1,15 +1,34 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
+// Stands in for the engine's Social (UnityEngine): the active social platform (settable) and its local
+// player. The default platform has nobody signed in; EngineLoop.Reset puts a fresh one back.
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-    public class Social
+    public static class Social
     {
-        public static ILocalUser localUser;
+        private static ISocialPlatform s_pActive;
+
+        static Social()
+        {
+            EngineLoop.OnReset += () => s_pActive = null;
+        }
+
+        public static ISocialPlatform Active
+        {
+            get
+            {
+                if (s_pActive == null)
+                {
+                    s_pActive = new Local();
+                }
+                return s_pActive;
+            }
+            set { s_pActive = value; }
+        }
+
+        public static ILocalUser localUser
+        {
+            get { return Active.localUser; }
+        }
     }
 }

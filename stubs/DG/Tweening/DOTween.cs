@@ -94,6 +94,13 @@ namespace DG.Tweening
             // Removing first keeps one subscription, even after the engine loop dropped its handlers.
             EngineLoop.OnFrame -= Update;
             EngineLoop.OnFrame += Update;
+            EngineLoop.OnReset -= OnEngineReset;
+            EngineLoop.OnReset += OnEngineReset;
+        }
+
+        private static void OnEngineReset()
+        {
+            KillAll(false);
         }
 
         private static void Update()

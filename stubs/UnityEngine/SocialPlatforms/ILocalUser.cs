@@ -1,16 +1,13 @@
+// Stands in for the engine's ILocalUser (UnityEngine.SocialPlatforms): the player signed in (or not) on
+// this device.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser
+    public interface ILocalUser : IUserProfile
     {
         bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
         void Authenticate(Action<bool, string> callback);
     }
 }

@@ -1,15 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
-
+// Stands in for the engine's IUserProfile (UnityEngine.SocialPlatforms): a player of a social platform.
 namespace UnityEngine.SocialPlatforms
 {
     public interface IUserProfile
     {
+        string userName { get; }
         string id { get; }
     }
 }

@@ -1,0 +1,12 @@
+// Stands in for the engine's ISocialPlatform (UnityEngine.SocialPlatforms): the game service Social talks
+// to (Game Center, Google Play Games).
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ISocialPlatform
+    {
+        ILocalUser localUser { get; }
+        void Authenticate(ILocalUser user, Action<bool, string> callback);
+    }
+}
