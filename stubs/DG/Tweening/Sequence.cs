@@ -169,6 +169,11 @@ namespace DG.Tweening
 
         internal override void SetInner(float t, bool isFire)
         {
+            // A sequence's ease (Linear unless set) bends its own time.
+            if (m_eEase != Ease.Linear && m_fDuration > 0f)
+            {
+                t = Math.Max(0f, Math.Min(m_fDuration, EaseCurve.Evaluate(m_eEase, t / m_fDuration) * m_fDuration));
+            }
             if (t >= m_fInner)
             {
                 Forward(t, isFire);

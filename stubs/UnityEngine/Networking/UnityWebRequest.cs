@@ -26,6 +26,12 @@ namespace UnityEngine.Networking
             Timeout = Timeout.InfiniteTimeSpan,
         };
 
+        // 127.0.0.1 (the game-server stand-in) is reached directly, whatever proxy the machine names.
+        private static readonly HttpClient s_pLoopbackClient = new HttpClient(new SocketsHttpHandler { UseCookies = false, UseProxy = false })
+        {
+            Timeout = Timeout.InfiniteTimeSpan,
+        };
+
         private sealed class Answer
         {
             public long m_lCode;
@@ -175,8 +181,9 @@ namespace UnityEngine.Networking
             Answer answer = new Answer();
             try
             {
+                HttpClient client = message.RequestUri.IsLoopback ? s_pLoopbackClient : s_pClient;
                 using (message)
-                using (HttpResponseMessage response = await s_pClient.SendAsync(message, token).ConfigureAwait(false))
+                using (HttpResponseMessage response = await client.SendAsync(message, token).ConfigureAwait(false))
                 {
                     answer.m_aBody = await response.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
                     answer.m_lCode = (long)response.StatusCode;
