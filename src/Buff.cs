@@ -1,15 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
-
+/// <summary>
+/// A buff the unit carries: its table row and how much of it is left.
+/// </summary>
 public class Buff
 {
-    public float m_fNowConsumeValue;
-    public int m_iConsumeValue;
     public BuffManager.buffData m_pBuffData;
+    public int m_iConsumeValue;
+    public float m_fNowConsumeValue;
+
+    public Buff(BuffManager.buffData data)
+    {
+        m_pBuffData = data;
+        m_iConsumeValue = data.m_iConsumeValue;
+        m_fNowConsumeValue = data.m_iConsumeValue;
+    }
 }

@@ -7,8 +7,9 @@ using DG.Tweening;
 using UnityEngine.UI.ReuseGridExtensions;
 using UnityEngine.SocialPlatforms;
 
-public class LobbyScene_RewardResultPanel
+public class LobbyScene_RewardResultPanel : MonoBehaviour // PENDING W3
 {
+    public void OpenPanel(LobbyScene_RewardResultPanel.PanelState state, LobbyScene_RewardResultPanel.BoxType boxType) { } // PENDING W3
     public enum BoxType
     {
         Starter1,

@@ -1,16 +1,27 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
-public class UnitBase
+/// <summary>
+/// What every unit of the play scene has: its state.
+/// </summary>
+public class UnitBase : MonoBehaviour
 {
     public enum UnitState
     {
+        Idle,
+        Move,
+        Attack,
         Dead,
+    }
+
+    protected UnitState m_eUnitState = UnitState.Idle;
+
+    public UnitState GetUnitState()
+    {
+        return m_eUnitState;
+    }
+
+    protected void SetUnitState(UnitState state)
+    {
+        m_eUnitState = state;
     }
 }
