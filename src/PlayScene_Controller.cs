@@ -105,20 +105,19 @@ public class PlayScene_Controller : MonoBehaviour
 
     private void Update()
     {
-        if (m_isArrive || m_pChar.GetUnitState() == UnitBase.UnitState.Dead)
+        // The run stands still once the unit has arrived or fallen.
+        if (!m_isArrive && m_pChar.GetUnitState() != UnitBase.UnitState.Dead)
         {
-            return;
-        }
+            m_fGameTimer += Time.deltaTime;
 
-        m_fGameTimer += Time.deltaTime;
-
-        if (m_lStageMonsterList.Count != 0)
-        {
-            Fight(Time.deltaTime);
-        }
-        else
-        {
-            Move(Time.deltaTime);
+            if (m_lStageMonsterList.Count != 0)
+            {
+                Fight(Time.deltaTime);
+            }
+            else
+            {
+                Move(Time.deltaTime);
+            }
         }
 
         HudUpdate();
