@@ -1,3 +1,2 @@
 using System;
 namespace AdBrixUnityAOS { class _Unused { } }
-namespace UnityEngine.Networking { class _Unused { } }
