@@ -1,18 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
-
+/// <summary>
+/// Bonus event kinds, as the "eventType" numbers of the login answer's "event" list.
+/// </summary>
 public enum BonusEventType
 {
-    FUEL_RARE,
-    FUEL_UNIQUE,
-    FUEL_NORMAL,
-    EXPLORE_GOLD,
-    EXPLORE_EXP,
-    PRODUCTION_COIN,
+    EXPLORE_GOLD = 1,
+    EXPLORE_EXP = 2,
+    PRODUCTION_COIN = 3,
+    FUEL_NORMAL = 4,
+    FUEL_RARE = 5,
+    FUEL_UNIQUE = 6,
 }

@@ -1,17 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
-
 public class Resource_Server
 {
+    /// <summary>
+    /// Channel types of PlayerManager.ChannelType (0 is the guest login).
+    /// </summary>
     public static class ChannelSetId
     {
-        public static int GAEM_CENTER;
-        public static int GOOGLE;
+        public const int GOOGLE = 1;
+        public const int GAEM_CENTER = 2;
     }
 }

@@ -1,13 +1,26 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
-
+#if UNITY_IOS
+/// <summary>
+/// Game Center leaderboards, as SocialManagerAndroid.
+/// </summary>
 public class SocialManageriOS : SocialManager
 {
-    public void ShowLeaderboard(string m_strLeaderBoardId) { }
+    public string m_strShowLeaderBoardId;
+
+    public void ShowLeaderboard(string leaderBoardId)
+    {
+        if (IsAuthenticated())
+        {
+            m_strShowLeaderBoardId = leaderBoardId;
+            return;
+        }
+        if (UnityEngine.Social.localUser == null)
+            return;
+
+        UnityEngine.Social.localUser.Authenticate(delegate (bool success, string message)
+        {
+            if (success)
+                m_strShowLeaderBoardId = leaderBoardId;
+        });
+    }
 }
+#endif

@@ -1,21 +1,46 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
 
+/// <summary>
+/// The stage table: what each stage of a map holds.
+/// </summary>
 public class StageManager
 {
-    public void Destroy() { }
-    public static StageManager GetInst() { return default; }
-    public StageManager.StageData GetStageById(int p0) { return default; }
     public class StageData
     {
-        public int[,] m_aBoxItemSetRate;
-        public int[,] m_aMonsterItemSetRate;
-        public int[,] m_aMonsterSetRate;
+        public int m_iId;
+        public int[,] m_aBoxItemSetRate;      // [item id, rate] rows
+        public int[,] m_aMonsterItemSetRate;  // [item id, rate] rows
+        public int[,] m_aMonsterSetRate;      // [monster set id, rate] rows
+    }
+
+    public List<StageData> m_lStageDataList;
+
+    private static StageManager m_pInst;
+
+    public StageManager()
+    {
+        m_lStageDataList = new List<StageData>();
+    }
+
+    static public StageManager GetInst()
+    {
+        if (m_pInst == null)
+            m_pInst = new StageManager();
+        return m_pInst;
+    }
+
+    public void Destroy()
+    {
+        m_pInst = null;
+    }
+
+    public StageData GetStageById(int id)
+    {
+        for (int i = 0; i < m_lStageDataList.Count; i++)
+        {
+            if (m_lStageDataList[i].m_iId == id)
+                return m_lStageDataList[i];
+        }
+        return null;
     }
 }

@@ -1,15 +1,32 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
+using System.Text;
 
 namespace ChemiJson
 {
+    /// <summary>
+    /// A JSON array ([]).
+    /// </summary>
     public class JsonArrayCollection : JsonCollection
     {
+        public JsonArrayCollection() : base(null)
+        {
+        }
+
+        public JsonArrayCollection(string name) : base(name)
+        {
+        }
+
+        public override string ToString()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append('[');
+            for (int i = 0; i < m_lItems.Count; i++)
+            {
+                if (i != 0)
+                    sb.Append(',');
+                sb.Append(m_lItems[i].ToString());
+            }
+            sb.Append(']');
+            return sb.ToString();
+        }
     }
 }

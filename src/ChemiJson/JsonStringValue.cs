@@ -1,16 +1,27 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using ChemiJson;
-using DG.Tweening;
-using UnityEngine.UI.ReuseGridExtensions;
-using UnityEngine.SocialPlatforms;
-
 namespace ChemiJson
 {
     public class JsonStringValue : JsonObject
     {
-        public JsonStringValue(string p0, string p1) { }
+        private string m_strValue;
+
+        public JsonStringValue(string value) : base(null)
+        {
+            m_strValue = value;
+        }
+
+        public JsonStringValue(string name, string value) : base(name)
+        {
+            m_strValue = value;
+        }
+
+        public override object GetValue()
+        {
+            return m_strValue;
+        }
+
+        public override string ToString()
+        {
+            return m_strValue == null ? "null" : Quote(m_strValue);
+        }
     }
 }
