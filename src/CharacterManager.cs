@@ -38,6 +38,7 @@ public class CharacterManager
         public bool m_isExploreWait;
         public int m_iFloorId;
         public int m_iSlot;
+        public int m_iProcEndTs;    // server time its work on the floor (a cure, ...) ends; 0: none
         public CharacterData m_pData;
         public List<ItemManager.Item> m_lEquipItem;
         public List<ItemManager.Item> m_lHaveItem;
@@ -154,7 +155,7 @@ public class CharacterManager
     /// <summary>
     /// The answer's "characters" (field names from the members, as the first commit names none):
     /// {"id", "hp", "rp", "exp", "name", "grade", "isInside"} and optionally "isExploreWait",
-    /// "floorId", "slot", "rareType", "sexType", "skinColorId", "hairId", "faceId", "jobId",
+    /// "floorId", "slot", "procEndTs", "rareType", "sexType", "skinColorId", "hairId", "faceId", "jobId",
     /// "startPollutionLevel" and "equipItem" (the ids of the equipped items).
     /// Characters inside the shelter go to characterList (and to exploreWaitList when back from an
     /// exploration), the others wait outside in waitList; working ones join their floor's slot
@@ -193,6 +194,7 @@ public class CharacterManager
             character.m_isExploreWait = data.GetBool("isExploreWait", false);
             character.m_iFloorId = data.GetInt("floorId", 0);
             character.m_iSlot = data.GetInt("slot", 0);
+            character.m_iProcEndTs = data.GetInt("procEndTs", 0);
 
             character.m_pData.m_strName = data["name"].GetValue().ToString();
             character.m_pData.m_iGrade = int.Parse(data["grade"].GetValue().ToString());

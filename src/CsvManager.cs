@@ -397,6 +397,7 @@ public class CsvManager
             data.m_iLevel = row.Int("level");
             data.m_iHp = row.Int("hp");
             data.m_iProduction = row.Int("production");
+            data.m_iSlotCount = row.Int("slotCount");
             room.m_lRoomLevelDataList.Add(data);
         }
 

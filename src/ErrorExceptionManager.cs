@@ -31,14 +31,33 @@ public class ErrorExceptionManager : MonoBehaviour
         m_Instance = this;
     }
 
-    // Registers the handler once, however often the login scene starts.
+    private GameObject m_pShownController;
+
+    /// <summary>
+    /// Registers the handlers once, however often the login scene starts. The engine stand-in
+    /// reports the exceptions of game code through EngineLoop.OnException, where the engine would
+    /// raise Application.logMessageReceived.
+    /// </summary>
     public void InitHandler()
     {
         if (m_isInit)
             return;
 
         AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
+        EngineLoop.OnException += OnEngineException;
         m_isInit = true;
+    }
+
+    private void OnEngineException(Exception e)
+    {
+        try
+        {
+            HandleException(e.Message, e.StackTrace);
+        }
+        catch (Exception inner)
+        {
+            Debug.LogError("ErrorExceptionManager: " + inner.Message);
+        }
     }
 
     private void OnUnhandledException(object sender, UnhandledExceptionEventArgs e)
@@ -48,17 +67,17 @@ public class ErrorExceptionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// An error caught by the engine while running the game: logged, kept, and shown with the
-    /// ERROR_EXCEPTION dialog of the scene's controller.
+    /// An error caught while running the game: kept, and shown with the ERROR_EXCEPTION dialog of
+    /// the scene's controller (once a scene).
     /// </summary>
     public void HandleException(string message, string stackTrace)
     {
         m_strLastError = message;
-        Debug.LogError(message + "\n" + stackTrace);
 
         GameObject controller = GameObject.Find("SceneController");
-        if (controller == null)
+        if (controller == null || controller == m_pShownController)
             return;
+        m_pShownController = controller;
 
         string text = LanguageManager.GetInst().GetText("ERROR_EXCEPTION");
         LoginScene_Controller login = controller.GetComponent<LoginScene_Controller>();

@@ -27,6 +27,7 @@ public class MapManager
     {
         public int m_iCharacterSrl;
         public int m_iThemaId;
+        public int m_iEndTs;    // server time the exploration ends; 0: not known
     }
 
     // A challenge reward of a theme taken today.
@@ -111,7 +112,8 @@ public class MapManager
 
     /// <summary>
     /// The answer's "autoExplores": {"characterSrl", "themaId"} per character on auto-exploration
-    /// (the names autoExplore/check sends). Replaces the list.
+    /// (the names autoExplore/check sends) and "endTs" (field name from the member; missing: 0).
+    /// Replaces the list.
     /// </summary>
     public void ParseAutoExploresData(JsonArrayCollection autoExplores)
     {
@@ -123,6 +125,7 @@ public class MapManager
             AutoExploreInfo info = new AutoExploreInfo();
             info.m_iCharacterSrl = int.Parse(data["characterSrl"].GetValue().ToString());
             info.m_iThemaId = int.Parse(data["themaId"].GetValue().ToString());
+            info.m_iEndTs = data.GetInt("endTs", 0);
             m_lAutoExploreInfoList.Add(info);
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ChemiJson;
 
 /// <summary>
 /// Reward kinds and the reward packages (a package is a list of rewards).
@@ -34,11 +35,15 @@ public class RewardManager
 
     public List<RewardData> m_lRewardPackageList;
 
+    // The rewards the last answer gave (the reward result panel shows them).
+    public List<RewardData> m_lGetRewardList;
+
     private static RewardManager m_pInst;
 
     public RewardManager()
     {
         m_lRewardPackageList = new List<RewardData>();
+        m_lGetRewardList = new List<RewardData>();
     }
 
     static public RewardManager GetInst()
@@ -51,6 +56,25 @@ public class RewardManager
     public void Destroy()
     {
         m_pInst = null;
+    }
+
+    /// <summary>
+    /// An answer's "rewards": {"type", "refId", "ref"} each, as lobby/rewardCoinPick's answer and
+    /// the mails carry them. Replaces m_lGetRewardList.
+    /// </summary>
+    public void ParseGetRewardData(JsonArrayCollection rewards)
+    {
+        m_lGetRewardList.Clear();
+        for (int i = 0; i < rewards.Count; i++)
+        {
+            JsonObjectCollection data = (JsonObjectCollection)rewards[i];
+
+            RewardData reward = new RewardData();
+            reward.m_eType = (Type)int.Parse(data["type"].GetValue().ToString());
+            reward.m_iRefId = int.Parse(data["refId"].GetValue().ToString());
+            reward.m_strRef = data["ref"].GetValue().ToString();
+            m_lGetRewardList.Add(reward);
+        }
     }
 
     /// <summary>

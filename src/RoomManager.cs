@@ -34,6 +34,7 @@ public class RoomManager
         public int m_iLevel;
         public int m_iHp;
         public int m_iProduction;
+        public int m_iSlotCount;
     }
 
     /// <summary>
