@@ -24,14 +24,13 @@ public class ErrorExceptionManager : MonoBehaviour
     public string m_strLastError;
 
     private bool m_isInit;
+    private GameObject m_pShownController;
 
     private void Awake()
     {
         DontDestroyOnLoad(gameObject);
         m_Instance = this;
     }
-
-    private GameObject m_pShownController;
 
     /// <summary>
     /// Registers the handlers once, however often the login scene starts. The engine stand-in
@@ -46,6 +45,16 @@ public class ErrorExceptionManager : MonoBehaviour
         AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
         EngineLoop.OnException += OnEngineException;
         m_isInit = true;
+    }
+
+    private void OnDestroy()
+    {
+        if (!m_isInit)
+            return;
+
+        AppDomain.CurrentDomain.UnhandledException -= OnUnhandledException;
+        EngineLoop.OnException -= OnEngineException;
+        m_isInit = false;
     }
 
     private void OnEngineException(Exception e)
