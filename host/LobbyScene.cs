@@ -60,7 +60,7 @@ public static partial class Scenes
         LobbyRoomPanel(controller, uiRoot);
         LobbyCitizenPanels(controller, uiRoot);
         LobbyExplorePanels(controller, uiRoot);
-        LobbyRewardPanels(controller, uiRoot, itemAtlas, invenAtlas, lobbyAtlas);
+        LobbyRewardPanels(controller, uiRoot);
         LobbyMenuPanels(controller, uiRoot, lobbyAtlas, itemAtlas, thumbnailAtlas);
         LobbyItemPanels(controller, uiRoot, unlockItemContent);
         LobbyCollectionPanels(controller, uiRoot, unlockItemContent, itemAtlas, invenAtlas, lobbyAtlas);
@@ -80,8 +80,14 @@ public static partial class Scenes
         target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
     }
 
+    // An atlas asset (a name, no image), made once and shared by the scenes.
     static UIAtlas LobbyAtlas(string path)
     {
+        GameObject atlas = Resources.Load<GameObject>(path);
+        if (atlas != null && atlas.GetComponent<UIAtlas>() != null)
+        {
+            return atlas.GetComponent<UIAtlas>();
+        }
         return Prefab(path).AddComponent<UIAtlas>();
     }
 
@@ -399,19 +405,9 @@ public static partial class Scenes
         LobbyLabels(controller.m_pMissionPanel, "GuideStep", "ClearCount");
     }
 
-    static void LobbyRewardPanels(LobbyScene_Controller controller, GameObject uiRoot, UIAtlas itemAtlas, UIAtlas invenAtlas, UIAtlas lobbyAtlas)
+    static void LobbyRewardPanels(LobbyScene_Controller controller, GameObject uiRoot)
     {
-        controller.m_pRewardResultPanel = LobbyPanel("RewardResultPanel", uiRoot);
-        LobbyScene_RewardResultPanel reward = controller.m_pRewardResultPanel.AddComponent<LobbyScene_RewardResultPanel>();
-        Node<UILabel>("Title", controller.m_pRewardResultPanel);
-        Node<UISprite>("Box", controller.m_pRewardResultPanel);
-        reward.m_pRewardGrid = Node<UIGrid>("Grid", controller.m_pRewardResultPanel);
-        reward.m_pRewardContent = Prefab("Obj/Lobby/RewardContent");
-        LobbyItemImg(reward.m_pRewardContent);
-        Node<UILabel>("ItemDesc", reward.m_pRewardContent);
-        reward.m_pItemAtlas = itemAtlas;
-        reward.m_pInvenAtlas = invenAtlas;
-        reward.m_pLobbyAtlas = lobbyAtlas;
+        controller.m_pRewardResultPanel = RewardResultPanel(uiRoot).gameObject;
 
         controller.m_pProductItemResultPanel = LobbyPanel("ProductItemResultPanel", uiRoot);
         LobbyItemImg(controller.m_pProductItemResultPanel);
@@ -647,9 +643,22 @@ public static partial class Scenes
         Node("PrevStepBtn", step, false);
     }
 
-    // The reward result panel, shared by the lobby and the play scene's market.
+    /// <summary>
+    /// The reward result panel (closed), shared by the lobby and the play scene's market: its title,
+    /// the box, and a grid of reward rows (ItemImg with Img and Count, ItemDesc).
+    /// </summary>
     public static LobbyScene_RewardResultPanel RewardResultPanel(GameObject parent)
     {
-        return Node<LobbyScene_RewardResultPanel>("RewardResultPanel", parent, false); // PENDING W3
+        LobbyScene_RewardResultPanel reward = Node<LobbyScene_RewardResultPanel>("RewardResultPanel", parent, false);
+        Node<UILabel>("Title", reward.gameObject);
+        Node<UISprite>("Box", reward.gameObject);
+        reward.m_pRewardGrid = Node<UIGrid>("Grid", reward.gameObject);
+        reward.m_pRewardContent = Prefab("Obj/Lobby/RewardContent");
+        LobbyItemImg(reward.m_pRewardContent);
+        Node<UILabel>("ItemDesc", reward.m_pRewardContent);
+        reward.m_pItemAtlas = LobbyAtlas("Atlas/ItemAtlas");
+        reward.m_pInvenAtlas = LobbyAtlas("Atlas/InvenAtlas");
+        reward.m_pLobbyAtlas = LobbyAtlas("Atlas/LobbyAtlas");
+        return reward;
     }
 }

@@ -1,7 +1,8 @@
-// Stands in for the UIReuseGrid plug-in's cell item base.
+// Stands in for the UIReuseGrid plug-in's UIReuseScrollViewCellItem (UnityEngine.UI.ReuseGridExtensions):
+// the base of the items a UIReuseGrid shows; the grid keeps Index = the item's place in its DataList.
 namespace UnityEngine.UI.ReuseGridExtensions
 {
-    public class UIReuseScrollViewCellItem // PENDING W1
+    public class UIReuseScrollViewCellItem
     {
         public int Index;
     }
