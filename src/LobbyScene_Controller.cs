@@ -1265,6 +1265,13 @@ public class LobbyScene_Controller : MonoBehaviour
         m_pOccupationPanel.transform.Find("Ap").GetComponent<UILabel>().text = PlayerManager.GetInst().GetTotalAp().ToString();
     }
 
+    // The raid group, coming back here when closed.
+    public void OccupationCitizenBtn()
+    {
+        m_pOccupationPanel.SetActive(false);
+        OpenOccuatpionCitizenListPanel(LobbyScene_OccuaptionCitizenPanel.PanelState.Raid);
+    }
+
     public void OccupationStartBtn(int areaId)
     {
         m_pLobbyWebRequest.InvasionStart(areaId);
