@@ -154,6 +154,21 @@ public class LobbyScene_CitizenInfoPanel : MonoBehaviour
         transform.Find("ChangeNameBack").gameObject.SetActive(false);
     }
 
+    // Takes the citizen out of its work slot; its floor and slot become the selected ones.
+    public void SlotExitBtn()
+    {
+        CharacterManager.CharacterOwn character = m_pLobbyScene.m_pSelectCharacter;
+        LobbyScene_Room room = m_pLobbyScene.GetRoomById(character.m_iFloorId);
+        if (room == null)
+        {
+            return;
+        }
+        m_pLobbyScene.m_pSelectRoom = room;
+        m_pLobbyScene.m_pSelectSlot = room.GetSlot(character.m_iSlot);
+        OnlyClosePanel();
+        m_pLobbyScene.m_pLobbyWebRequest.RoomSlotExit(true, false);
+    }
+
     public void LevelUpBtn()
     {
         m_pLobbyScene.m_pLobbyWebRequest.GoldLevelUp(m_pLobbyScene.m_pSelectCharacter.m_iId, PlayerManager.GetInst().m_iLevelUpFailCount);
