@@ -10,7 +10,7 @@ public static partial class Scenes
         webRequest.m_pLoginScene = controller;
         controller.m_pLoginWebRequest = webRequest;
 
-        GameObject uiRoot = Node("UI Root");
+        GameObject uiRoot = Node("UI");
         controller.m_pRootPanel = Node("RootPanel", uiRoot);
 
         controller.m_pMain = Node("Main", controller.m_pRootPanel);
@@ -29,7 +29,7 @@ public static partial class Scenes
         controller.m_pRegistPanel = Node("RegistPanel", controller.m_pRootPanel, false);
         controller.m_pNickNameInput = Node<UIInput>("NickNameInput", controller.m_pRegistPanel);
         controller.m_pNickNameInput.label = Node<UILabel>("Label", controller.m_pNickNameInput.gameObject);
-        //PENDING W1 EventDelegate.Add(controller.m_pNickNameInput.onChange, controller.OnNickInputed);
+        EventDelegate.Add(controller.m_pNickNameInput.onChange, controller.OnNickInputed);
 
         controller.m_pSelectLoginTypePanel = Node("SelectLoginTypePanel", controller.m_pRootPanel, false);
         controller.m_pAndroidPermissionCheckPanel = Node("AndroidPermissionCheckPanel", controller.m_pRootPanel, false);

@@ -36,6 +36,21 @@ public static class Program
             return 2;
         }
 
+        // Settings of the device the run stands for (the publisher SDK's account, ...): KEY=VALUE lines in
+        // ANSWERS/settings.txt, unless the environment already sets them.
+        string settings = Path.Combine(answers, "settings.txt");
+        if (File.Exists(settings))
+        {
+            foreach (string line in File.ReadAllLines(settings))
+            {
+                int equals = line.IndexOf('=');
+                if (equals > 0 && Environment.GetEnvironmentVariable(line.Substring(0, equals).Trim()) == null)
+                {
+                    Environment.SetEnvironmentVariable(line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim());
+                }
+            }
+        }
+
         using (GameServer.GameServerStandIn server = new GameServer.GameServerStandIn(answers, Console.Out))
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);

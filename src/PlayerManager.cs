@@ -266,7 +266,7 @@ public class PlayerManager
 		else if (ChannelType == 1)
 		{
 			PlayerPrefs.SetString("cmgeLoginId", ChannelId);
-			PlayerPrefs.SetString("LoginType", "CMGE");
+			PlayerPrefs.SetString("LoginType", "DORSALIO");
 		}
 		else if (ChannelType == 2)
 		{
