@@ -67,7 +67,7 @@ public class LobbyScene_Room : MonoBehaviour
         Transform slotRoot = transform.Find("Open/Slots");
         while (m_lSlotList.Count < slotCount)
         {
-            GameObject slotObj = new GameObject("Slot" + (m_lSlotList.Count + 1));
+            GameObject slotObj = new GameObject("Slot" + m_lSlotList.Count);
             slotObj.transform.SetParent(slotRoot);
             GameObject nameObj = new GameObject("Name");
             nameObj.transform.SetParent(slotObj.transform);
@@ -81,9 +81,8 @@ public class LobbyScene_Room : MonoBehaviour
         }
         for (int i = 0; i < m_lSlotList.Count; i++)
         {
-            int slot = i + 1;
-            m_lSlotList[i].transform.localPosition = new Vector3(GetSlotXPos(slot), WALK_Y, 0f);
-            m_lSlotList[i].SetSlot(this, slot, FindSlotCharacter(slot));
+            m_lSlotList[i].transform.localPosition = new Vector3(GetSlotXPos(i), WALK_Y, 0f);
+            m_lSlotList[i].SetSlot(this, i, FindSlotCharacter(i));
         }
 
         transform.Find("Open/Gate").gameObject.SetActive(!isLock && type == RoomType.Gate);
@@ -119,16 +118,16 @@ public class LobbyScene_Room : MonoBehaviour
         {
             return 0f;
         }
-        return MIN_X + (MAX_X - MIN_X) * (slot - 1) / (count - 1);
+        return MIN_X + (MAX_X - MIN_X) * slot / (count - 1);
     }
 
     public LobbyScene_RoomSlot GetSlot(int slot)
     {
-        if (slot < 1 || slot > m_lSlotList.Count)
+        if (slot < 0 || slot >= m_lSlotList.Count)
         {
             return null;
         }
-        return m_lSlotList[slot - 1];
+        return m_lSlotList[slot];
     }
 
     public LobbyScene_RoomSlot GetEmptySlot()

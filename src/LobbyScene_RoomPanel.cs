@@ -51,14 +51,14 @@ public class LobbyScene_RoomPanel : MonoBehaviour
 
         // One line per slot with its worker.
         System.Text.StringBuilder slots = new System.Text.StringBuilder();
-        for (int i = 1; room.GetSlot(i) != null; i++)
+        for (int i = 0; room.GetSlot(i) != null; i++)
         {
-            if (i != 1)
+            if (i != 0)
             {
                 slots.AppendLine();
             }
             LobbyScene_RoomSlot slot = room.GetSlot(i);
-            slots.Append(i + " : " + (slot.m_pCharacterOwn != null ? slot.m_pCharacterOwn.m_pData.m_strName : LanguageManager.GetInst().GetText("SLOT_EMPTY")));
+            slots.Append((i + 1) + " : " + (slot.m_pCharacterOwn != null ? slot.m_pCharacterOwn.m_pData.m_strName : LanguageManager.GetInst().GetText("SLOT_EMPTY")));
         }
         transform.Find("SlotList").GetComponent<UILabel>().text = slots.ToString();
 
@@ -83,7 +83,7 @@ public class LobbyScene_RoomPanel : MonoBehaviour
         {
             // The mutations in this floor's slots.
             m_pMutationReuseGrid.ClearItem(false);
-            for (int i = 1; room.GetSlot(i) != null; i++)
+            for (int i = 0; room.GetSlot(i) != null; i++)
             {
                 CharacterManager.CharacterOwn mutation = room.GetSlot(i).m_pCharacterOwn;
                 if (mutation != null)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LobbyScene_RoomSlot : MonoBehaviour
 {
-    public int m_iSlot;                                   // 1 for the first slot of the floor
+    public int m_iSlot;                                   // 0 for the first slot of the floor
     public LobbyScene_Room m_pRoom;
     public CharacterManager.CharacterOwn m_pCharacterOwn; // null while the slot is free
 
