@@ -62,6 +62,14 @@ public sealed class GameRun : IDisposable
         Commands.StartGame();
     }
 
+    // Starts, logs in with the answers written so far and enters the lobby (B1).
+    public GameRun EnterLobby()
+    {
+        Start();
+        Run("wait 10", "call LoginScene_Controller.GameStart", "wait 1");
+        return this;
+    }
+
     // Runs host commands; returns what they printed.
     public string Run(params string[] lines)
     {
