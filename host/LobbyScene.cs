@@ -414,6 +414,7 @@ public static partial class Scenes
         Node<UILabel>("Name", controller.m_pProductItemResultPanel);
 
         controller.m_pItemRecipeListPanel = LobbyPanel("ItemRecipeListPanel", uiRoot);
+        Node<UILabel>("List", controller.m_pItemRecipeListPanel);
 
         controller.m_pMarketPanelRes = Prefab("Obj/Lobby/MarketPanel");
         LobbyLabels(controller.m_pMarketPanelRes, "Gold", "Ruby");

@@ -448,7 +448,7 @@ public class LobbyScene_Controller : MonoBehaviour
         }
     }
 
-    // Banished citizens walk out through the door and are gone; they leave the lists at once.
+    // Banished citizens walk out through the door and are gone; they leave the lists and their slots at once.
     public void CitizenExitShelterMove(List<int> srls)
     {
         for (int i = 0; i < srls.Count; i++)
@@ -459,6 +459,10 @@ public class LobbyScene_Controller : MonoBehaviour
                 m_lCharacterUnitList.Remove(unit);
                 unit.ExitShelter();
             }
+        }
+        for (int i = 0; i < m_pRooms.transform.childCount; i++)
+        {
+            m_pRooms.transform.GetChild(i).GetComponent<LobbyScene_Room>().SetRoom();
         }
         FloorUnlockStateCheck();
     }
@@ -612,7 +616,8 @@ public class LobbyScene_Controller : MonoBehaviour
 
     /// <summary>
     /// count gold icons burst from position, each at a random angle between minAngle and maxAngle
-    /// and a random distance between minDist and maxDist (UI pixels), then fly to the gold counter.
+    /// and a random distance between minDist and maxDist (UI pixels), then fly to the gold counter,
+    /// which shows the new gold as they arrive.
     /// </summary>
     public void GettingGoldEffect(Vector3 position, int minAngle, int maxAngle, int minDist, int maxDist, int count)
     {
@@ -635,6 +640,7 @@ public class LobbyScene_Controller : MonoBehaviour
             seq.AppendCallback(delegate ()
             {
                 Destroy(icon);
+                SetGoodsUI();
             });
             seq.Play();
         }
@@ -1144,6 +1150,23 @@ public class LobbyScene_Controller : MonoBehaviour
     public void CloseUnLockRoomPanel()
     {
         HidePanel(m_pUnLockRoomPanel);
+    }
+
+    // The recipes the player knows, one line each, to choose what the selected worker makes.
+    public void OpenItemRecipeListPanel()
+    {
+        ShowPanel(m_pItemRecipeListPanel);
+        System.Text.StringBuilder list = new System.Text.StringBuilder();
+        List<ItemManager.ItemRecipeData> recipes = ItemManager.GetInst().m_lHaveItemRecipeDataList;
+        for (int i = 0; i < recipes.Count; i++)
+        {
+            if (i != 0)
+            {
+                list.AppendLine();
+            }
+            list.Append(recipes[i].m_iId + " : " + LanguageManager.GetInst().GetText("ITEM_" + recipes[i].m_iProductItemId));
+        }
+        m_pItemRecipeListPanel.transform.Find("List").GetComponent<UILabel>().text = list.ToString();
     }
 
     // Back to the factory floor once a recipe is chosen.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using ChemiJson;
 
 /// <summary>
 /// A prepare buff of the exploration preparation: its icon, how many the player has, whether it is
@@ -46,6 +47,14 @@ public class LobbyScene_PrepareBuffContent : MonoBehaviour
             BuffManager.GetInst().m_lSelectPrepareBuffIds.Add(m_pPrepareBuff.m_iId);
         }
         CountUpdate();
+    }
+
+    // Watching an ad gives some of this buff.
+    public void AdBtn()
+    {
+        JsonObjectCollection data = new JsonObjectCollection();
+        data.Add(new JsonNumericValue("id", m_pPrepareBuff.m_iId));
+        AdManager.Instance.PlayAd(AdManager.State.VideoPrepare, data);
     }
 
     public void GetEffect(int value)

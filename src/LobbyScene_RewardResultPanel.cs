@@ -106,6 +106,7 @@ public class LobbyScene_RewardResultPanel : MonoBehaviour
             return;
         }
         lobbyScene.m_pBlackBG.SetActive(false);
+        lobbyScene.SetGoodsUI();
         switch (m_ePanelState)
         {
             case PanelState.Storage:

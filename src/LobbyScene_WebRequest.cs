@@ -315,6 +315,7 @@ public class LobbyScene_WebRequest : MonoBehaviour
         }
         m_pLobbyScene.m_pLobbyAlarm.CompleteCureCheck();
         m_pLobbyScene.m_pLobbyAlarm.WaitCitizenCheck();
+        m_pLobbyScene.m_pSelectRoom.SetRoom();
         if (!isDirect)
         {
             m_pLobbyScene.CloseRoomPanel();

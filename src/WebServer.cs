@@ -198,15 +198,20 @@ public class WebServer : MonoBehaviour
 
             // Lobby scene
             case "character/equipItem":
+                ParseCharacters(data);
+                ParseItems(data);
                 lobby.EquipItemComplete();
                 break;
             case "item/decompose":
+                ParseItems(data);
                 lobby.DecomposeItemComplete();
                 break;
             case "lobby/createFuels":
+                ParseItems(data);
                 lobby.FuelItemsComplete();
                 break;
             case "item/sells":
+                ParseItems(data);
                 if (request.ContainsKey("characterSrl"))
                 {
                     lobby.CharacterSellsItemComplete((List<object>)request["items"]);
@@ -217,42 +222,62 @@ public class WebServer : MonoBehaviour
                 }
                 break;
             case "shelterFloor/procFactorySetItemRecipe":
+                ParseCharacters(data);
+                ParseItems(data);
                 lobby.ProductItemStartComplete();
                 break;
             case "shelterFloor/procFactoryCreateItem":
+                ParseCharacters(data);
+                ParseItems(data);
                 lobby.ProductItemComplete(ToInt(request["itemRecipeId"]));
                 break;
             case "shelterFloor/procProduction":
+                PlayerManager.GetInst().SetLastCreateTime(ToInt(data["lastProductTs"].GetValue()));
                 lobby.CreateGoldComplete();
                 break;
             case "shelterFloor/procCure":
+                ParseCharacters(data);
                 lobby.CureMutationComplete(ToBool(request["isDirect"]));
                 break;
             case "shelterFloor/procCureOkAndExit":
+                ParseCharacters(data);
                 lobby.ChangeMutationComplete(ToBool(request["isDirect"]));
                 break;
             case "shelterFloor/exit":
+                ParseCharacters(data);
                 lobby.RoomSlotExitComplete(ToBool(request["isDirect"]));
                 break;
             case "shelterFloor/entry":
+                ParseCharacters(data);
                 lobby.RoomSlotEntryComplete(ToBool(request["isSelectSlot"]));
                 break;
             case "character/convertInside":
+                ParseCharacters(data);
                 lobby.CitizenConvertInsideComplete(request);
                 break;
             case "character/remove":
+                ParseCharacters(data);
+                // Field name from the member (m_iPlusBanishPoint), as the first commit names none.
+                PlayerManager.GetInst().m_iPlusBanishPoint = data.GetInt("plusBanishPoint", 0);
                 CompleteRemoveCharacter(lobby, request);
                 break;
             case "character/reportExplore":
+                ParseCharacters(data);
+                ParseItems(data);
+                ItemManager.GetInst().ParseNewRecipeData((JsonArrayCollection)data["itemRecipeIds"]);
                 lobby.ExploreReturnComplete(request);
                 break;
             case "shelterFloor/upgrade":
+                RoomManager.GetInst().ParseRoomsData((JsonArrayCollection)data["shelterFloors"], RoomManager.GetInst().m_lRoomFloorData);
                 lobby.UpgradeFloorComplete();
                 break;
             case "shelterFloor/unlock":
+                RoomManager.GetInst().ParseRoomsData((JsonArrayCollection)data["shelterFloors"], RoomManager.GetInst().m_lRoomFloorData);
+                ParseItems(data);
                 lobby.UnlockFloorComplete();
                 break;
             case "explore/unlockMap":
+                MapManager.GetInst().ParseMapData((JsonArrayCollection)data["maps"]);
                 lobby.UnlockMapComplete(request);
                 break;
             case "explore/start":
@@ -261,15 +286,21 @@ public class WebServer : MonoBehaviour
                 SceneTransManager.GetInst().GoToPlayScene(explorer, data);
                 break;
             case "post/gets":
+                // Field name from the member (m_lStorageDataList), as the first commit names none.
+                StorageManager.GetInst().ParseStorageData((JsonArrayCollection)data["posts"]);
                 lobby.StorageGetComplete();
                 break;
             case "post/reward":
+                StorageManager.GetInst().RemoveStorageData(ToInt(request["srl"]));
+                ParseRewards(data);
                 lobby.StorageRewardComplete();
                 break;
             case "post/removes":
+                StorageManager.GetInst().m_lDeleteStorageIdList.Clear();
                 lobby.StorageDeleteComplete();
                 break;
             case "lobby/rewardAd":
+                ParseRewards(data);
                 lobby.RewardAdExploreEndComplete(ToInt(request["adType"]));
                 break;
             case "mission/change":
@@ -324,7 +355,14 @@ public class WebServer : MonoBehaviour
             case "character/lvUpByGold":
                 lobby.GoldLevelUpComplete(request);
                 break;
+            case "pvp/match":
+                PvPManager.GetInst().ParseMatchData(data);
+                break;
+            case "pvp/battleStart":
+                PvPManager.GetInst().ParseBattleStartData(data, lobby.m_pLobbyScene.m_pSelectCharacterList);
+                break;
             case "pvp/getWeeklyRank":
+                PvPManager.GetInst().ParseWeeklyRankData(data);
                 lobby.GetPvPRankComplete();
                 break;
             case "user/setIdPw":
@@ -337,6 +375,7 @@ public class WebServer : MonoBehaviour
                 lobby.MappingLoginComplete();
                 break;
             case "lobby/rewardAdPick":
+                BuffManager.GetInst().ParsePrepareBuff((JsonObjectCollection)data["prepareBuffCntPerId"]);
                 lobby.AdRewardPrepareBuffComplete();
                 break;
             case "lobby/rewardBanish":
@@ -364,6 +403,7 @@ public class WebServer : MonoBehaviour
                 lobby.AutoExploreFastReturnEndComplete(request);
                 break;
             case "autoExplore/resurrection":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreRevivalComplete();
                 break;
             case "autoExplore/giveup":
@@ -679,6 +719,49 @@ public class WebServer : MonoBehaviour
             default:
                 OpenOkPanel(LanguageManager.GetInst().GetText("WEB_SERVER_ERROR_" + failType));
                 break;
+        }
+    }
+
+    // "characters" as in the login answer: every character, inside, waiting outside and back from exploring.
+    private static void ParseCharacters(JsonObjectCollection data)
+    {
+        PlayerManager player = PlayerManager.GetInst();
+        CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
+    }
+
+    // "items" as in the login answer: the inventory, and by characterSrl what each character carries.
+    private static void ParseItems(JsonObjectCollection data)
+    {
+        JsonArrayCollection items = (JsonArrayCollection)data["items"];
+        InventoryManager.GetInst().ParseItemData(items);
+        List<CharacterManager.CharacterOwn> characters = PlayerManager.GetInst().m_lCharacterList;
+        for (int i = 0; i < characters.Count; i++)
+        {
+            characters[i].m_lHaveItem.Clear();
+        }
+        for (int i = 0; i < items.Count; i++)
+        {
+            JsonObjectCollection item = (JsonObjectCollection)items[i];
+            CharacterManager.CharacterOwn character = PlayerManager.GetInst().GetCharacter(item.GetInt("characterSrl", 0));
+            if (character != null)
+            {
+                character.AddHaveItem(item.GetInt("itemId", 0), item.GetInt("cnt", 0));
+            }
+        }
+    }
+
+    // A reward answer: the rewards the result panel shows, and the characters and items they brought when it
+    // carries them.
+    private static void ParseRewards(JsonObjectCollection data)
+    {
+        RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
+        if (data["characters"] != null)
+        {
+            ParseCharacters(data);
+        }
+        if (data["items"] != null)
+        {
+            ParseItems(data);
         }
     }
 
