@@ -46,7 +46,6 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
     float m_fIdleTimer = 0f;
     bool m_isElevatorWait = false;
     bool m_isElevatorRide = false;
-    string m_strAnimation = "idle";
     Sequence m_pShotSeq = null;
 
     public void Init(CharacterManager.CharacterOwn characterOwn, LobbyScene_Controller lobbyScene)
@@ -117,7 +116,6 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
             {
                 PlaceAt(room, room.GetSlotPos(m_pCharacterOwn.m_iSlot));
                 m_eUnitState = CharacterMoveState.SlotEntry;
-                m_strAnimation = "work";
             }
         }
         else if (PlayerManager.GetInst().m_lExploreWaitList.Contains(m_pCharacterOwn))
@@ -171,10 +169,6 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
     public void SetUnitState(CharacterMoveState state)
     {
         m_eUnitState = state;
-        if (state != CharacterMoveState.SlotEntry)
-        {
-            m_strAnimation = "idle";
-        }
         UpdateTouchAble();
     }
 
@@ -260,14 +254,12 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
         float step = m_fMoveSpeed * Time.deltaTime;
         pos.x = Mathf.Abs(targetX - pos.x) <= step ? targetX : pos.x + (targetX > pos.x ? step : -step);
         transform.localPosition = pos;
-        m_strAnimation = "walk";
 
         if (Mathf.Abs(pos.x - targetX) < 0.0001f)
         {
             if (m_iNowFloor != m_pNextPos.m_iFloor)
             {
                 m_isElevatorWait = true;
-                m_strAnimation = "idle";
                 m_pLobbyScene.m_pLobbyElevator.AddWaitCitizen(this);
                 UpdateTouchAble();
             }
@@ -282,7 +274,6 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
     {
         NextPos arrived = m_pNextPos;
         m_pNextPos = null;
-        m_strAnimation = "idle";
         switch (arrived.m_eMoveState)
         {
             case NextPos.DestinationType.FreeMove:
@@ -290,7 +281,6 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
                 break;
             case NextPos.DestinationType.Slot:
                 m_eUnitState = CharacterMoveState.SlotEntry;
-                m_strAnimation = "work";
                 break;
             case NextPos.DestinationType.ShelterExit:
                 Destroy(gameObject);
@@ -344,19 +334,13 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
         }
     }
 
-    public string GetAnimation()
-    {
-        return m_strAnimation;
-    }
-
-    // Plays a one-off animation (a jump for "jump") and returns to the unit's own animation.
+    // Plays a one-off animation (a jump for "jump").
     public void StartShotAnimation(int trackIndex, string animationName)
     {
         if (m_pShotSeq != null)
         {
             m_pShotSeq.Kill();
         }
-        m_strAnimation = animationName;
         Transform body = m_pBody.transform;
         body.localPosition = new Vector3(0f, 0f, 0f);
         m_pShotSeq = DOTween.Sequence();
@@ -371,7 +355,6 @@ public class LobbyScene_CharacterUnit : MonoBehaviour
         }
         m_pShotSeq.AppendCallback(delegate ()
         {
-            m_strAnimation = (m_eUnitState == CharacterMoveState.SlotEntry) ? "work" : "idle";
             m_pShotSeq = null;
         });
         m_pShotSeq.Play();

@@ -616,8 +616,7 @@ public class LobbyScene_Controller : MonoBehaviour
 
     /// <summary>
     /// count gold icons burst from position, each at a random angle between minAngle and maxAngle
-    /// and a random distance between minDist and maxDist (UI pixels), then fly to the gold counter,
-    /// which shows the new gold as they arrive.
+    /// and a random distance between minDist and maxDist (UI pixels), then fly to the gold counter.
     /// </summary>
     public void GettingGoldEffect(Vector3 position, int minAngle, int maxAngle, int minDist, int maxDist, int count)
     {
@@ -640,7 +639,6 @@ public class LobbyScene_Controller : MonoBehaviour
             seq.AppendCallback(delegate ()
             {
                 Destroy(icon);
-                SetGoodsUI();
             });
             seq.Play();
         }
@@ -941,6 +939,7 @@ public class LobbyScene_Controller : MonoBehaviour
     #region Panels of other classes
     public void OpenItemListPanel(bool isFirst, LobbyScene_InventoryPanel.Type type, LobbyScene_InventoryPanel.PanelState state)
     {
+        SetGoodsUI();
         m_pBlackBG.SetActive(true);
         m_pItemListPanel.GetComponent<LobbyScene_InventoryPanel>().OpenPanel(isFirst, type, state);
     }
@@ -1039,6 +1038,7 @@ public class LobbyScene_Controller : MonoBehaviour
 
     public void OpenExploreFindListPanel(bool isFirst, LobbyScene_ExploreReturnPanel.Type type, LobbyScene_ExploreReturnPanel.PanelState state)
     {
+        SetGoodsUI();
         m_pBlackBG.SetActive(true);
         m_pExploreReturnPanel.GetComponent<LobbyScene_ExploreReturnPanel>().OpenPanel(isFirst, type, state);
     }

@@ -292,7 +292,9 @@ public class WebServer : MonoBehaviour
                 break;
             case "post/reward":
                 StorageManager.GetInst().RemoveStorageData(ToInt(request["srl"]));
-                ParseRewards(data);
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
+                ParseCharacters(data);
+                ParseItems(data);
                 lobby.StorageRewardComplete();
                 break;
             case "post/removes":
@@ -300,7 +302,9 @@ public class WebServer : MonoBehaviour
                 lobby.StorageDeleteComplete();
                 break;
             case "lobby/rewardAd":
-                ParseRewards(data);
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
+                ParseCharacters(data);
+                ParseItems(data);
                 lobby.RewardAdExploreEndComplete(ToInt(request["adType"]));
                 break;
             case "mission/change":
@@ -722,16 +726,24 @@ public class WebServer : MonoBehaviour
         }
     }
 
-    // "characters" as in the login answer: every character, inside, waiting outside and back from exploring.
+    // "characters" as in the login answer, when there: every character, inside, outside and back from exploring.
     private static void ParseCharacters(JsonObjectCollection data)
     {
+        if (data["characters"] == null)
+        {
+            return;
+        }
         PlayerManager player = PlayerManager.GetInst();
         CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
     }
 
-    // "items" as in the login answer: the inventory, and by characterSrl what each character carries.
+    // "items" as in the login answer, when there: the inventory, and by characterSrl what each character carries.
     private static void ParseItems(JsonObjectCollection data)
     {
+        if (data["items"] == null)
+        {
+            return;
+        }
         JsonArrayCollection items = (JsonArrayCollection)data["items"];
         InventoryManager.GetInst().ParseItemData(items);
         List<CharacterManager.CharacterOwn> characters = PlayerManager.GetInst().m_lCharacterList;
@@ -747,21 +759,6 @@ public class WebServer : MonoBehaviour
             {
                 character.AddHaveItem(item.GetInt("itemId", 0), item.GetInt("cnt", 0));
             }
-        }
-    }
-
-    // A reward answer: the rewards the result panel shows, and the characters and items they brought when it
-    // carries them.
-    private static void ParseRewards(JsonObjectCollection data)
-    {
-        RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
-        if (data["characters"] != null)
-        {
-            ParseCharacters(data);
-        }
-        if (data["items"] != null)
-        {
-            ParseItems(data);
         }
     }
 
