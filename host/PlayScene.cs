@@ -2,8 +2,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    // The play scene: the controller beside its web request, the explorer, the HUD with its buff list,
-    // the ad box, the result, market and reward panels, and the dialogs.
+    // The play scene: the controller beside its web request, the explorer and its buff list, the ad box,
+    // the result, market and reward panels, and the dialogs.
     static void BuildPlayScene()
     {
         GameObject sceneController = Node("SceneController");
@@ -14,16 +14,7 @@ public static partial class Scenes
         controller.m_fStageLength = 10;
 
         GameObject ui = Node("UI");
-
-        GameObject hud = Node("Hud", ui);
-        Node<UILabel>("StageLabel", hud);
-        Node<UILabel>("TimeLabel", hud);
-        Node<UILabel>("HpLabel", hud);
-        Node<UILabel>("RpLabel", hud);
-        Node<UILabel>("GoldLabel", hud);
-        Node<UILabel>("RubyLabel", hud);
-        UIGrid buffList = Node<UIGrid>("BuffList", hud);
-        controller.m_pHud = hud;
+        UIGrid buffList = Node<UIGrid>("BuffList", ui);
 
         PlayScene_CharacterUnit unit = Node<PlayScene_CharacterUnit>("Char");
         unit.m_pPlayScene = controller;
@@ -42,10 +33,8 @@ public static partial class Scenes
         Node<UILabel>("RubyLabel", nowGoods);
         Node<UILabel>("GetGoldLabel", resultPanel);
         Node<UILabel>("GetRubyLabel", resultPanel);
-        Node<UILabel>("GetExpLabel", resultPanel);
-        Node<UILabel>("TimeLabel", resultPanel);
-        Node("RevivalBtn", resultPanel, false);
-        Node("AdRevivalBtn", resultPanel, false);
+        Node<UiButton>("RevivalBtn", resultPanel, false);
+        Node<UiButton>("AdRevivalBtn", resultPanel, false);
         controller.m_pCharacterGrid = Node<UIGrid>("CharacterGrid", resultPanel);
         controller.m_pCharacterContentRes = CharacterContentPrefab();
         controller.m_pResultPanel = resultPanel;
@@ -54,6 +43,10 @@ public static partial class Scenes
         controller.m_pRewardResultPanel = RewardResultPanel(ui);
 
         controller.m_pFeedBackPanel = FeedbackPanel(ui);
+
+        // The missiles the monsters shoot (MissileManager's resource names).
+        Prefab("Missile/Missile_Spit");
+        Prefab("Missile/Missile_Bullet");
     }
 
     // A row of the buff list (PlayScene_BuffListContent).

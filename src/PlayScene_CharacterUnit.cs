@@ -35,13 +35,11 @@ public class PlayScene_CharacterUnit : UnitBase
         m_fRp = character.m_iRp;
         m_fMoveSpeed = moveSpeed;
         m_fNowSpeed = moveSpeed;
-
-        SetUnitState(UnitState.Move);
     }
 
     private void Update()
     {
-        if (m_pCharacterOwn == null || m_eUnitState == UnitState.Dead)
+        if (m_eUnitState == UnitState.Dead)
         {
             return;
         }
@@ -103,21 +101,6 @@ public class PlayScene_CharacterUnit : UnitBase
         m_pNowAdBox = adBox;
     }
 
-    public void SetMove()
-    {
-        SetUnitState(UnitState.Move);
-    }
-
-    public void SetAttack()
-    {
-        SetUnitState(UnitState.Attack);
-    }
-
-    public void SetIdle()
-    {
-        SetUnitState(UnitState.Idle);
-    }
-
     public void Damage(float hpDamage, float rpDamage)
     {
         m_fRp = Mathf.Max(0, m_fRp - rpDamage);
@@ -128,7 +111,7 @@ public class PlayScene_CharacterUnit : UnitBase
 
         if (m_pCharacterOwn.m_iHp == 0)
         {
-            SetUnitState(UnitState.Dead);
+            m_eUnitState = UnitState.Dead;
             SoundManager.Instance.Play("uw_snd_heartbeat", 0, true);
             m_pPlayScene.OpenResultPanel();
         }
@@ -142,44 +125,23 @@ public class PlayScene_CharacterUnit : UnitBase
         m_pCharacterOwn.m_iRp = rp;
 
         SoundManager.Instance.Stop("uw_snd_heartbeat");
-        SetUnitState(UnitState.Move);
+        m_eUnitState = UnitState.Move;
     }
 
+    // Each buff of the pack lasts the seconds of its consume value, listed with its gauge.
     public void GetBuffPack(int buffPackId)
     {
-        BuffManager.BuffSetData pack = BuffManager.GetInst().GetBuffPackData(buffPackId);
+        int[] buffIds = BuffManager.GetInst().GetBuffPackData(buffPackId).m_aBuffIds;
 
-        for (int i = 0; i < pack.m_aBuffIds.Length; i++)
+        for (int i = 0; i < buffIds.Length; i++)
         {
-            AddBuff(BuffManager.GetInst().GetBuffData(pack.m_aBuffIds[i]));
-        }
-    }
+            Buff buff = new Buff(BuffManager.GetInst().GetBuffData(buffIds[i]));
+            m_lBuffList.Add(buff);
 
-    private void AddBuff(BuffManager.buffData data)
-    {
-        // Revival buffs restore at once; the others last and are listed with their gauge.
-        if (data.m_eType == BuffManager.Type.HpRevival)
-        {
-            m_fHp = Mathf.Min(m_iMaxHp, m_fHp + data.m_fValue);
-            m_pCharacterOwn.m_iHp = Mathf.CeilToInt(m_fHp);
+            PlayScene_BuffListContent content = NGUITools.AddChild(m_pBuffListGrid.gameObject, m_pBuffListContentRes).GetComponent<PlayScene_BuffListContent>();
+            content.Init(buff);
+            m_lBuffContentList.Add(content);
         }
-        else if (data.m_eType == BuffManager.Type.RpRevival)
-        {
-            m_fRp = Mathf.Min(m_iMaxRp, m_fRp + data.m_fValue);
-            m_pCharacterOwn.m_iRp = (int)m_fRp;
-        }
-
-        if (data.m_iConsumeValue <= 0)
-        {
-            return;
-        }
-
-        Buff buff = new Buff(data);
-        m_lBuffList.Add(buff);
-
-        PlayScene_BuffListContent content = NGUITools.AddChild(m_pBuffListGrid.gameObject, m_pBuffListContentRes).GetComponent<PlayScene_BuffListContent>();
-        content.Init(buff);
-        m_lBuffContentList.Add(content);
 
         m_pBuffListGrid.Reposition();
     }

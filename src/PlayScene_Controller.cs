@@ -30,7 +30,6 @@ public class PlayScene_Controller : MonoBehaviour
     public PlayScene_CharacterUnit m_pChar;
     public UI_FeedbackPanel m_pFeedBackPanel;
 
-    public GameObject m_pHud;
     public GameObject m_pResultPanel;
     public GameObject m_pMarketPanel;
     public LobbyScene_RewardResultPanel m_pRewardResultPanel;
@@ -58,6 +57,7 @@ public class PlayScene_Controller : MonoBehaviour
 
     private List<MonsterManager.MonsterData> m_lStageMonsterList = new List<MonsterManager.MonsterData>();
     private float m_fMonsterHp;
+    private float m_fLongAttackTimer;
     private float m_fStageMoveDistance;
 
     private bool m_isArrive;
@@ -69,94 +69,70 @@ public class PlayScene_Controller : MonoBehaviour
 
         m_isAdRevival = true;
 
-        MapManager.MapData mapData = MapManager.GetInst().GetNowSelectMap();
-        JsonArrayCollection stageCollection = (JsonArrayCollection)GetField(exploreData, "stages");
+        int[] stageIds = MapManager.GetInst().GetNowSelectMap().m_aStageData;
+        JsonArrayCollection stages = (JsonArrayCollection)exploreData["stages"];
 
-        for (int i = 0; i < mapData.m_aStageData.Length; i++)
+        for (int i = 0; i < stageIds.Length; i++)
         {
             Stage stage = new Stage();
-            stage.m_iId = mapData.m_aStageData[i];
+            stage.m_iId = stageIds[i];
 
-            if (stageCollection != null && i < stageCollection.Count)
+            if (stages != null && i < stages.Count)
             {
-                ParseStage(stage, (JsonObjectCollection)stageCollection[i]);
+                ParseStage(stage, (JsonObjectCollection)stages[i]);
             }
 
             m_dStageMap.Add(i + 1, stage);
         }
 
         // The answer carries the explorer's full HP and RP (maxHp, maxRp, named after the members);
-        // without them the explorer's present values are its full ones.
-        JsonObject maxHp = GetField(exploreData, "maxHp");
-        JsonObject maxRp = GetField(exploreData, "maxRp");
-
-        // Walking speed is the citizen ability of the explorer's level.
+        // without them the explorer's present values are its full ones. Walking speed is the citizen
+        // ability of the explorer's level.
         int level = CharacterManager.GetInst().GetCitizenLevelByExp(character.GetExp());
-        float moveSpeed = AbilityTableManager.GetInst().GetAbilityData(level).m_iSpeed;
-
-        m_pChar.Init(character,
-            maxHp != null ? int.Parse(maxHp.GetValue().ToString()) : character.m_iHp,
-            maxRp != null ? int.Parse(maxRp.GetValue().ToString()) : character.m_iRp,
-            moveSpeed);
+        m_pChar.Init(character, exploreData.GetInt("maxHp", character.m_iHp), exploreData.GetInt("maxRp", character.m_iRp),
+            AbilityTableManager.GetInst().GetAbilityData(level).m_iSpeed);
 
         EnterStage(1);
-        HudUpdate();
     }
 
     private void Update()
     {
         // The run stands still once the unit has arrived or fallen.
-        if (!m_isArrive && m_pChar.GetUnitState() != UnitBase.UnitState.Dead)
+        if (m_isArrive || m_pChar.GetUnitState() == UnitBase.UnitState.Dead)
         {
-            m_fGameTimer += Time.deltaTime;
-
-            if (m_lStageMonsterList.Count != 0)
-            {
-                Fight(Time.deltaTime);
-            }
-            else
-            {
-                Move(Time.deltaTime);
-            }
+            return;
         }
 
-        HudUpdate();
+        m_fGameTimer += Time.deltaTime;
+
+        if (m_lStageMonsterList.Count != 0)
+        {
+            Fight(Time.deltaTime);
+        }
+        else
+        {
+            Move(Time.deltaTime);
+        }
     }
 
     private void OnDestroy()
     {
-        // A box left open must not keep the next scene paused.
+        // A box left open must not keep the next scene paused; the missiles go with the scene.
         Time.timeScale = 1;
+        ObjPoolManager.GetInst().UnLoadObj();
     }
 
     private void ParseStage(Stage stage, JsonObjectCollection data)
     {
-        JsonObject gold = GetField(data, "gold");
-        JsonObject ruby = GetField(data, "ruby");
-        JsonObject adBuffPackId = GetField(data, "adBuffPackId");
-        JsonArrayCollection characters = (JsonArrayCollection)GetField(data, "characters");
+        stage.m_iGold = data.GetInt("gold", 0);
+        stage.m_iRuby = data.GetInt("ruby", 0);
+        stage.m_iAdBuffPackId = data.GetInt("adBuffPackId", 0);
 
-        if (gold != null)
-        {
-            stage.m_iGold = int.Parse(gold.GetValue().ToString());
-        }
+        JsonArrayCollection characters = (JsonArrayCollection)data["characters"];
 
-        if (ruby != null)
+        for (int i = 0; characters != null && i < characters.Count; i++)
         {
-            stage.m_iRuby = int.Parse(ruby.GetValue().ToString());
-        }
-
-        if (adBuffPackId != null)
-        {
-            stage.m_iAdBuffPackId = int.Parse(adBuffPackId.GetValue().ToString());
-        }
-
-        if (characters != null)
-        {
-            for (int i = 0; i < characters.Count; i++)
-            {
-                stage.m_lCharacterList.Add(ParseTempCharacter((JsonObjectCollection)characters[i]));
-            }
+            stage.m_lCharacterList.Add(ParseTempCharacter((JsonObjectCollection)characters[i]));
         }
     }
 
@@ -164,58 +140,27 @@ public class PlayScene_Controller : MonoBehaviour
     private CharacterManager.TempCharacterOwn ParseTempCharacter(JsonObjectCollection data)
     {
         CharacterManager.TempCharacterOwn character = new CharacterManager.TempCharacterOwn();
-        character.m_pData = new CharacterManager.CharacterData();
-        character.m_lEquipItem = new List<ItemManager.Item>();
+        CharacterManager.CharacterData characterData = character.m_pData;
 
-        character.m_pData.m_strName = data["name"].GetValue().ToString();
-        character.m_pData.m_iGrade = int.Parse(data["grade"].GetValue().ToString());
-        character.m_pData.m_iRareType = int.Parse(data["rareType"].GetValue().ToString());
-        character.m_pData.m_iSexType = int.Parse(data["sexType"].GetValue().ToString());
-        character.m_pData.m_iSkinColorId = int.Parse(data["skinColorId"].GetValue().ToString());
-        character.m_pData.m_iHairId = int.Parse(data["hairId"].GetValue().ToString());
-        character.m_pData.m_iFaceId = int.Parse(data["faceId"].GetValue().ToString());
-        character.m_pData.m_iJobId = int.Parse(data["jobId"].GetValue().ToString());
-        character.m_pData.m_iStartPollutionLevel = int.Parse(data["pollutionLevel"].GetValue().ToString());
+        characterData.m_strName = data.GetString("name", string.Empty);
+        characterData.m_iGrade = data.GetInt("grade", 0);
+        characterData.m_iRareType = data.GetInt("rareType", 0);
+        characterData.m_iSexType = data.GetInt("sexType", 0);
+        characterData.m_iSkinColorId = data.GetInt("skinColorId", 0);
+        characterData.m_iHairId = data.GetInt("hairId", 0);
+        characterData.m_iFaceId = data.GetInt("faceId", 0);
+        characterData.m_iJobId = data.GetInt("jobId", 0);
+        characterData.m_iStartPollutionLevel = data.GetInt("pollutionLevel", 0);
 
-        JsonObject suit = GetField(data, "itemSuitId");
-        JsonObject mask = GetField(data, "itemMaskId");
-
-        if (suit != null)
+        foreach (string equip in new string[] { "itemSuitId", "itemMaskId" })
         {
-            ItemManager.Item item = new ItemManager.Item();
-            item.m_iId = int.Parse(suit.GetValue().ToString());
-            item.m_iCount = 1;
-            character.m_lEquipItem.Add(item);
-        }
-
-        if (mask != null)
-        {
-            ItemManager.Item item = new ItemManager.Item();
-            item.m_iId = int.Parse(mask.GetValue().ToString());
-            item.m_iCount = 1;
-            character.m_lEquipItem.Add(item);
-        }
-
-        return character;
-    }
-
-    // The named field of an answer, or null when the answer has none.
-    private JsonObject GetField(JsonCollection data, string name)
-    {
-        if (data == null)
-        {
-            return null;
-        }
-
-        for (int i = 0; i < data.Count; i++)
-        {
-            if (data[i].GetName() == name)
+            if (data[equip] != null)
             {
-                return data[i];
+                character.m_lEquipItem.Add(new ItemManager.Item(data.GetInt(equip, 0), 1));
             }
         }
 
-        return null;
+        return character;
     }
 
     #region Stage
@@ -223,19 +168,20 @@ public class PlayScene_Controller : MonoBehaviour
     {
         m_iNowStageNum = stageNum;
         m_fStageMoveDistance = 0;
-        m_lStageMonsterList.Clear();
 
-        Stage stage = GetNowStage();
-        StageManager.StageData stageData = StageManager.GetInst().GetStageById(stage.m_iId);
+        // One monster set of the stage, by its rates; each row of the set is one monster. The missiles
+        // of the monsters that shoot are pooled.
+        StageManager.StageData stageData = StageManager.GetInst().GetStageById(GetNowStage().m_iId);
+        MonsterManager.MonsterSetData monsterSet = MonsterManager.GetInst().GetMonsterSetData(SubUtill.GetTwoArrayRandomValue(stageData.m_aMonsterSetRate));
 
-        // One monster set of the stage, by its rates; each row of the set is one monster.
-        MonsterManager.MonsterSetData monsterSet = MonsterManager.GetInst().GetMonsterSetData(GetRandomValue(stageData.m_aMonsterSetRate));
-
-        if (monsterSet != null)
+        for (int i = 0; monsterSet != null && i < monsterSet.m_aSet.GetLength(0); i++)
         {
-            for (int i = 0; i < monsterSet.m_aSet.GetLength(0); i++)
+            MonsterManager.MonsterData monster = MonsterManager.GetInst().GetMonsterData(monsterSet.m_aSet[i, 0]);
+            m_lStageMonsterList.Add(monster);
+
+            if (monster.m_iLongAttackMissileId != 0 && ObjPoolManager.GetInst().GetMissilePool(GetMissileKey(monster)) == null)
             {
-                m_lStageMonsterList.Add(MonsterManager.GetInst().GetMonsterData(monsterSet.m_aSet[i, 0]));
+                ObjPoolManager.GetInst().LoadMissilePool(GetMissileKey(monster), 1);
             }
         }
 
@@ -244,18 +190,23 @@ public class PlayScene_Controller : MonoBehaviour
             m_fMonsterHp = m_lStageMonsterList[0].m_iHp;
         }
 
-        if (stage.m_iAdBuffPackId != 0)
+        if (GetNowStage().m_iAdBuffPackId != 0)
         {
-            OpenAdBox(stage.m_iAdBuffPackId);
+            OpenAdBox(GetNowStage().m_iAdBuffPackId);
         }
     }
 
-    // The unit and the monster in front of it hurt each other; the damages are per second.
+    private string GetMissileKey(MonsterManager.MonsterData monster)
+    {
+        return MissileManager.GetInst().GetMissileData(monster.m_iLongAttackMissileId).m_strResName;
+    }
+
+    // The unit and the monster in front of it hurt each other; the damages are per second. A monster
+    // with a long attack also shoots a missile of its pool at each delay.
     private void Fight(float deltaTime)
     {
         MonsterManager.MonsterData monster = m_lStageMonsterList[0];
 
-        m_pChar.SetAttack();
         m_fMonsterHp -= m_pChar.GetAp() * deltaTime;
 
         if (m_fMonsterHp <= 0)
@@ -264,7 +215,16 @@ public class PlayScene_Controller : MonoBehaviour
             return;
         }
 
-        m_pChar.Damage(monster.m_iCollisionDamage * deltaTime, monster.m_iPollutionDamage * deltaTime);
+        float hpDamage = monster.m_iCollisionDamage * deltaTime;
+
+        if (monster.m_iLongAttackMissileId != 0 && (m_fLongAttackTimer += deltaTime) >= monster.m_fLongAttackDelay)
+        {
+            m_fLongAttackTimer = 0;
+            ObjPoolManager.GetInst().GetMissilePool(GetMissileKey(monster)).PopObject().SetActive(true);
+            hpDamage += monster.m_iLongAttackDamage;
+        }
+
+        m_pChar.Damage(hpDamage, monster.m_iPollutionDamage * deltaTime);
     }
 
     private void KillMonster(MonsterManager.MonsterData monster)
@@ -272,17 +232,21 @@ public class PlayScene_Controller : MonoBehaviour
         m_lKillMonsterList.Add(monster.m_iId);
         m_iGetExp += monster.m_iExp;
 
+        // Its missiles fall with it.
+        m_fLongAttackTimer = 0;
+        if (monster.m_iLongAttackMissileId != 0)
+        {
+            ObjPoolManager.GetInst().MissilePoolAllPush(GetMissileKey(monster));
+        }
+
         // The stage's monster reward, then the monster's own drops.
         StageManager.StageData stageData = StageManager.GetInst().GetStageById(GetNowStage().m_iId);
-        AddItem(GetRandomValue(stageData.m_aMonsterItemSetRate), 1);
+        AddItem(SubUtill.GetTwoArrayRandomValue(stageData.m_aMonsterItemSetRate), 1);
 
-        if (monster.li_MonsterDrop != null)
+        for (int i = 0; i < monster.li_MonsterDrop.Count; i++)
         {
-            for (int i = 0; i < monster.li_MonsterDrop.Count; i++)
-            {
-                AddItem(GetRandomValue(monster.li_MonsterDrop[i].m_aMonsterItemSetRate),
-                    GetRandomValue(monster.li_MonsterDrop[i].m_aMonsterItemCntRate));
-            }
+            AddItem(SubUtill.GetTwoArrayRandomValue(monster.li_MonsterDrop[i].m_aMonsterItemSetRate),
+                SubUtill.GetTwoArrayRandomValue(monster.li_MonsterDrop[i].m_aMonsterItemCntRate));
         }
 
         m_lStageMonsterList.RemoveAt(0);
@@ -295,7 +259,6 @@ public class PlayScene_Controller : MonoBehaviour
 
     private void Move(float deltaTime)
     {
-        m_pChar.SetMove();
         m_fStageMoveDistance += m_pChar.GetNowSpeed() * deltaTime;
 
         if (m_fStageMoveDistance >= m_fStageLength)
@@ -310,8 +273,7 @@ public class PlayScene_Controller : MonoBehaviour
         stage.m_isClear = true;
 
         // The stage's box, then what the server placed in the stage.
-        StageManager.StageData stageData = StageManager.GetInst().GetStageById(stage.m_iId);
-        AddItem(GetRandomValue(stageData.m_aBoxItemSetRate), 1);
+        AddItem(SubUtill.GetTwoArrayRandomValue(StageManager.GetInst().GetStageById(stage.m_iId).m_aBoxItemSetRate), 1);
 
         m_iGetGold += stage.m_iGold;
         m_iGetRuby += stage.m_iRuby;
@@ -330,7 +292,6 @@ public class PlayScene_Controller : MonoBehaviour
         else
         {
             m_isArrive = true;
-            m_pChar.SetIdle();
             OpenResultPanel();
         }
     }
@@ -342,25 +303,8 @@ public class PlayScene_Controller : MonoBehaviour
             return;
         }
 
-        if (m_dGetItemList.ContainsKey(itemId))
-        {
-            m_dGetItemList[itemId] += count;
-        }
-        else
-        {
-            m_dGetItemList.Add(itemId, count);
-        }
-    }
-
-    // A value picked by the rates of a [value, rate] table; 0 when the table is empty.
-    private int GetRandomValue(int[,] rates)
-    {
-        if (rates == null || rates.GetLength(0) == 0)
-        {
-            return 0;
-        }
-
-        return SubUtill.GetTwoArrayRandomValue(rates);
+        m_dGetItemList.TryGetValue(itemId, out int haveCount);
+        m_dGetItemList[itemId] = haveCount + count;
     }
 
     public Dictionary<int, Stage> GetStageMap()
@@ -418,21 +362,10 @@ public class PlayScene_Controller : MonoBehaviour
     #endregion
 
     #region UI
-    private void HudUpdate()
-    {
-        m_pHud.transform.Find("StageLabel").GetComponent<UILabel>().text = m_iNowStageNum + " / " + m_dStageMap.Count;
-        m_pHud.transform.Find("TimeLabel").GetComponent<UILabel>().text = SubUtill.GetTimeBySecond(m_fGameTimer);
-        m_pHud.transform.Find("HpLabel").GetComponent<UILabel>().text = m_pChar.m_pCharacterOwn.m_iHp + " / " + m_pChar.GetMaxHp();
-        m_pHud.transform.Find("RpLabel").GetComponent<UILabel>().text = (int)m_pChar.GetRp() + " / " + m_pChar.GetMaxRp();
-        m_pHud.transform.Find("GoldLabel").GetComponent<UILabel>().text = m_iGetGold.ToString();
-        m_pHud.transform.Find("RubyLabel").GetComponent<UILabel>().text = m_iGetRuby.ToString();
-    }
-
-    // At the end of the map, or when the unit falls: what the run got, and the revivals while it can.
+    // At the end of the map, or when the unit falls: the goods, the rescued citizens, and the revivals
+    // while it can.
     public void OpenResultPanel()
     {
-        HudUpdate();
-
         bool isDead = m_pChar.GetUnitState() == UnitBase.UnitState.Dead;
 
         m_pResultPanel.SetActive(true);
@@ -443,13 +376,10 @@ public class PlayScene_Controller : MonoBehaviour
         m_pResultPanel.transform.Find("NowGoods/RubyLabel").GetComponent<UILabel>().text = PlayerManager.GetInst().GetRuby().ToString();
         m_pResultPanel.transform.Find("GetGoldLabel").GetComponent<UILabel>().text = m_iGetGold.ToString();
         m_pResultPanel.transform.Find("GetRubyLabel").GetComponent<UILabel>().text = m_iGetRuby.ToString();
-        m_pResultPanel.transform.Find("GetExpLabel").GetComponent<UILabel>().text = m_iGetExp.ToString();
-        m_pResultPanel.transform.Find("TimeLabel").GetComponent<UILabel>().text = SubUtill.GetTimeBySecond(m_fGameTimer);
 
-        int childCount = m_pCharacterGrid.transform.childCount;
-        for (int i = 0; i < childCount; i++)
+        for (int i = m_pCharacterGrid.transform.childCount - 1; i >= 0; i--)
         {
-            DestroyImmediate(m_pCharacterGrid.transform.GetChild(0).gameObject);
+            DestroyImmediate(m_pCharacterGrid.transform.GetChild(i).gameObject);
         }
 
         for (int i = 0; i < m_lGetCharacterList.Count; i++)

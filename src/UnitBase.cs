@@ -7,21 +7,14 @@ public class UnitBase : MonoBehaviour
 {
     public enum UnitState
     {
-        Idle,
         Move,
-        Attack,
         Dead,
     }
 
-    protected UnitState m_eUnitState = UnitState.Idle;
+    protected UnitState m_eUnitState;
 
     public UnitState GetUnitState()
     {
         return m_eUnitState;
-    }
-
-    protected void SetUnitState(UnitState state)
-    {
-        m_eUnitState = state;
     }
 }

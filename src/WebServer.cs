@@ -166,6 +166,14 @@ public class WebServer : MonoBehaviour
 
             // Play scene
             case "explore/exit":
+                // The run's outcome, as in the login answer: the explorer back and the citizens it rescued,
+                // what it carries, the maps; none when the player has dropped out.
+                if (data["characters"] != null)
+                {
+                    ParseCharacters(data);
+                    ParseItems(data);
+                    MapManager.GetInst().ParseMapData((JsonArrayCollection)data["maps"]);
+                }
                 PlayerManager.GetInst().m_isAllClear = data["isAllClear"] != null && ToBool(data["isAllClear"].GetValue());
                 play.ExploreExitComplete(data["isDropout"] != null && ToBool(data["isDropout"].GetValue()));
                 break;
@@ -188,6 +196,7 @@ public class WebServer : MonoBehaviour
             case "lobby/buyMarketSale":
                 if (play != null)
                 {
+                    ParseRewards(data);
                     play.MarketBuyComplete(ToInt(request["id"]), request.ContainsKey("inAppPaidObj"));
                 }
                 else
@@ -679,6 +688,49 @@ public class WebServer : MonoBehaviour
             default:
                 OpenOkPanel(LanguageManager.GetInst().GetText("WEB_SERVER_ERROR_" + failType));
                 break;
+        }
+    }
+
+    // "characters" as in the login answer: every character, inside, waiting outside and back from exploring.
+    private static void ParseCharacters(JsonObjectCollection data)
+    {
+        PlayerManager player = PlayerManager.GetInst();
+        CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
+    }
+
+    // "items" as in the login answer: the inventory, and by characterSrl what each character carries.
+    private static void ParseItems(JsonObjectCollection data)
+    {
+        JsonArrayCollection items = (JsonArrayCollection)data["items"];
+        InventoryManager.GetInst().ParseItemData(items);
+        List<CharacterManager.CharacterOwn> characters = PlayerManager.GetInst().m_lCharacterList;
+        for (int i = 0; i < characters.Count; i++)
+        {
+            characters[i].m_lHaveItem.Clear();
+        }
+        for (int i = 0; i < items.Count; i++)
+        {
+            JsonObjectCollection item = (JsonObjectCollection)items[i];
+            CharacterManager.CharacterOwn character = PlayerManager.GetInst().GetCharacter(item.GetInt("characterSrl", 0));
+            if (character != null)
+            {
+                character.AddHaveItem(item.GetInt("itemId", 0), item.GetInt("cnt", 0));
+            }
+        }
+    }
+
+    // A reward answer: the rewards the result panel shows, and the characters and items they brought when it
+    // carries them.
+    private static void ParseRewards(JsonObjectCollection data)
+    {
+        RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
+        if (data["characters"] != null)
+        {
+            ParseCharacters(data);
+        }
+        if (data["items"] != null)
+        {
+            ParseItems(data);
         }
     }
 
