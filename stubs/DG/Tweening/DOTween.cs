@@ -1,162 +1,267 @@
-// Stands in for DOTween's DOTween class (DG.Tweening): makes tweens and sequences and moves them once per
-// engine frame (UnityEngine.EngineLoop.OnFrame) by Time.deltaTime. Tweens play as soon as they are made
-// and are killed when they complete.
+// Stand-in for DOTween (DG.Tweening): tweens and sequences that run over the engine's frames (EngineLoop
+// advances them by Time.deltaTime). Tweens play as soon as they are made and die when they complete.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening
 {
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+
+    public enum Ease
+    {
+        Linear,
+        OutQuad,
+    }
+
+    public abstract class Tween
+    {
+        internal float m_fDuration;
+        internal Ease m_eEase = Ease.OutQuad;
+        internal int m_iLoops = 1;
+        internal Action m_pOnComplete;
+        internal Transform m_pTarget;
+        internal bool m_isKilled;
+        internal bool m_isInSequence;
+        private float m_fElapsed;
+
+        public void Kill()
+        {
+            m_isKilled = true;
+        }
+
+        // Tweens play from the moment they are made; there is nothing more to start.
+        public void Play()
+        {
+        }
+
+        // Moves the tween to time, from the start of its first loop; true once it has completed.
+        internal bool Goto(float time)
+        {
+            bool isComplete = m_iLoops >= 0 && time >= m_fDuration * m_iLoops;
+            float local = isComplete || m_fDuration <= 0f ? m_fDuration : time % m_fDuration;
+            Evaluate(local);
+            return isComplete;
+        }
+
+        internal abstract void Evaluate(float time);
+
+        internal void Advance(float deltaTime)
+        {
+            if (!ReferenceEquals(m_pTarget, null) && m_pTarget == null)
+            {
+                m_isKilled = true;
+                return;
+            }
+            m_fElapsed += deltaTime;
+            if (Goto(m_fElapsed) && !m_isKilled)
+            {
+                m_isKilled = true;
+                if (m_pOnComplete != null)
+                {
+                    m_pOnComplete();
+                }
+            }
+        }
+    }
+
+    public class Tweener : Tween
+    {
+        internal override void Evaluate(float time)
+        {
+        }
+    }
+
+    internal sealed class TweenerCore<T> : Tweener
+    {
+        private readonly DOGetter<T> m_pGetter;
+        private readonly DOSetter<T> m_pSetter;
+        private readonly T m_vEnd;
+        private readonly Func<T, T, float, T> m_pLerp;
+        private T m_vStart;
+        private bool m_isStarted;
+
+        public TweenerCore(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
+        {
+            m_pGetter = getter;
+            m_pSetter = setter;
+            m_vEnd = endValue;
+            m_fDuration = duration;
+            m_pLerp = lerp;
+        }
+
+        internal override void Evaluate(float time)
+        {
+            if (!m_isStarted)
+            {
+                m_vStart = m_pGetter();
+                m_isStarted = true;
+            }
+            float ratio = m_fDuration <= 0f ? 1f : Mathf.Clamp01(time / m_fDuration);
+            m_pSetter(m_pLerp(m_vStart, m_vEnd, m_eEase == Ease.Linear ? ratio : 1f - (1f - ratio) * (1f - ratio)));
+        }
+    }
+
+    public sealed class Sequence : Tween
+    {
+        private class Item
+        {
+            public float m_fStart;
+            public Tween m_pTween;
+            public Action m_pCallback;
+            public bool m_isDone;
+        }
+
+        private readonly List<Item> m_lItems = new List<Item>();
+        private float m_fLastStart;
+
+        public Sequence()
+        {
+            m_eEase = Ease.Linear;
+        }
+
+        public Sequence Append(Tween t)
+        {
+            m_fLastStart = m_fDuration;
+            return Insert(m_fDuration, t);
+        }
+
+        public Sequence Join(Tween t)
+        {
+            return Insert(m_fLastStart, t);
+        }
+
+        public Sequence Insert(float atPosition, Tween t)
+        {
+            t.m_isInSequence = true;
+            Item item = new Item();
+            item.m_fStart = atPosition;
+            item.m_pTween = t;
+            m_lItems.Add(item);
+            m_fDuration = Math.Max(m_fDuration, atPosition + t.m_fDuration);
+            return this;
+        }
+
+        public Sequence AppendInterval(float interval)
+        {
+            m_fDuration += interval;
+            return this;
+        }
+
+        public void AppendCallback(Action callback)
+        {
+            Item item = new Item();
+            item.m_fStart = m_fDuration;
+            item.m_pCallback = callback;
+            m_lItems.Add(item);
+        }
+
+        internal override void Evaluate(float time)
+        {
+            foreach (Item item in m_lItems.ToArray())
+            {
+                if (item.m_isDone || time < item.m_fStart || m_isKilled)
+                {
+                    continue;
+                }
+                if (item.m_pCallback != null)
+                {
+                    item.m_isDone = true;
+                    item.m_pCallback();
+                }
+                else if (item.m_pTween.Goto(time - item.m_fStart))
+                {
+                    item.m_isDone = true;
+                    if (item.m_pTween.m_pOnComplete != null)
+                    {
+                        item.m_pTween.m_pOnComplete();
+                    }
+                }
+            }
+        }
+    }
+
     public static class DOTween
     {
-        public static Ease defaultEaseType = Ease.OutQuad;
+        private static readonly List<Tween> s_lTweens = new List<Tween>();
 
-        private static readonly List<Tween> m_lTweens = new List<Tween>();
+        static DOTween()
+        {
+            EngineLoop.OnFrame += Update;
+            EngineLoop.OnReset += s_lTweens.Clear;
+        }
 
         public static Sequence Sequence()
         {
-            Sequence sequence = new Sequence();
-            Add(sequence);
-            return sequence;
+            return Add(new Sequence());
         }
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Create(getter, setter, endValue, duration, LerpFloat, null);
+            return Add(new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t));
         }
 
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+        internal static Tweener To(Transform target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            return Create(getter, setter, endValue, duration, LerpVector3, null);
-        }
-
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return Create(getter, setter, endValue, duration, LerpColor, null);
-        }
-
-        // Kills every tween (tests, scene resets); returns how many were alive.
-        public static int KillAll(bool complete = false)
-        {
-            int count = 0;
-            Tween[] tweens = m_lTweens.ToArray();
-            for (int i = 0; i < tweens.Length; i++)
-            {
-                if (tweens[i].m_isActive && tweens[i].m_pSequence == null)
-                {
-                    Finish(tweens[i], complete);
-                    count++;
-                }
-            }
-            m_lTweens.Clear();
-            return count;
-        }
-
-        // Kills the tweens made on target (the Transform of a shortcut).
-        public static int Kill(object target, bool complete = false)
-        {
-            int count = 0;
-            Tween[] tweens = m_lTweens.ToArray();
-            for (int i = 0; i < tweens.Length; i++)
-            {
-                if (tweens[i].m_isActive && tweens[i].m_pSequence == null && tweens[i].m_pTarget != null && tweens[i].m_pTarget.Equals(target))
-                {
-                    Finish(tweens[i], complete);
-                    count++;
-                }
-            }
-            return count;
-        }
-
-        internal static Tweener Create<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, object target)
-        {
-            TweenerCore<T> tweener = new TweenerCore<T>(getter, setter, endValue, duration, lerp);
+            Tweener tweener = new TweenerCore<Vector3>(getter, setter, endValue, duration, Vector3.LerpUnclamped);
             tweener.m_pTarget = target;
-            Add(tweener);
-            return tweener;
+            return Add(tweener);
         }
 
-        private static void Finish(Tween t, bool complete)
+        private static T Add<T>(T tween) where T : Tween
         {
-            if (complete)
-            {
-                t.DoComplete();
-            }
-            if (t.m_isActive)
-            {
-                t.DoKill();
-            }
-        }
-
-        private static void Add(Tween t)
-        {
-            m_lTweens.Add(t);
-            // Removing first keeps one subscription, even after the engine loop dropped its handlers.
-            EngineLoop.OnFrame -= Update;
-            EngineLoop.OnFrame += Update;
-            EngineLoop.OnReset -= OnEngineReset;
-            EngineLoop.OnReset += OnEngineReset;
-        }
-
-        private static void OnEngineReset()
-        {
-            KillAll(false);
+            s_lTweens.Add(tween);
+            return tween;
         }
 
         private static void Update()
         {
-            float deltaTime = Time.deltaTime;
-            Tween[] tweens = m_lTweens.ToArray();
-            for (int i = 0; i < tweens.Length; i++)
+            s_lTweens.RemoveAll(t => t.m_isKilled || t.m_isInSequence);
+            foreach (Tween tween in s_lTweens.ToArray())
             {
-                Step(tweens[i], deltaTime);
-            }
-            m_lTweens.RemoveAll(IsGone);
-        }
-
-        private static bool IsGone(Tween t)
-        {
-            return !t.m_isActive || t.m_pSequence != null;
-        }
-
-        private static void Step(Tween t, float deltaTime)
-        {
-            if (!t.m_isActive || t.m_pSequence != null || !t.m_isPlaying)
-            {
-                return;
-            }
-            UnityEngine.Object target = t.m_pTarget as UnityEngine.Object;
-            if (t.m_pTarget != null && target == null)
-            {
-                // The target was destroyed: the tween goes with it.
-                t.DoKill();
-                return;
-            }
-            t.m_fElapsed += deltaTime;
-            if (t.m_fElapsed < t.m_fDelay)
-            {
-                return;
-            }
-            t.Goto(t.m_fElapsed - t.m_fDelay, true);
-            if (t.m_isActive && t.m_isComplete && t.m_isAutoKill)
-            {
-                t.DoKill();
+                if (!tween.m_isKilled && !tween.m_isInSequence)
+                {
+                    tween.Advance(Time.deltaTime);
+                }
             }
         }
+    }
 
-        private static float LerpFloat(float from, float to, float ratio)
+    public static class TweenSettingsExtensions
+    {
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            return from + (to - from) * ratio;
+            t.m_eEase = ease;
+            return t;
         }
 
-        private static Vector3 LerpVector3(Vector3 from, Vector3 to, float ratio)
+        // -1 loops forever (each loop restarts).
+        public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            return new Vector3(from.x + (to.x - from.x) * ratio, from.y + (to.y - from.y) * ratio, from.z + (to.z - from.z) * ratio);
+            t.m_iLoops = loops;
+            return t;
         }
 
-        private static Color LerpColor(Color from, Color to, float ratio)
+        public static T OnComplete<T>(this T t, Action action) where T : Tween
         {
-            return new Color(from.r + (to.r - from.r) * ratio, from.g + (to.g - from.g) * ratio, from.b + (to.b - from.b) * ratio, from.a + (to.a - from.a) * ratio);
+            t.m_pOnComplete = action;
+            return t;
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOTween.To(target, () => target.position, v => target.position = v, endValue, duration);
+        }
+
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
+        {
+            Vector3 end = target.localPosition;
+            end.y = endValue;
+            return DOTween.To(target, () => target.localPosition, v => target.localPosition = new Vector3(target.localPosition.x, v.y, target.localPosition.z), end, duration);
         }
     }
 }
