@@ -89,6 +89,16 @@ public class LobbyScene_Controller : MonoBehaviour
     Transform m_pGuideFocusParent = null;
     Tween m_pGuideFocusTween = null;
 
+    // The back key, as the login scene takes it: the SDK's meta value decides between quitting and the EXIT dialog.
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape) && !WebServer.Instance.GetIsRequesting()
+            && !m_pFeedBackPanel.m_pOkCancelPanel.activeSelf && !m_pFeedBackPanel.m_pOkPanel.activeSelf)
+        {
+            PhoneManager.Instance.GetMetaBooleanValue();
+        }
+    }
+
     void Start()
     {
         SceneTransManager pTrans = SceneTransManager.GetInst();

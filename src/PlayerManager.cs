@@ -470,7 +470,7 @@ public class PlayerManager
 		{
 			PlayerPrefs.SetString("GuestLoginID", string.Empty);
 			PlayerPrefs.SetString("GoogleLoginID", ChannelId);
-			PlayerPrefs.SetString("LoginType", "GOOGLE");
+			PlayerPrefs.SetString("LoginType", "DORSALIO");
 		}
 	}
 

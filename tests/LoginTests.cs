@@ -1,8 +1,23 @@
+using System.IO;
+using ChemiJson;
 using UnityEngine;
 using Xunit;
 
 public class LoginTests
 {
+    private const string MAIN = "UI/RootPanel/Main";
+    private const string DIALOG = "UI/FeedbackPanel";
+
+    private static string Text(string id)
+    {
+        return LanguageManager.GetInst().GetText(id);
+    }
+
+    private static string ExampleLogin()
+    {
+        return File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "example", "login.json"));
+    }
+
     // L1: the app starts, shows the warning, then the main panel with its version, and logs in.
     [Fact]
     public void StartShowsMainPanelAndLogsIn()
@@ -15,7 +30,7 @@ public class LoginTests
             Assert.DoesNotContain("Warning", main);
             Assert.Contains("Title sprite=login_logo_eng", main);
             Assert.Contains("Version label=\"Shipping2 Ver.1.5.6 (190312)\"", main);
-            Assert.Contains("StateLabel label=\"" + LanguageManager.GetInst().GetText("TOUCH_SCREEN") + "\"", main);
+            Assert.Contains("StateLabel label=\"" + Text("TOUCH_SCREEN") + "\"", main);
             Assert.Contains("POST login", run.Requests);
             Assert.Empty(run.m_lExceptions);
         }
@@ -29,10 +44,359 @@ public class LoginTests
         {
             Application.internetReachability = NetworkReachability.NotReachable;
             run.Start();
-            Assert.Contains("label=\"NetWork Not Connect\"", run.Run("wait 5", "show UI/FeedbackPanel"));
+            Assert.Contains("label=\"NetWork Not Connect\"", run.Run("wait 5", "show " + DIALOG));
             Assert.DoesNotContain("POST", run.Requests);
             run.Run("call UI_Ok.OkBtn");
             Assert.True(Application.isQuit);
         }
+    }
+
+    // L2: a missing permission stops the start at the permission panel; its OK asks and goes on.
+    [Fact]
+    public void MissingPermissionWaitsForThePanel()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            AndroidRuntimePermissions.Denied.Add("android.permission.RECORD_AUDIO");
+            run.Start();
+            Assert.Contains("AndroidPermissionCheckPanel", run.Run("wait 5", "show UI/RootPanel"));
+            Assert.DoesNotContain("POST", run.Requests);
+            run.Run("call LoginScene_Controller.AndroidPermissionCheckOkBtn", "wait 2");
+            Assert.Contains("POST getClientSync", run.Requests);
+            Assert.Contains("POST login", run.Requests);
+        }
+    }
+
+    // L2: a client newer than this one stops at the Update dialog, whose OK opens the market link.
+    [Fact]
+    public void NewerClientOpensUpdateDialog()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Answer("getClientSync", "{\"result\":0,\"clientVer\":57,\"assetBundleVer\":124,\"minClientVer\":56,\"minAssetBundleVer\":124}");
+            run.Start();
+            Assert.Contains(Text("WEB_SERVER_ERROR_96"), run.Run("wait 6", "show " + DIALOG));
+            Assert.DoesNotContain("downAssetBundle", run.Requests);
+            run.Run("call UI_Ok.OkBtn");
+            Assert.Equal(SubUtill.GetGameMarketLink(), Application.lastOpenedURL);
+        }
+    }
+
+    // ParseAssetBundleVer raises each reported version to its minimum.
+    [Theory]
+    [InlineData(5, 7, 7)]
+    [InlineData(9, 7, 9)]
+    public void AssetBundleVersionsAreRaisedToTheirMinimum(int reported, int minimum, int kept)
+    {
+        string json = "{\"clientVer\":" + reported + ",\"assetBundleVer\":" + reported + ",\"minClientVer\":" + minimum + ",\"minAssetBundleVer\":" + minimum + "}";
+        PlayerManager.GetInst().ParseAssetBundleVer((JsonObjectCollection)new JsonTextParser().Parse(json));
+        Assert.Equal(kept, PlayerManager.GetInst().m_iClientVer);
+        Assert.Equal((uint)kept, PlayerManager.GetInst().m_iAssetBundleVer);
+        PlayerManager.GetInst().Destroy();
+    }
+
+    // L3: the terms go away, and login starts again, only with both boxes ticked.
+    [Fact]
+    public void TermsNeedBothToggles()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Start();
+            run.Run("wait 10");
+            GameObject terms = Commands.FindPath(MAIN + "/ProvisionBack").gameObject;
+            terms.SetActive(true);
+            run.Run("toggle " + MAIN + "/ProvisionBack/Provision1 on", "call LoginScene_Controller.ProvisionOkBtn");
+            Assert.True(terms.activeSelf);
+            Assert.False(PlayerPrefs.HasKey("Provision"));
+            run.Run("toggle " + MAIN + "/ProvisionBack/Provision2 on", "call LoginScene_Controller.ProvisionOkBtn");
+            Assert.False(terms.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("Provision", 0));
+        }
+    }
+
+    // L4, L6, L5: the saved login type picks the route; the request carries that channel.
+    [Theory]
+    [InlineData("GUEST", "\"channel\":[0,\"g1\"]")]
+    [InlineData("DORSALIO", "\"channel\":[1,\"1001\",\"t1\"]")]
+    [InlineData("", "\"channel\":[1,\"1001\",\"t1\"]")]
+    public void LoginTypeChoosesTheChannel(string loginType, string channel)
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            PlayerPrefs.SetString("LoginType", loginType);
+            PlayerPrefs.SetString("GuestLoginID", "g1");
+            run.Start();
+            run.Run("wait 10");
+            Assert.Contains("POST login {\"platformType\":1," + channel, run.Requests);
+        }
+    }
+
+    // L4: choosing guest asks first; its OK logs in as a guest.
+    [Fact]
+    public void GuestChoiceAsksBeforeLoggingIn()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            PlayerPrefs.SetString("GuestLoginID", "g1");
+            run.Start();
+            run.Run("wait 10");
+            Assert.Contains(Text("GUEST_LOGIN_WARNING"), run.Run("call LoginScene_Controller.SelectLoginTypeGuest", "show " + DIALOG));
+            run.Run("call UI_OkCancel.OkBtn", "wait 1");
+            Assert.Contains("\"channel\":[0,\"g1\"]", run.Requests);
+        }
+    }
+
+    // L5 mistakes: a failed SDK init or login says so; OK tries again.
+    [Theory]
+    [InlineData(true, "DORSALIO_INIT_FAIL")]
+    [InlineData(false, "DORSALIO_LOGIN_FAIL")]
+    public void SdkFailureTriesAgainOnOk(bool isInit, string text)
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            if (isInit)
+            {
+                PublisherSdkStandIn.InitResultCode = 2;
+            }
+            else
+            {
+                PublisherSdkStandIn.LoginResultCode = 5;
+            }
+            run.Start();
+            Assert.Contains(Text(text), run.Run("wait 10", "show " + DIALOG));
+            Assert.DoesNotContain("POST login", run.Requests);
+            PublisherSdkStandIn.LoginResultCode = null;
+            run.Run("call UI_Ok.OkBtn", "wait 1");
+            Assert.Contains("POST login", run.Requests);
+        }
+    }
+
+    // L7: Game Center: signed in, not signed in with a saved id, not signed in without one.
+    [Theory]
+    [InlineData("gc1", "", "\"channel\":[2,\"gc1\"]")]
+    [InlineData(null, "ios1", "\"channel\":[2,\"ios1\"]")]
+    [InlineData(null, "", "\"channel\":[1,\"1001\",\"t1\"]")]
+    public void GameCenterLogin(string signedInId, string savedId, string channel)
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            PlayerPrefs.SetString("LoginType", "GAMECENTER");
+            PlayerPrefs.SetString("IosLoginId", savedId);
+            run.Start();
+            GooglePlayGames.PlayGamesPlatform.Instance.AccountId = signedInId;
+            string dialog = run.Run("wait 10", "show " + DIALOG);
+            Assert.Contains(channel, run.Requests);
+            Assert.Equal(signedInId == null && savedId == "", dialog.Contains(Text("GAMECENTER_LOGIN_FAIL")));
+        }
+    }
+
+    // L8: the login answer fills the managers and the prefs, and unlocks the touch to start.
+    [Fact]
+    public void LoginAnswerLoadsTheSession()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Start();
+            run.Run("wait 10");
+            Assert.Equal(12000, PlayerManager.GetInst().GetGold());
+            Assert.Equal(2, PlayerManager.GetInst().m_lCharacterList.Count);
+            Assert.Equal("DORSALIO", PlayerPrefs.GetString("LoginType"));
+            Assert.Equal("Scout", PlayerPrefs.GetString("NickName"));
+            Assert.True(Commands.FindPath(MAIN + "/BackGround").GetComponent<BoxCollider>().enabled);
+        }
+    }
+
+    // ParseLoginData keeps each channel's id under its own pref, and a null countryCode as -1.
+    [Theory]
+    [InlineData(0, "GuestLoginID", "GUEST")]
+    [InlineData(1, "cmgeLoginId", "DORSALIO")]
+    [InlineData(2, "IosLoginId", "GAMECENTER")]
+    [InlineData(3, null, "")]
+    public void LoginDataKeepsTheChannelPrefs(int channelType, string idKey, string loginType)
+    {
+        using (GameRun run = new GameRun())
+        {
+            string json = ExampleLogin().Replace("\"channelType\": 1", "\"channelType\": " + channelType);
+            PlayerManager.GetInst().ParseLoginData((JsonObjectCollection)new JsonTextParser().Parse(json), false);
+            Assert.Equal(loginType, PlayerPrefs.GetString("LoginType"));
+            Assert.Equal(idKey != null, idKey != null && PlayerPrefs.GetString(idKey) == "1001");
+            Assert.Equal(-1, PlayerManager.GetInst().m_iNationCode);
+        }
+    }
+
+    // L8 mistake and L9: an unknown account registers a nickname, checked before it is sent.
+    [Fact]
+    public void UnknownAccountRegistersANickname()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Answer("login", "{\"result\":1}").Answer("regist", ExampleLogin());
+            run.Start();
+            const string INPUT = "UI/RootPanel/RegistPanel/NickNameInput";
+            Assert.Contains("NickNameInput", run.Run("wait 10", "show UI/RootPanel/RegistPanel"));
+            Assert.Contains(Text("INPUT_NICKNAME"), run.Run("call LoginScene_Controller.RegistUser", "show " + DIALOG));
+            run.Run("call UI_Ok.OkBtn", "input " + INPUT + " Nova!");
+            Assert.Contains(Text("INPUT_NICKNAME_ERROR"), run.Run("call LoginScene_Controller.RegistUser", "show " + DIALOG));
+            run.Run("call UI_Ok.OkBtn", "input " + INPUT + " Nova 노바 ノバ", "call LoginScene_Controller.RegistUser", "wait 1");
+            Assert.Contains("\"name\":\"Nova \\uB178\\uBC14 \\u30CE\\u30D0\"", run.Requests);
+            Assert.DoesNotContain("RegistPanel", run.Run("show UI/RootPanel"));
+            Assert.Equal(1, PlayerPrefs.GetInt("LastSelectMapId"));
+            Assert.Contains(Text("TOUCH_SCREEN"), run.Run("show " + MAIN + "/StateLabel"));
+        }
+    }
+
+    // L9: the nickname is cut while its label is wider than 256.
+    [Fact]
+    public void LongNicknameIsCut()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Answer("login", "{\"result\":1}");
+            run.Start();
+            run.Run("wait 10", "input UI/RootPanel/RegistPanel/NickNameInput ABCDEFGHIJKLMNOPQRST");
+            Assert.Contains("input=\"ABCDEFGHIJKL\"", run.Run("show UI/RootPanel/RegistPanel"));
+        }
+    }
+
+    // L9 mistakes: the server refuses the name.
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void RefusedNicknameSaysWhy(int result)
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Answer("login", "{\"result\":1}").Answer("regist", "{\"result\":" + result + "}");
+            run.Start();
+            run.Run("wait 10", "input UI/RootPanel/RegistPanel/NickNameInput Nova", "call LoginScene_Controller.RegistUser", "wait 1");
+            Assert.Contains(Text("REGIST_ERROR_" + result), run.Run("show " + DIALOG));
+        }
+    }
+
+    // NickNameCheck: Korean, English, digits, space, Chinese and Japanese only.
+    [Theory]
+    [InlineData("Nova 7", true)]
+    [InlineData("노바", true)]
+    [InlineData("諾瓦", true)]
+    [InlineData("ノバ", true)]
+    [InlineData("Nova_7", false)]
+    [InlineData("Nová", false)]
+    public void NicknameCharacterClasses(string name, bool isAllowed)
+    {
+        Assert.Equal(isAllowed, SubUtill.NickNameCheck(name));
+    }
+
+    // L10: the touch to start enters the lobby with the session's floors and characters.
+    [Fact]
+    public void GameStartEntersTheLobby()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.EnterLobby();
+            Assert.NotNull(GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>());
+            Assert.Equal(PlayerManager.GetInst().m_iGateHP, SceneTransManager.GetInst().GetGateHp());
+            Assert.Contains("Character_11", run.Run("show Rooms"));
+        }
+    }
+
+    // L11: the nation code is asked and set; setting it unlocks the touch to start.
+    [Fact]
+    public void NationCodeIsSent()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Start();
+            run.Run("wait 10", "call LoginScene_WebRequest.GetNationCode", "call LoginScene_WebRequest.SetNationCode 82", "wait 1");
+            Assert.Contains("POST getCountryCode", run.Requests);
+            Assert.Contains("POST user/updateCountryCode {\"countryCode\":82", run.Requests);
+            Assert.Equal(82, PlayerManager.GetInst().m_iNationCode);
+            Assert.Contains(Text("TOUCH_SCREEN"), run.Run("show " + MAIN + "/StateLabel"));
+        }
+    }
+
+    // L12: the back key asks the SDK; "1" quits through the SDK, anything else asks first (lobby).
+    [Fact]
+    public void BackKeyQuitsThroughTheSdk()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.Start();
+            run.Run("wait 10");
+            Input.PressKey(KeyCode.Escape);
+            run.Run("wait 1");
+            Assert.NotEmpty(PublisherSdkStandIn.CallsOf("ExitSDK"));
+            Assert.True(Application.isQuit);
+        }
+    }
+
+    [Fact]
+    public void BackKeyInTheLobbyAsksBeforeQuitting()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.EnterLobby();
+            PublisherSdkStandIn.MetaValue = "0";
+            Input.PressKey(KeyCode.Escape);
+            Assert.Contains(Text("EXIT"), run.Run("wait 1", "show UIRoot/FeedbackPanel"));
+            Assert.False(Application.isQuit);
+            run.Run("call UI_OkCancel.OkBtn", "wait 1");
+            Assert.True(Application.isQuit);
+        }
+    }
+
+    // L13: logout clears the login type and goes back to the login scene; a new channel changes the prefs.
+    [Fact]
+    public void LogoutAndChannelSwitch()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.EnterLobby();
+            run.Run("call LobbyScene_WebRequest.UpdateChannel 1 g9", "wait 1");
+            Assert.Equal("g9", PlayerPrefs.GetString("GoogleLoginID"));
+            Assert.Equal("", PlayerPrefs.GetString("GuestLoginID"));
+            Assert.Equal("DORSALIO", PlayerPrefs.GetString("LoginType"));
+            run.Run("call LobbyScene_Controller.OpenSettingPanel", "call LobbyScene_SettingPanel.Logout", "wait 1");
+            Assert.Equal("", PlayerPrefs.GetString("LoginType"));
+            Assert.NotNull(GameObject.Find("SceneController").GetComponent<LoginScene_Controller>());
+        }
+    }
+
+    // L14: an SDK purchase answered unpaid says so; paid, the mailbox is polled until its count changes.
+    [Fact]
+    public void SdkPurchaseUnpaidAndPaid()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.EnterLobby();
+            PhoneManager.Instance.BuyMarketItem(MarketManager.GetInst().GetMarketSaleData(3));
+            Assert.Contains("\"productId\":\"3\"", PublisherSdkStandIn.CallsOf("Pay")[0].Arg);
+            Assert.Contains(Text("INAPP_BUY_ERROR").Substring(0, 4), run.Run("wait 1", "show UIRoot/FeedbackPanel"));
+            run.Run("call UI_Ok.OkBtn");
+            PublisherSdkStandIn.PayResultCode = 10;
+            run.Answer("lobby/postCounter", "{\"result\":0,\"postCnt\":1}");
+            PhoneManager.Instance.BuyMarketItem(MarketManager.GetInst().GetMarketSaleData(3));
+            Assert.Contains(Text("INAPP_SUCCESS_POST"), run.Run("wait 6", "show UIRoot/FeedbackPanel"));
+            Assert.Equal(1, Count(run.Requests, "POST lobby/postCounter"));
+        }
+    }
+
+    // L15: the role reports reach the SDK at login and at entering the lobby.
+    [Fact]
+    public void RoleReportsReachTheSdk()
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            run.EnterLobby();
+            var reports = PublisherSdkStandIn.CallsOf("SubmitExtraData");
+            Assert.Contains("\"dataType\":1", reports[0].Arg);
+            Assert.Contains("\"dataType\":3", reports[1].Arg);
+            run.Run("quit");
+            Assert.Contains("\"dataType\":5", PublisherSdkStandIn.CallsOf("SubmitExtraData")[2].Arg);
+        }
+    }
+
+    private static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
     }
 }
