@@ -1,39 +1,13 @@
-// Stands in for NGUI's UISlider: a bar whose value (0..1) changes notify onChange with UISlider.current
-// = this slider while it is active.
-using System.Collections.Generic;
+// Stands in for NGUI's UISlider: a bar with a value from 0 to 1.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-    public static UISlider current;
-
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-
     private float m_fValue = 1f;
 
     public float value
     {
         get { return m_fValue; }
-        set
-        {
-            float clamped = value < 0f ? 0f : (value > 1f ? 1f : value);
-            if (m_fValue == clamped)
-            {
-                return;
-            }
-            m_fValue = clamped;
-            if (current == null && enabled && gameObject.activeInHierarchy)
-            {
-                current = this;
-                try
-                {
-                    EventDelegate.Execute(onChange);
-                }
-                finally
-                {
-                    current = null;
-                }
-            }
-        }
+        set { m_fValue = Mathf.Clamp01(value); }
     }
 }

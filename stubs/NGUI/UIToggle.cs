@@ -1,114 +1,66 @@
-// Stands in for NGUI's UIToggle: a check box / radio button. As in NGUI, a value set before the toggle's
-// Start only sets startsActive; Start applies it (and notifies). Switching a toggle notifies onChange
-// with UIToggle.current = that toggle; switching one on in a group (group != 0) switches the other
-// enabled toggles of the group off, and a grouped toggle cannot be switched off by its value unless
-// optionCanBeNone.
+// Stands in for NGUI's UIToggle: a check box or a tab. As in NGUI, a value set before the toggle's Start
+// only sets startsActive, which Start applies (notifying). A change notifies onChange with
+// UIToggle.current = this toggle; switching one on in a group (group != 0) switches its siblings of that
+// group off, and a grouped toggle is not switched off by its value.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
-    // The enabled toggles, among which a group is searched.
-    public static readonly List<UIToggle> list = new List<UIToggle>();
-
     public static UIToggle current;
 
     public int group;
     public bool startsActive;
-    public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    private bool m_isActive = true;
-    private bool m_isToggleStarted;
+    private bool m_isActive;
+    private bool m_isStarted;
 
     public bool value
     {
-        get { return m_isToggleStarted ? m_isActive : startsActive; }
+        get { return m_isStarted ? m_isActive : startsActive; }
         set
         {
-            if (!m_isToggleStarted)
+            if (!m_isStarted)
             {
                 startsActive = value;
             }
-            else if (group == 0 || value || optionCanBeNone)
+            else if (group == 0 || value)
             {
-                Set(value, true);
+                Set(value);
             }
         }
-    }
-
-    private void OnEnable()
-    {
-        if (!list.Contains(this))
-        {
-            list.Add(this);
-        }
-    }
-
-    private void OnDisable()
-    {
-        list.Remove(this);
     }
 
     private void Start()
     {
-        if (m_isToggleStarted)
-        {
-            return;
-        }
+        m_isStarted = true;
         m_isActive = !startsActive;
-        m_isToggleStarted = true;
-        Set(startsActive, true);
+        Set(startsActive);
     }
 
-    public void Set(bool state, bool notify)
+    private void Set(bool state)
     {
-        if (!m_isToggleStarted)
-        {
-            m_isActive = state;
-            startsActive = state;
-            return;
-        }
         if (m_isActive == state)
         {
             return;
         }
-
-        if (group != 0 && state)
+        if (group != 0 && state && transform.parent != null)
         {
-            for (int i = 0, count = list.Count; i < count;)
+            foreach (UIToggle sibling in transform.parent.GetComponentsInChildren<UIToggle>(true))
             {
-                UIToggle toggle = list[i];
-                if (toggle != this && toggle.group == group)
+                if (sibling != this && sibling.group == group && sibling.m_isStarted)
                 {
-                    toggle.Set(false, true);
-                }
-                if (list.Count != count)
-                {
-                    count = list.Count;
-                    i = 0;
-                }
-                else
-                {
-                    i++;
+                    sibling.Set(false);
                 }
             }
         }
-
         m_isActive = state;
-
-        // A toggle switched while another one notifies (its group) notifies before it, not inside it.
-        if (notify && current == null)
+        if (current == null)
         {
             current = this;
-            try
-            {
-                EventDelegate.Execute(onChange);
-            }
-            finally
-            {
-                current = null;
-            }
+            EventDelegate.Execute(onChange);
+            current = null;
         }
     }
 }
