@@ -1141,6 +1141,12 @@ public class LobbyScene_Controller : MonoBehaviour
         itemExplainPanel.OpenRoomItemExplain(m_pSelectRoom.m_pFloorData);
     }
 
+    // Where the items a recipe needs are found (a recipe's find button).
+    public void RecipeFindItemBtn(int recipeId)
+    {
+        itemExplainPanel.OpenCreftItemExplain(ItemManager.GetInst().GetItemRecipeData(recipeId));
+    }
+
     public void CloseUnLockRoomPanel()
     {
         HidePanel(m_pUnLockRoomPanel);

@@ -529,13 +529,7 @@ public class PlayerManager
 		JsonArrayCollection topCollection = (JsonArrayCollection)data["top100Ranks"];
 		for (int i = 0; i < topCollection.Count; i++)
 		{
-			JsonObjectCollection colData = (JsonObjectCollection)topCollection[i];
-			TopRankData dd = new TopRankData();
-			dd.m_iRank = int.Parse(colData["rank"].GetValue().ToString());
-			dd.m_strName = colData["name"].GetValue().ToString();
-			dd.m_iValue = int.Parse(colData["value"].GetValue().ToString());
-
-			m_lTopRankList.Add(dd);
+			m_lTopRankList.Add(ParseRankRow((JsonObjectCollection)topCollection[i]));
 		}
 
 		// Sorts by rank in ascending order so rank 1 comes first, whatever order the server sent.
@@ -547,5 +541,21 @@ public class PlayerManager
 		});
 
 		JsonObjectCollection meCollection = (JsonObjectCollection)data["myRanks"];
+
+		// The rows around the player's own rank, each a row as top100Ranks holds them.
+		m_lMyRankList.Clear();
+		for (int i = 0; i < meCollection.Count; i++)
+		{
+			m_lMyRankList.Add(ParseRankRow((JsonObjectCollection)meCollection[i]));
+		}
+	}
+
+	static TopRankData ParseRankRow(JsonObjectCollection colData)
+	{
+		TopRankData dd = new TopRankData();
+		dd.m_iRank = int.Parse(colData["rank"].GetValue().ToString());
+		dd.m_strName = colData["name"].GetValue().ToString();
+		dd.m_iValue = int.Parse(colData["value"].GetValue().ToString());
+		return dd;
 	}
 }
