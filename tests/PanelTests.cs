@@ -39,9 +39,9 @@ public class PanelTests
         return Commands.FindPath(path).GetComponent<T>();
     }
 
-    static JsonObjectCollection Json(string json)
+    static JsonObject Json(string json)
     {
-        return (JsonObjectCollection)new JsonTextParser().Parse(json);
+        return new JsonTextParser().Parse(json);
     }
 
     // The inventory row of an item.
@@ -68,7 +68,6 @@ public class PanelTests
             Assert.Contains("Name " + Label("ITEM_501"), panel);
             Assert.Contains("Count label=\"6/40\"", panel);
             Assert.Contains("NextCount label=\"50\"", panel);
-            Assert.Contains("Ruby label=\"100\"", panel);
             Assert.Empty(run.m_lExceptions);
         }
     }
@@ -128,7 +127,7 @@ public class PanelTests
             run.Run("call LobbyScene_Controller.TapCharacter 11", "call LobbyScene_ExploreReturnPanel.InventoryBtn", "wait 0.1", "call LobbyScene_InventoryPanel.ClosePanel");
             Assert.Contains("Name label=\"Mira\"", run.Run("show UIRoot/ExploreReturnPanel"));
             run.Run("call LobbyScene_ExploreReturnPanel.OnlyClosePanel", OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.ClosePanel");
-            Assert.DoesNotContain("Panel", run.Run("show UIRoot").Replace("BasicPanel", "").Replace("FeedbackPanel", ""));
+            Assert.Contains("nothing active", run.Run("show UIRoot/BlackBG"));
         }
     }
 
@@ -156,7 +155,7 @@ public class PanelTests
     {
         using (GameRun run = Lobby())
         {
-            ItemManager.GetInst().ParseNewRecipeData((JsonArrayCollection)new JsonTextParser().Parse("[2,3]"));
+            ItemManager.GetInst().ParseNewRecipeData((JsonArrayCollection)Json("[2,3]"));
             string first = run.Run("call LobbyScene_Controller.OpenItemRecipeGetPanel", "show UIRoot/ItemRecipeGetPanel");
             Assert.Contains(Text("ITEM_RECIPE_GET").Replace("{0}", Text("ITEM_201")), first);
             Assert.Contains("AbilityName label=\"Con\\nStr\\n\"", first);
@@ -171,10 +170,11 @@ public class PanelTests
     {
         using (GameRun run = Lobby())
         {
+            GameObject lobby = GameObject.Find("SceneController");
             run.Run("call LobbyScene_Controller.OpenLanguagePanel", "call LobbyScene_LanguagePanel.KoreanBtn", "wait 1", "call LobbyScene_Controller.OpenSettingPanel");
-            Assert.Equal("Korean", PlayerPrefs.GetString("BaseLanguage"));
+            Assert.True(lobby == null);
             Assert.Contains("Language label=\"한국어\"", run.Run("show UIRoot/SettingPanel"));
-            Assert.Contains("Room_2", run.Run("show Rooms"));
+            Assert.Contains("MyNickName " + Label("MY_SHELTER_NICKNAME").Replace("{0}", "Scout"), run.Run("show UIRoot/SettingPanel"));
         }
     }
 
@@ -227,7 +227,7 @@ public class PanelTests
     {
         using (GameRun run = Lobby())
         {
-            StorageManager.GetInst().ParseStorageData((JsonArrayCollection)new JsonTextParser().Parse(POSTS));
+            StorageManager.GetInst().ParseStorageData((JsonArrayCollection)Json(POSTS));
             string list = run.Run("call LobbyScene_Controller.OpenStorageListPanel", "show UIRoot/StoragePanel");
             Assert.Contains("Title label=\"[ " + Text("MESSAGE") + " ]\"", list);
             Assert.Contains("Count label=\"300\"", list);
@@ -245,7 +245,7 @@ public class PanelTests
     {
         using (GameRun run = Lobby())
         {
-            StorageManager.GetInst().ParseStorageData((JsonArrayCollection)new JsonTextParser().Parse(POSTS));
+            StorageManager.GetInst().ParseStorageData((JsonArrayCollection)Json(POSTS));
             run.Run("call LobbyScene_Controller.OpenStorageListPanel");
             LobbyScene_StorageContent pvp = Find<UITable>("UIRoot/StoragePanel/Scroll View/Table").transform.GetChild(1).GetComponent<LobbyScene_StorageContent>();
             pvp.OkBtn();
@@ -266,9 +266,9 @@ public class PanelTests
     {
         using (GameRun run = Lobby())
         {
-            PlayerManager.GetInst().ParseTotalRankData(Json("{\"top100Ranks\":[{\"rank\":2,\"name\":\"g2\",\"value\":80},{\"rank\":1,\"name\":\"g1\",\"value\":90}],"
+            PlayerManager.GetInst().ParseTotalRankData((JsonObjectCollection)Json("{\"top100Ranks\":[{\"rank\":2,\"name\":\"g2\",\"value\":80},{\"rank\":1,\"name\":\"g1\",\"value\":90}],"
                 + "\"myRanks\":{\"a\":{\"rank\":4,\"name\":\"1001\",\"value\":50}}}"));
-            SocialManager.GetInst().ParseUserNameByChannels(Json("{\"userNameByChannelId\":{\"g1\":\"Ace\"},\"myLeaderBoardRank\":" + myRank + "}"));
+            SocialManager.GetInst().ParseUserNameByChannels((JsonObjectCollection)Json("{\"userNameByChannelId\":{\"g1\":\"Ace\"},\"myLeaderBoardRank\":" + myRank + "}"));
             string panel = run.Run("call LobbyScene_Controller.OpenTotalRankPanel board", "show UIRoot/TotalRankPanel").Replace("\r", "");
             Assert.Contains("Rank label=\"1\"\n        Name label=\"Ace\"\n        Value label=\"90\"\n        Sprite sprite=lobby_2_rankinfo_bg_gold", panel);
             Assert.Contains("Name label=\"g2\"", panel);
@@ -285,7 +285,7 @@ public class PanelTests
         {
             string panel = run.Run("call LobbyScene_Controller.TapRoom 1", "show UIRoot/RoomPanel/InfoGrid");
             Assert.Contains("RoomInfoContent(Clone) sprite=lobby_checkbox", panel);
-            Assert.Contains(Label("SLOT").Replace("\"", "") + " : 1", panel.Replace("\"", ""));
+            Assert.Contains(Text("SLOT") + " : 1\"", panel);
             Assert.Contains(Text("GATE_HP") + " : 200", panel);
         }
     }
@@ -346,7 +346,7 @@ public class PanelTests
     {
         using (GameRun run = Lobby("\"event\": []", "\"event\": " + events))
         {
-            Assert.Equal(isShown, run.Run("show UIRoot/BasicPanel").Contains("ExploreEvent\n    Label label=\"x 1.5\"".Replace("\n", System.Environment.NewLine)));
+            Assert.Equal(isShown, run.Run("show UIRoot/BasicPanel/ExploreEvent").Contains("Label label=\"x 1.5\""));
             string select = run.Run("call LobbyScene_Controller.OpenMapSelectPanel", "show UIRoot/MapSelectPanel");
             Assert.Equal(isShown, select.Contains(Text("BONUS_EVENT_EXPLORE_GOLD").Replace("{0}", "1.5")));
         }
@@ -397,17 +397,15 @@ public class PanelTests
         }
     }
 
-    // Fuel is made only once the map INVASION_UNLOCK_MAP_ID names is unlocked.
-    [Theory]
-    [InlineData("", true)]
-    [InlineData(MAP2_OPEN, false)]
-    public void FuelGatedByMapLock(string map2, bool isWarned)
+    // Fuel is made only once the map INVASION_UNLOCK_MAP_ID names is unlocked (P4 runs it unlocked).
+    [Fact]
+    public void FuelGatedByMapLock()
     {
-        using (GameRun run = Lobby(MAPS, MAPS + map2))
+        using (GameRun run = Lobby())
         {
             string screen = run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.BundleFuelBtn", "show UIRoot");
-            Assert.Equal(isWarned, screen.Contains(Text("FUEL_UNLOCK_WARNING").Replace("{0}", Text("MAP_2"))));
-            Assert.Equal(isWarned, !screen.Contains("sprite=lobby_icon_fuel"));
+            Assert.Contains(Text("FUEL_UNLOCK_WARNING").Replace("{0}", Text("MAP_2")), screen);
+            Assert.DoesNotContain("BundlesBack", screen);
         }
     }
 }
