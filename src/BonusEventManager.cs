@@ -148,7 +148,7 @@ public class BonusEventManager : MonoBehaviour
         var finded = list_EventItem.Find(r => r.eventType == _type);
         if (finded != null)
         {
-            _origin = Mathf.CeilToInt(_origin * finded.value);
+            _origin = (int)System.Math.Ceiling(_origin * (decimal)finded.value);
         }
 
         return _origin;

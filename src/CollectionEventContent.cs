@@ -310,7 +310,7 @@ public class CollectionEventContent : MonoBehaviour
 			returnStr = LanguageManager.GetInst().GetText("FUEL") + " x " + _ref;
 			break;
 		default:
-			lb_itemDesc.text = "???";
+			returnStr = "???";
 			break;
 		}
 

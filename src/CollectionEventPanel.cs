@@ -45,6 +45,7 @@ public class CollectionEventPanel : MonoBehaviour
             // li_Content is indexed in parallel with GetEventList(). Refersh assumes the list
             // keeps the same count and order it had here.
             var content = Instantiate(go_EventContent, tb_Content.transform).GetComponent<CollectionEventContent>();
+            content.data = list_EventItem[i];   // the title check reads it, also for rows never refreshed
             li_Content.Add(content);
         }
     }

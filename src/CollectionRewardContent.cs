@@ -71,21 +71,15 @@ public class CollectionRewardContent : MonoBehaviour
         // A theme with no server record counts as having no collected characters.
         findServerData = CollectionRewardManager.Instance.list_ServerData.Find(r => r.id == data.id);
 
-        getRewardCount = 0;
-        bool isGetCharacter = false;
+        // getRewardCount counts characters in the server's characterReward list for this theme.
+        getRewardCount = data.list_Character.FindAll(r => IsGetCharacter(r.characterId)).Count;
 
         for(int i = 0; i < li_Content.Count; ++i)
         {
             if(i < data.list_Character.Count)
             {
-                isGetCharacter = IsGetCharacter(data.list_Character[i].characterId);
-                // getRewardCount counts characters in the server's characterReward list for this
-                // theme.
-                if (isGetCharacter)
-                    ++getRewardCount;
-
                 li_Content[i].gameObject.SetActive(true);
-                li_Content[i].Refresh(data.list_Character[i], isGetCharacter);
+                li_Content[i].Refresh(data.list_Character[i], IsGetCharacter(data.list_Character[i].characterId));
             }
             else
             {

@@ -68,6 +68,7 @@ public class LoginScene_Controller : MonoBehaviour
 
         BonusEventManager.Instance.Init();
 		CollectionEventManager.Instance.Init ();
+        CollectionRewardManager.Instance.Init();
         m_pStateLabel.text = string.Empty;
 
         m_isLoginSceneLoading = true;

@@ -436,6 +436,9 @@ public class PlayerManager
 		collect = (JsonArrayCollection)data["collectionReward"];
 		CollectionEventManager.Instance.ParseEventCount_Json(collect);
         SubUtill.ShowLog("Web Request Recv CollectionEvent Count: \n" + collect);
+
+		// The collection reward records, named after CollectionRewardManager.list_ServerData.
+		CollectionRewardManager.Instance.ParseEvent((JsonArrayCollection)data["serverData"]);
 		
 
 		m_pvpSearchCnt = int.Parse(user["pvpSearchCnt"].GetValue().ToString());

@@ -388,12 +388,20 @@ public class WebServer : MonoBehaviour
                 lobby.PostCntUpdateComplete(data);
                 break;
             case "lobby/rewardCollection":
+                // The new claim count, named as the login's collectionReward rows name it.
+                CollectionEventManager.Instance.ParseCollectionReward(ToInt(request["eventSrl"]), ToInt(data["eventCounter"].GetValue()));
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
                 lobby.GetCollectionRewardSuccess();
                 break;
+            // These answers carry the theme's record (srl, id, rewardComplete, characterReward) at their top.
             case "lobby/rewardCharacter":
+                CollectionRewardManager.Instance.ParseEventOne(data);
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
                 lobby.GetCharacterRewardSuccess();
                 break;
             case "lobby/rewardSetCharacter":
+                CollectionRewardManager.Instance.ParseEventOne(data);
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
                 lobby.GetSetCharacterRewardSuccess();
                 break;
         }
