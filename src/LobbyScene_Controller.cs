@@ -635,6 +635,7 @@ public class LobbyScene_Controller : MonoBehaviour
             seq.AppendCallback(delegate ()
             {
                 Destroy(icon);
+                SetGoodsUI();
             });
             seq.Play();
         }
@@ -1074,6 +1075,7 @@ public class LobbyScene_Controller : MonoBehaviour
     public void OpenRewardResultPanel(LobbyScene_RewardResultPanel.PanelState state, LobbyScene_RewardResultPanel.BoxType boxType)
     {
         m_pBlackBG.SetActive(true);
+        SetGoodsUI();
         m_pRewardResultPanel.GetComponent<LobbyScene_RewardResultPanel>().OpenPanel(state, boxType);
     }
     #endregion

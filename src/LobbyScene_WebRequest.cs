@@ -1519,7 +1519,7 @@ public class LobbyScene_WebRequest : MonoBehaviour
     }
     public void DesireClearFail(int failType)
     {
-        string message = LanguageManager.GetInst().GetText("CHANGE_NAME_ERROR_" + failType);
+        string message = LanguageManager.GetInst().GetText("DESIRE_CLEAR_ERROR_" + failType);
         m_pLobbyScene.OpenOkPanel(message, UI_Ok.State.Normal);
     }
     #endregion

@@ -192,6 +192,7 @@ public class WebServer : MonoBehaviour
                 }
                 else
                 {
+                    ParseRewards(data);
                     lobby.MarketBuyComplete(request);
                 }
                 break;
@@ -273,36 +274,50 @@ public class WebServer : MonoBehaviour
                 lobby.RewardAdExploreEndComplete(ToInt(request["adType"]));
                 break;
             case "mission/change":
+                MissionManager.GetInst().ParseMissionData((JsonArrayCollection)data["missions"]);
                 lobby.MissionChangeComplete();
                 break;
             case "mission/updates":
+                MissionManager.GetInst().ParseMissionData((JsonArrayCollection)data["missions"]);
+                PlayerManager.GetInst().m_iMissionClearCnt = ToInt(data["missionClearCnt"].GetValue());
                 lobby.MissionCompleteComplete(request);
                 break;
             case "lobby/upgradeInventory":
+                InventoryManager.GetInst().m_iNowInventoryLevel = ToInt(data["inventoryLevel"].GetValue());
                 lobby.InventoryLevelUpComlete();
                 break;
             case "lobby/rewardRandomEvent":
+                // randomEventGold: named from the member
+                PlayerManager.GetInst().m_iRandomEventGold = ToInt(data["randomEventGold"].GetValue());
                 lobby.RandomEventComplete();
                 break;
             case "shelterFloor/repairGateHp":
+                // gateHp: named from the member
+                PlayerManager.GetInst().m_iGateHP = ToInt(data["gateHp"].GetValue());
+                SceneTransManager.GetInst().SetGateHp(PlayerManager.GetInst().m_iGateHP);
                 lobby.RepairGateHpComplete();
                 break;
             case "character/cureRp":
+                ParseCharacters(data);
                 lobby.RpCureComplete(request);
                 break;
             case "user/dropout":
                 lobby.DropOutComplete();
                 break;
             case "character/updateName":
+                lobby.m_pLobbyScene.m_pSelectCharacter.m_pData.m_strName = request["name"].ToString();
                 lobby.ChangeCharacterNameComplete();
                 break;
             case "character/desireReset":
+                PlayerManager.GetInst().m_iLastCreateTime = ToInt(data["lastProductTs"].GetValue());
                 lobby.DesireClearComplete();
                 break;
             case "event/promoUwOpenWithChemi":
                 lobby.PromoWithChemiComplete();
                 break;
             case "user/getNameByChannel":
+                // tempNickName: named from the member
+                PlayerManager.GetInst().m_strTempNickName = data["tempNickName"].GetValue().ToString();
                 lobby.GetUserComplete();
                 break;
             case "user/updateChannel":
@@ -310,18 +325,24 @@ public class WebServer : MonoBehaviour
                 lobby.UpdateChannelComplete();
                 break;
             case "shelterFloor/procExpUp":
+                ParseCharacters(data);
                 lobby.UpdateExpComplete(request);
                 break;
             case "lobby/refreshRandomAdTs":
+                PlayerManager.GetInst().m_iLastLobbyRandomAdBoxTs = ToInt(data["lastLobbyRandomAdTs"].GetValue());
                 lobby.LobbyRandomAdReNewComplete();
                 break;
             case "character/cureAllRp":
+                ParseCharacters(data);
                 lobby.AllCitizenRpCureComplete(request);
                 break;
             case "occupation/captureStart":
                 lobby.InvasionStartComplete();
                 break;
             case "character/lvUpByGold":
+                ParseCharacters(data);
+                // levelUpFailCount: named from the member
+                PlayerManager.GetInst().m_iLevelUpFailCount = ToInt(data["levelUpFailCount"].GetValue());
                 lobby.GoldLevelUpComplete(request);
                 break;
             case "pvp/getWeeklyRank":
@@ -340,51 +361,69 @@ public class WebServer : MonoBehaviour
                 lobby.AdRewardPrepareBuffComplete();
                 break;
             case "lobby/rewardBanish":
+                ParseRewards(data);
                 lobby.BanishPointGachaComplete();
                 break;
             case "user/getNameByChannels":
+                SocialManager.GetInst().ParseUserNameByChannels(data);
+                PlayerManager.GetInst().ParseTotalRankData(data);
                 lobby.GetUserNameByChannelIdComplete(request);
                 break;
             case "autoExplore/start":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreStartComplete(request);
                 break;
             case "autoExplore/check":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreUpdateComplete(data, request);
                 break;
             case "autoExplore/return":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreReturnStartComplete();
                 break;
             case "autoExplore/reExplore":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreReExploreComplete();
                 break;
             case "autoExplore/end":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreReturnEndComplete(request);
                 break;
             case "autoExplore/fastReturn":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreFastReturnEndComplete(request);
                 break;
             case "autoExplore/resurrection":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreRevivalComplete();
                 break;
             case "autoExplore/giveup":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreGiveUpComplete(request);
                 break;
             case "lobby/rewardChallenge":
+                ParseRewards(data);
+                MapManager.GetInst().ParseChallengeReward((JsonArrayCollection)data["challenge"]);
                 lobby.ChallengeRewardGetComplete();
                 break;
             case "lobby/rePayment":
                 lobby.RemainInAppProductGetComplete(request);
                 break;
             case "lobby/rewardTutorial":
+                ParseRewards(data);
+                PlayerManager.GetInst().m_iGuideStep = ToInt(data["tutorialDepth"].GetValue());
+                PlayerManager.GetInst().m_isGuideClear = ToInt(data["tutorialReward"].GetValue()) != 0;
                 lobby.GetGuideMissionRewardComplete(request);
                 break;
             case "lobby/rewardCoupon":
                 lobby.CouponInputComplete();
                 break;
             case "lobby/rewardCoinPick":
+                BuffManager.GetInst().ParsePrepareBuff((JsonObjectCollection)data["prepareBuffCntPerId"]);
                 lobby.RewardCoinPickComplete(data);
                 break;
             case "lobby/postCounter":
+                StorageManager.GetInst().m_iNowStorageCount = ToInt(data["postCnt"].GetValue());
                 lobby.PostCntUpdateComplete(data);
                 break;
             case "lobby/rewardCollection":
@@ -396,6 +435,27 @@ public class WebServer : MonoBehaviour
             case "lobby/rewardSetCharacter":
                 lobby.GetSetCharacterRewardSuccess();
                 break;
+        }
+    }
+
+    // The answer's "characters": the player's whole list, as the login answer gives it.
+    private static void ParseCharacters(JsonObjectCollection data)
+    {
+        PlayerManager player = PlayerManager.GetInst();
+        CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
+    }
+
+    // A reward's answer: its "rewards" for the result panel, and the characters and items it brought when it names them.
+    private static void ParseRewards(JsonObjectCollection data)
+    {
+        RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
+        if (data["characters"] != null)
+        {
+            ParseCharacters(data);
+        }
+        if (data["items"] != null)
+        {
+            InventoryManager.GetInst().ParseItemData((JsonArrayCollection)data["items"]);
         }
     }
 
