@@ -287,12 +287,12 @@ public class WebServer : MonoBehaviour
                 lobby.InventoryLevelUpComlete();
                 break;
             case "lobby/rewardRandomEvent":
-                // randomEventGold: named from the member
+                // named from the member
                 PlayerManager.GetInst().m_iRandomEventGold = ToInt(data["randomEventGold"].GetValue());
                 lobby.RandomEventComplete();
                 break;
             case "shelterFloor/repairGateHp":
-                // gateHp: named from the member
+                // named from the member
                 PlayerManager.GetInst().m_iGateHP = ToInt(data["gateHp"].GetValue());
                 SceneTransManager.GetInst().SetGateHp(PlayerManager.GetInst().m_iGateHP);
                 lobby.RepairGateHpComplete();
@@ -316,7 +316,7 @@ public class WebServer : MonoBehaviour
                 lobby.PromoWithChemiComplete();
                 break;
             case "user/getNameByChannel":
-                // tempNickName: named from the member
+                // named from the member
                 PlayerManager.GetInst().m_strTempNickName = data["tempNickName"].GetValue().ToString();
                 lobby.GetUserComplete();
                 break;
@@ -341,7 +341,7 @@ public class WebServer : MonoBehaviour
                 break;
             case "character/lvUpByGold":
                 ParseCharacters(data);
-                // levelUpFailCount: named from the member
+                // named from the member
                 PlayerManager.GetInst().m_iLevelUpFailCount = ToInt(data["levelUpFailCount"].GetValue());
                 lobby.GoldLevelUpComplete(request);
                 break;
@@ -403,7 +403,6 @@ public class WebServer : MonoBehaviour
                 break;
             case "lobby/rewardChallenge":
                 ParseRewards(data);
-                MapManager.GetInst().ParseChallengeReward((JsonArrayCollection)data["challenge"]);
                 lobby.ChallengeRewardGetComplete();
                 break;
             case "lobby/rePayment":
@@ -453,7 +452,7 @@ public class WebServer : MonoBehaviour
         CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
     }
 
-    // A reward's answer: its "rewards" for the result panel, and the characters and items it brought when it names them.
+    // A reward's "rewards" for the result panel, and the characters and items it brought when it names them.
     private static void ParseRewards(JsonObjectCollection data)
     {
         RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
