@@ -645,6 +645,7 @@ public class LobbyScene_Controller : MonoBehaviour
             seq.AppendCallback(delegate ()
             {
                 Destroy(icon);
+                SetGoodsUI();
             });
             seq.Play();
         }
@@ -1084,6 +1085,7 @@ public class LobbyScene_Controller : MonoBehaviour
     public void OpenRewardResultPanel(LobbyScene_RewardResultPanel.PanelState state, LobbyScene_RewardResultPanel.BoxType boxType)
     {
         m_pBlackBG.SetActive(true);
+        SetGoodsUI();
         m_pRewardResultPanel.GetComponent<LobbyScene_RewardResultPanel>().OpenPanel(state, boxType);
     }
     #endregion
