@@ -454,27 +454,6 @@ public class WebServer : MonoBehaviour
         }
     }
 
-    // The answer's "characters": the player's whole list, as the login answer gives it.
-    private static void ParseCharacters(JsonObjectCollection data)
-    {
-        PlayerManager player = PlayerManager.GetInst();
-        CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
-    }
-
-    // A reward's "rewards" for the result panel, and the characters and items it brought when it names them.
-    private static void ParseRewards(JsonObjectCollection data)
-    {
-        RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
-        if (data["characters"] != null)
-        {
-            ParseCharacters(data);
-        }
-        if (data["items"] != null)
-        {
-            InventoryManager.GetInst().ParseItemData((JsonArrayCollection)data["items"]);
-        }
-    }
-
     // character/remove: the type the request carries (UI_BanishOkCancel's codes) names the list the
     // characters leave and so the handler.
     private void CompleteRemoveCharacter(LobbyScene_WebRequest lobby, Dictionary<string, object> request)

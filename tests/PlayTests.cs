@@ -229,6 +229,7 @@ public class PlayTests
     {
         using (GameRun run = new GameRun().WithExampleAnswers().EnterLobby())
         {
+            run.Answer("lobby/rewardRandomEvent", "{\"result\":0,\"randomEventGold\":300}");
             run.Run("call LobbyScene_Controller.TapCharacter 12", "wait 0.5");
             Transform text = Commands.FindPath("Rooms/Room_2/Character_12/TextMesh");
             Assert.StartsWith("+", text.GetComponent<TextMesh>().text);
