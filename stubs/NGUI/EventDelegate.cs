@@ -16,11 +16,6 @@ public class EventDelegate
         list.Add(new EventDelegate(callback));
     }
 
-    public static bool IsValid(List<EventDelegate> list)
-    {
-        return list != null && list.Count > 0;
-    }
-
     public static void Execute(List<EventDelegate> list)
     {
         foreach (EventDelegate eventDelegate in list.ToArray())

@@ -313,11 +313,6 @@ namespace UnityEngine
             return (int)Math.Ceiling(f);
         }
 
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
         public static int RoundToInt(float f)
         {
             return (int)Math.Round(f, MidpointRounding.ToEven);
@@ -377,11 +372,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random s_pRandom = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            s_pRandom = new System.Random(seed);
-        }
 
         public static float value
         {

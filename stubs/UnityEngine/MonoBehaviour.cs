@@ -72,11 +72,6 @@ namespace UnityEngine
         {
             return EngineLoop.IsInvoking(this, methodName);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction

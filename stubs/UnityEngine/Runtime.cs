@@ -138,11 +138,6 @@ namespace UnityEngine
             Writer.WriteLine(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Writer.WriteLine("Warning: " + message);
@@ -248,13 +243,6 @@ namespace UnityEngine
             return s_dValues.TryGetValue(key, out value) && int.TryParse(value, out result) ? result : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string value;
-            float result;
-            return s_dValues.TryGetValue(key, out value) && float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result) ? result : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string value;
@@ -266,11 +254,6 @@ namespace UnityEngine
             Set(key, value.ToString());
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, value ?? string.Empty);
@@ -279,12 +262,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return s_dValues.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            s_dValues.Remove(key);
-            Save();
         }
 
         public static void DeleteAll()
@@ -429,24 +406,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         // Takes effect at the end of the frame: the scene's objects are dropped and the host builds the new one.
         public static void LoadScene(string sceneName)
         {
             EngineLoop.LoadScene(sceneName);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            Scene scene = new Scene();
-            scene.name = EngineLoop.ActiveSceneName;
-            return scene;
         }
     }
 }

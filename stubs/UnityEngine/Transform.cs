@@ -54,29 +54,6 @@ namespace UnityEngine
             return m_lChildren[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return m_pParent == null ? 0 : m_pParent.m_lChildren.IndexOf(this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (m_pParent != null)
-            {
-                m_pParent.m_lChildren.Remove(this);
-                m_pParent.m_lChildren.Add(this);
-            }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (m_pParent != null)
-            {
-                m_pParent.m_lChildren.Remove(this);
-                m_pParent.m_lChildren.Insert(0, this);
-            }
-        }
-
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);
@@ -144,18 +121,6 @@ namespace UnityEngine
         public Transform FindChild(string path)
         {
             return Find(path);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.m_pParent)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public IEnumerator GetEnumerator()
