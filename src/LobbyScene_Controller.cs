@@ -89,6 +89,16 @@ public class LobbyScene_Controller : MonoBehaviour
     Transform m_pGuideFocusParent = null;
     Tween m_pGuideFocusTween = null;
 
+    // The back key, as the login scene takes it: the SDK's meta value decides between quitting and the EXIT dialog.
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape) && !WebServer.Instance.GetIsRequesting()
+            && !m_pFeedBackPanel.m_pOkCancelPanel.activeSelf && !m_pFeedBackPanel.m_pOkPanel.activeSelf)
+        {
+            PhoneManager.Instance.GetMetaBooleanValue();
+        }
+    }
+
     void Start()
     {
         SceneTransManager pTrans = SceneTransManager.GetInst();
@@ -639,6 +649,7 @@ public class LobbyScene_Controller : MonoBehaviour
             seq.AppendCallback(delegate ()
             {
                 Destroy(icon);
+                SetGoodsUI();
             });
             seq.Play();
         }
@@ -1080,6 +1091,7 @@ public class LobbyScene_Controller : MonoBehaviour
     public void OpenRewardResultPanel(LobbyScene_RewardResultPanel.PanelState state, LobbyScene_RewardResultPanel.BoxType boxType)
     {
         m_pBlackBG.SetActive(true);
+        SetGoodsUI();
         m_pRewardResultPanel.GetComponent<LobbyScene_RewardResultPanel>().OpenPanel(state, boxType);
     }
     #endregion
@@ -1145,6 +1157,12 @@ public class LobbyScene_Controller : MonoBehaviour
     public void UnLockRoomFindItemBtn()
     {
         itemExplainPanel.OpenRoomItemExplain(m_pSelectRoom.m_pFloorData);
+    }
+
+    // Where the items a recipe needs are found (a recipe's find button).
+    public void RecipeFindItemBtn(int recipeId)
+    {
+        itemExplainPanel.OpenCreftItemExplain(ItemManager.GetInst().GetItemRecipeData(recipeId));
     }
 
     public void CloseUnLockRoomPanel()

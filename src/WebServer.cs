@@ -166,6 +166,14 @@ public class WebServer : MonoBehaviour
 
             // Play scene
             case "explore/exit":
+                // The run's outcome, as in the login answer: the explorer back and the citizens it rescued,
+                // what it carries, the maps; none when the player has dropped out.
+                if (data["characters"] != null)
+                {
+                    ParseCharacters(data);
+                    ParseItems(data);
+                    MapManager.GetInst().ParseMapData((JsonArrayCollection)data["maps"]);
+                }
                 PlayerManager.GetInst().m_isAllClear = data["isAllClear"] != null && ToBool(data["isAllClear"].GetValue());
                 play.ExploreExitComplete(data["isDropout"] != null && ToBool(data["isDropout"].GetValue()));
                 break;
@@ -188,10 +196,12 @@ public class WebServer : MonoBehaviour
             case "lobby/buyMarketSale":
                 if (play != null)
                 {
+                    ParseRewards(data);
                     play.MarketBuyComplete(ToInt(request["id"]), request.ContainsKey("inAppPaidObj"));
                 }
                 else
                 {
+                    ParseRewards(data);
                     lobby.MarketBuyComplete(request);
                 }
                 break;
@@ -292,9 +302,7 @@ public class WebServer : MonoBehaviour
                 break;
             case "post/reward":
                 StorageManager.GetInst().RemoveStorageData(ToInt(request["srl"]));
-                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
-                ParseCharacters(data);
-                ParseItems(data);
+                ParseRewards(data);
                 lobby.StorageRewardComplete();
                 break;
             case "post/removes":
@@ -302,42 +310,54 @@ public class WebServer : MonoBehaviour
                 lobby.StorageDeleteComplete();
                 break;
             case "lobby/rewardAd":
-                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
-                ParseCharacters(data);
-                ParseItems(data);
+                ParseRewards(data);
                 lobby.RewardAdExploreEndComplete(ToInt(request["adType"]));
                 break;
             case "mission/change":
+                MissionManager.GetInst().ParseMissionData((JsonArrayCollection)data["missions"]);
                 lobby.MissionChangeComplete();
                 break;
             case "mission/updates":
+                MissionManager.GetInst().ParseMissionData((JsonArrayCollection)data["missions"]);
+                PlayerManager.GetInst().m_iMissionClearCnt = ToInt(data["missionClearCnt"].GetValue());
                 lobby.MissionCompleteComplete(request);
                 break;
             case "lobby/upgradeInventory":
+                InventoryManager.GetInst().m_iNowInventoryLevel = ToInt(data["inventoryLevel"].GetValue());
                 lobby.InventoryLevelUpComlete();
                 break;
             case "lobby/rewardRandomEvent":
+                // named from the member
+                PlayerManager.GetInst().m_iRandomEventGold = ToInt(data["randomEventGold"].GetValue());
                 lobby.RandomEventComplete();
                 break;
             case "shelterFloor/repairGateHp":
+                // named from the member
+                PlayerManager.GetInst().m_iGateHP = ToInt(data["gateHp"].GetValue());
+                SceneTransManager.GetInst().SetGateHp(PlayerManager.GetInst().m_iGateHP);
                 lobby.RepairGateHpComplete();
                 break;
             case "character/cureRp":
+                ParseCharacters(data);
                 lobby.RpCureComplete(request);
                 break;
             case "user/dropout":
                 lobby.DropOutComplete();
                 break;
             case "character/updateName":
+                lobby.m_pLobbyScene.m_pSelectCharacter.m_pData.m_strName = request["name"].ToString();
                 lobby.ChangeCharacterNameComplete();
                 break;
             case "character/desireReset":
+                PlayerManager.GetInst().m_iLastCreateTime = ToInt(data["lastProductTs"].GetValue());
                 lobby.DesireClearComplete();
                 break;
             case "event/promoUwOpenWithChemi":
                 lobby.PromoWithChemiComplete();
                 break;
             case "user/getNameByChannel":
+                // named from the member
+                PlayerManager.GetInst().m_strTempNickName = data["tempNickName"].GetValue().ToString();
                 lobby.GetUserComplete();
                 break;
             case "user/updateChannel":
@@ -345,18 +365,24 @@ public class WebServer : MonoBehaviour
                 lobby.UpdateChannelComplete();
                 break;
             case "shelterFloor/procExpUp":
+                ParseCharacters(data);
                 lobby.UpdateExpComplete(request);
                 break;
             case "lobby/refreshRandomAdTs":
+                PlayerManager.GetInst().m_iLastLobbyRandomAdBoxTs = ToInt(data["lastLobbyRandomAdTs"].GetValue());
                 lobby.LobbyRandomAdReNewComplete();
                 break;
             case "character/cureAllRp":
+                ParseCharacters(data);
                 lobby.AllCitizenRpCureComplete(request);
                 break;
             case "occupation/captureStart":
                 lobby.InvasionStartComplete();
                 break;
             case "character/lvUpByGold":
+                ParseCharacters(data);
+                // named from the member
+                PlayerManager.GetInst().m_iLevelUpFailCount = ToInt(data["levelUpFailCount"].GetValue());
                 lobby.GoldLevelUpComplete(request);
                 break;
             case "pvp/match":
@@ -383,27 +409,36 @@ public class WebServer : MonoBehaviour
                 lobby.AdRewardPrepareBuffComplete();
                 break;
             case "lobby/rewardBanish":
+                ParseRewards(data);
                 lobby.BanishPointGachaComplete();
                 break;
             case "user/getNameByChannels":
+                SocialManager.GetInst().ParseUserNameByChannels(data);
+                PlayerManager.GetInst().ParseTotalRankData(data);
                 lobby.GetUserNameByChannelIdComplete(request);
                 break;
             case "autoExplore/start":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreStartComplete(request);
                 break;
             case "autoExplore/check":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreUpdateComplete(data, request);
                 break;
             case "autoExplore/return":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreReturnStartComplete();
                 break;
             case "autoExplore/reExplore":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreReExploreComplete();
                 break;
             case "autoExplore/end":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreReturnEndComplete(request);
                 break;
             case "autoExplore/fastReturn":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreFastReturnEndComplete(request);
                 break;
             case "autoExplore/resurrection":
@@ -411,33 +446,48 @@ public class WebServer : MonoBehaviour
                 lobby.AutoExploreRevivalComplete();
                 break;
             case "autoExplore/giveup":
+                MapManager.GetInst().ParseAutoExploresData((JsonArrayCollection)data["autoExplores"]);
                 lobby.AutoExploreGiveUpComplete(request);
                 break;
             case "lobby/rewardChallenge":
+                ParseRewards(data);
                 lobby.ChallengeRewardGetComplete();
                 break;
             case "lobby/rePayment":
                 lobby.RemainInAppProductGetComplete(request);
                 break;
             case "lobby/rewardTutorial":
+                ParseRewards(data);
+                PlayerManager.GetInst().m_iGuideStep = ToInt(data["tutorialDepth"].GetValue());
+                PlayerManager.GetInst().m_isGuideClear = ToInt(data["tutorialReward"].GetValue()) != 0;
                 lobby.GetGuideMissionRewardComplete(request);
                 break;
             case "lobby/rewardCoupon":
                 lobby.CouponInputComplete();
                 break;
             case "lobby/rewardCoinPick":
+                BuffManager.GetInst().ParsePrepareBuff((JsonObjectCollection)data["prepareBuffCntPerId"]);
                 lobby.RewardCoinPickComplete(data);
                 break;
             case "lobby/postCounter":
+                StorageManager.GetInst().m_iNowStorageCount = ToInt(data["postCnt"].GetValue());
                 lobby.PostCntUpdateComplete(data);
                 break;
             case "lobby/rewardCollection":
+                // The new claim count, named as the login's collectionReward rows name it.
+                CollectionEventManager.Instance.ParseCollectionReward(ToInt(request["eventSrl"]), ToInt(data["eventCounter"].GetValue()));
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
                 lobby.GetCollectionRewardSuccess();
                 break;
+            // These answers carry the theme's record (srl, id, rewardComplete, characterReward) at their top.
             case "lobby/rewardCharacter":
+                CollectionRewardManager.Instance.ParseEventOne(data);
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
                 lobby.GetCharacterRewardSuccess();
                 break;
             case "lobby/rewardSetCharacter":
+                CollectionRewardManager.Instance.ParseEventOne(data);
+                RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
                 lobby.GetSetCharacterRewardSuccess();
                 break;
         }
@@ -726,24 +776,16 @@ public class WebServer : MonoBehaviour
         }
     }
 
-    // "characters" as in the login answer, when there: every character, inside, outside and back from exploring.
+    // "characters" as in the login answer: every character, inside, waiting outside and back from exploring.
     private static void ParseCharacters(JsonObjectCollection data)
     {
-        if (data["characters"] == null)
-        {
-            return;
-        }
         PlayerManager player = PlayerManager.GetInst();
         CharacterManager.GetInst().ParseCharacterData((JsonArrayCollection)data["characters"], player.m_lCharacterList, player.m_lExploreWaitList, player.m_lWaitCharacterList, RoomManager.GetInst().m_lRoomFloorData);
     }
 
-    // "items" as in the login answer, when there: the inventory, and by characterSrl what each character carries.
+    // "items" as in the login answer: the inventory, and by characterSrl what each character carries.
     private static void ParseItems(JsonObjectCollection data)
     {
-        if (data["items"] == null)
-        {
-            return;
-        }
         JsonArrayCollection items = (JsonArrayCollection)data["items"];
         InventoryManager.GetInst().ParseItemData(items);
         List<CharacterManager.CharacterOwn> characters = PlayerManager.GetInst().m_lCharacterList;
@@ -759,6 +801,21 @@ public class WebServer : MonoBehaviour
             {
                 character.AddHaveItem(item.GetInt("itemId", 0), item.GetInt("cnt", 0));
             }
+        }
+    }
+
+    // A reward answer: the rewards the result panel shows, and the characters and items they brought when it
+    // carries them.
+    private static void ParseRewards(JsonObjectCollection data)
+    {
+        RewardManager.GetInst().ParseGetRewardData((JsonArrayCollection)data["rewards"]);
+        if (data["characters"] != null)
+        {
+            ParseCharacters(data);
+        }
+        if (data["items"] != null)
+        {
+            ParseItems(data);
         }
     }
 

@@ -418,7 +418,7 @@ public class LobbyTests
         using (GameRun run = Lobby("", "lobby/rewardAd", "'ruby':35,'rewards':[{'type':2,'refId':0,'ref':'5'}]", "lobby/rewardAdPick", "'prepareBuffCntPerId':{'1':3}",
             "autoExplore/resurrection", "'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':1765003600}]"))
         {
-            Assert.Contains("Img sprite=lobby_icon_ruby\n        Count label='5'", Do(run, ".LobbyRandomAdBoxBtn", "BoxRewardInfoPanel.AdBtn", "wait 0.5", "show UIRoot/RewardResultPanel"));
+            Assert.Contains("Img sprite=lobby_icon_ruby\n        Count label='5'", Do(run, ".MakeLobbyRandomAdBox", ".LobbyRandomAdBoxBtn", "BoxRewardInfoPanel.AdBtn", "wait 0.5", "show UIRoot/RewardResultPanel"));
             Assert.Contains("POST lobby/rewardAd {'adType':1", Sent(run));
             Assert.Contains("Ruby label='35'", Do(run, "RewardResultPanel.ClosePanel", "show UIRoot/BasicPanel"));
             Select(run, 13);
