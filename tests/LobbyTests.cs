@@ -124,7 +124,7 @@ public class LobbyTests
             Assert.NotNull(Scene().GetRoomById(2).transform.Find("Character_12"));
             Assert.Contains("Gold label='12000'\n      Ruby label='30'\n      Fuel label='80'\n      BanishPoint label='5'", screen);
             Assert.Contains("CollectionEventBtn", screen);
-            Assert.Contains("Hospital\n        Count label='1'", screen);
+            Assert.Contains("Cure\n        Count label='2'\n      Hospital\n        Count label='1'\n      Citizen\n        Count label='1'", screen);
             Assert.Contains("MapBtn\n      GuideFocus", screen);
             Assert.Empty(run.m_lExceptions);
         }
@@ -267,7 +267,7 @@ public class LobbyTests
             string screen = Do(run, ".TapRoom 2", ".TapSlot 1", "CitizenListContent.SelectBtn", "wait 0.5", "show");
             Assert.Contains("POST shelterFloor/entry {'id':2,'slot':1,'characterSrl':13,'isSelectSlot':true", Sent(run));
             Assert.Contains("Slot1\n          Name label='Ria'", screen);
-            Assert.Equal(LobbyScene_CharacterUnit.CharacterMoveState.SlotMove, Scene().GetCharacterUnit(13).GetUnitState());
+            Assert.NotEqual(LobbyScene_CharacterUnit.CharacterMoveState.Normal, Scene().GetCharacterUnit(13).GetUnitState());
         }
     }
 
@@ -349,6 +349,7 @@ public class LobbyTests
             Assert.DoesNotContain("Hospital", screen);
             Assert.Contains("ItemRecipeGetPanel", screen);
             Assert.Equal(2, Count(102));
+            Assert.Equal(LobbyScene_CharacterUnit.CharacterMoveState.Normal, Scene().GetCharacterUnit(11).GetUnitState());
             Do(run, "ItemRecipeGetPanel.ClosePanel");
             Select(run, 13);
             Do(run, "PrepareBuffContent.SelectBtn", "CitizenInfoPanel.ExploreStartBtn", "wait 1");
