@@ -55,24 +55,6 @@ public class InventoryManager
     }
 
     /// <summary>
-    /// Takes from the stack of this item (sold, turned into fuel, equipped, used); the stack is
-    /// removed when nothing is left.
-    /// </summary>
-    public void MinusItems(int itemId, int count)
-    {
-        for (int i = 0; i < m_lItemInventory.Count; i++)
-        {
-            if (m_lItemInventory[i].m_iId == itemId)
-            {
-                m_lItemInventory[i].m_iCount -= count;
-                if (m_lItemInventory[i].m_iCount <= 0)
-                    m_lItemInventory.RemoveAt(i);
-                return;
-            }
-        }
-    }
-
-    /// <summary>
     /// Replaces the inventory with an answer's item list ({"itemId","cnt"} as in the login
     /// answer's "items"); entries held by a character (a nonzero "characterSrl") are left out.
     /// </summary>

@@ -360,18 +360,6 @@ public class LobbyScene_Controller : MonoBehaviour
         m_isRoomScrollLock = isLock;
     }
 
-    // The player's drag over the shelter moves the camera between the top and the lowest floor.
-    public void ScrollCamera(float deltaY)
-    {
-        if (m_isRoomScrollLock || Camera.main == null)
-        {
-            return;
-        }
-        Vector3 pos = Camera.main.transform.position;
-        float lowest = -(m_pRooms.transform.childCount - 1) * ROOM_HEIGHT;
-        pos.y = Mathf.Clamp(pos.y + deltaY, lowest, 0f);
-        Camera.main.transform.position = pos;
-    }
     #endregion
 
     #region Citizens

@@ -155,11 +155,6 @@ public class RoomManager
         return null;
     }
 
-    public RoomFloorData GetRoomFloorData(int floorId)
-    {
-        return GetFloor(m_lRoomFloorData, floorId);
-    }
-
     public RoomsData GetRoomData(int roomId)
     {
         for (int i = 0; i < m_lRoomsDataList.Count; i++)

@@ -95,7 +95,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         // The first active camera of the scene.
         public static Camera main

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        private const int WAIT_NONE = 0;
         private const int WAIT_FRAME = 1;
         private const int WAIT_SECONDS = 2;
         private const int WAIT_END_OF_FRAME = 3;
@@ -53,11 +52,6 @@ namespace UnityEngine
         }
 
         public static string ActiveSceneName { get; private set; }
-
-        internal static int Frame
-        {
-            get { return s_iFrame; }
-        }
 
         public static void Post(Action action)
         {

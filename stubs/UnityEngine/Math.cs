@@ -260,11 +260,6 @@ namespace UnityEngine
             get { return new Color(1f, 0f, 0f); }
         }
 
-        public static Color gray
-        {
-            get { return new Color(0.5f, 0.5f, 0.5f); }
-        }
-
         public static bool operator ==(Color x, Color y)
         {
             return Math.Abs(x.r - y.r) < 1e-4f && Math.Abs(x.g - y.g) < 1e-4f && Math.Abs(x.b - y.b) < 1e-4f && Math.Abs(x.a - y.a) < 1e-4f;

@@ -19,12 +19,6 @@ namespace UnityEngine
             set { localPosition = m_pParent == null ? value : value - m_pParent.position; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
-
         public Transform parent
         {
             get { return m_pParent; }
