@@ -1,2 +1,0 @@
-using System;
-namespace AdBrixUnityAOS { class _Unused { } }

@@ -1,0 +1,7 @@
+// Stands in for IGAWorks' AdBrixUnityAOS namespace, which AdbrixManager imports and uses nothing of.
+namespace AdBrixUnityAOS
+{
+    internal static class AdBrixNamespace
+    {
+    }
+}
