@@ -153,10 +153,11 @@ public class CharacterManager
     }
 
     /// <summary>
-    /// The answer's "characters" (field names from the members, as the first commit names none):
+    /// The answer's "characters" (field names as the explore/exit request names a character's, the others
+    /// from the members):
     /// {"id", "hp", "rp", "exp", "name", "grade", "isInside"} and optionally "isExploreWait",
     /// "floorId", "slot", "procEndTs", "rareType", "sexType", "skinColorId", "hairId", "faceId", "jobId",
-    /// "startPollutionLevel" and "equipItem" (the ids of the equipped items).
+    /// "pollutionLevel" and "equipItem" (the ids of the equipped items).
     /// Characters inside the shelter go to characterList (and to exploreWaitList when back from an
     /// exploration), the others wait outside in waitList; working ones join their floor's slot
     /// list. A character already in one of the lists is updated in place, so the lobby units keep
@@ -204,7 +205,7 @@ public class CharacterManager
             character.m_pData.m_iHairId = data.GetInt("hairId", 0);
             character.m_pData.m_iFaceId = data.GetInt("faceId", 0);
             character.m_pData.m_iJobId = data.GetInt("jobId", 0);
-            character.m_pData.m_iStartPollutionLevel = data.GetInt("startPollutionLevel", 0);
+            character.m_pData.m_iStartPollutionLevel = data.GetInt("pollutionLevel", 0);
 
             character.m_lEquipItem.Clear();
             if (data["equipItem"] != null && data["equipItem"].GetValue() != null)

@@ -98,9 +98,7 @@ public class LobbyScene_CitizenInfoPanel : MonoBehaviour
     // The gold price of one coin pick of prepare buffs.
     public void PrepareGachaGoldUpdate()
     {
-        bool isFound;
-        int gachaGold = LobbyScene_Controller.GetConstInt("PREPARE_BUFF_GACHA_GOLD", out isFound);
-        m_pExploreBack.transform.Find("GachaGold").GetComponent<UILabel>().text = isFound ? gachaGold.ToString() : string.Empty;
+        m_pExploreBack.transform.Find("GachaGold").GetComponent<UILabel>().text = GlobalManager.GetInst().GetConstValue("PREPARE_BUFF_GACHA_GOLD");
         m_pExploreBack.transform.Find("Gold").GetComponent<UILabel>().text = PlayerManager.GetInst().GetGold().ToString();
     }
 

@@ -316,7 +316,7 @@ public class LobbyScene_Controller : MonoBehaviour
     public void TapRoom(int floorId)
     {
         LobbyScene_Room room = GetRoomById(floorId);
-        if (room == null || m_pBlackBG.activeSelf)
+        if (room == null || m_pBlackBG.activeSelf || m_isRoomScrollLock)
         {
             return;
         }
@@ -355,6 +355,7 @@ public class LobbyScene_Controller : MonoBehaviour
         }
     }
 
+    // While the camera is moved for the player, the floors and citizens take no taps.
     public void SetRoomScrollLock(bool isLock)
     {
         m_isRoomScrollLock = isLock;
@@ -409,7 +410,7 @@ public class LobbyScene_Controller : MonoBehaviour
     public void TapCharacter(int srl)
     {
         LobbyScene_CharacterUnit unit = GetCharacterUnit(srl);
-        if (unit == null || !unit.IsTouchAble() || m_pBlackBG.activeSelf)
+        if (unit == null || !unit.IsTouchAble() || m_pBlackBG.activeSelf || m_isRoomScrollLock)
         {
             return;
         }
@@ -552,21 +553,6 @@ public class LobbyScene_Controller : MonoBehaviour
     #endregion
 
     #region Gold production
-    // A constant missing from the table leaves its feature off.
-    public static int GetConstInt(string key, out bool isFound)
-    {
-        int value = 0;
-        try
-        {
-            isFound = int.TryParse(GlobalManager.GetInst().GetConstValue(key), out value);
-        }
-        catch (KeyNotFoundException)
-        {
-            isFound = false;
-        }
-        return value;
-    }
-
     // Seconds until the gold of the production floors can be collected again.
     public int GetCreateRemainTime()
     {
@@ -580,9 +566,7 @@ public class LobbyScene_Controller : MonoBehaviour
 
     public void CreateTimeCheck()
     {
-        bool isFound;
-        int productionTime = GetConstInt("PRODUCTION_TIME", out isFound);
-        m_iCreateEndTime = PlayerManager.GetInst().m_iLastCreateTime + (isFound ? productionTime : 0);
+        m_iCreateEndTime = PlayerManager.GetInst().m_iLastCreateTime + int.Parse(GlobalManager.GetInst().GetConstValue("PRODUCTION_TIME"));
         UpdateCreateTimeLabels();
         m_pLobbyAlarm.CompleteCreateCheck();
     }
@@ -671,9 +655,8 @@ public class LobbyScene_Controller : MonoBehaviour
             RandomEventCheck();
         }
 
-        bool isFound;
-        int adBoxTime = GetConstInt("LOBBY_RANDOM_AD_TIME", out isFound);
-        if (m_pLobbyRandomAdBoxObj == null && isFound && SubUtill.GetServerTime() >= PlayerManager.GetInst().m_iLastLobbyRandomAdBoxTs + adBoxTime)
+        int adBoxTime = int.Parse(GlobalManager.GetInst().GetConstValue("LOBBY_RANDOM_AD_TIME"));
+        if (m_pLobbyRandomAdBoxObj == null && SubUtill.GetServerTime() >= PlayerManager.GetInst().m_iLastLobbyRandomAdBoxTs + adBoxTime)
         {
             MakeLobbyRandomAdBox();
         }

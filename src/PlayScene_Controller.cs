@@ -70,7 +70,8 @@ public class PlayScene_Controller : MonoBehaviour
         m_isAdRevival = true;
 
         int[] stageIds = MapManager.GetInst().GetNowSelectMap().m_aStageData;
-        JsonArrayCollection stages = (JsonArrayCollection)exploreData["stages"];
+        // What each stage holds, named from the member m_dStageMap, as the first commit names none.
+        JsonArrayCollection stages = (JsonArrayCollection)exploreData["stageMap"];
 
         for (int i = 0; i < stageIds.Length; i++)
         {
@@ -122,6 +123,7 @@ public class PlayScene_Controller : MonoBehaviour
         ObjPoolManager.GetInst().UnLoadObj();
     }
 
+    // Fields named from Stage's members; its characters as the login answer names a list of them.
     private void ParseStage(Stage stage, JsonObjectCollection data)
     {
         stage.m_iGold = data.GetInt("gold", 0);

@@ -4,24 +4,20 @@ using ChemiJson;
 using UnityEngine;
 
 /// <summary>
-/// Leaderboards and achievements of the platform's game service: the scores and progress
-/// reported (the best per board or achievement), the player's rank, and the nicknames of the
-/// channel ids shown on the boards (user/getNameByChannels). GetInst gives the platform's kind.
+/// Leaderboards and achievements of the platform's game service: scores and progress reported to it,
+/// the player's rank, and the nicknames of the channel ids shown on the boards
+/// (user/getNameByChannels). GetInst gives the platform's kind.
 /// </summary>
 public class SocialManager
 {
     public int m_iMyLeaderBoardRank;
     public Dictionary<string, string> m_dUserNameByChannelId;
-    public Dictionary<string, long> m_dReportedScore;
-    public Dictionary<string, int> m_dReportedProgress;
 
     private static SocialManager m_pInst;
 
     public SocialManager()
     {
         m_dUserNameByChannelId = new Dictionary<string, string>();
-        m_dReportedScore = new Dictionary<string, long>();
-        m_dReportedProgress = new Dictionary<string, int>();
     }
 
     static public SocialManager GetInst()
@@ -44,36 +40,15 @@ public class SocialManager
         m_pInst = null;
     }
 
-    protected bool IsAuthenticated()
-    {
-        return Social.localUser != null && Social.localUser.authenticated;
-    }
-
-    /// <summary>
-    /// Records a score on a leaderboard (the best one is kept). The callback, when given, is told
-    /// whether the player is signed in to the game service, as the report needs it.
-    /// </summary>
     public void ReportScore(int score, string leaderBoardId, Action<bool> callback)
     {
-        long best;
-        if (!m_dReportedScore.TryGetValue(leaderBoardId, out best) || score > best)
-            m_dReportedScore[leaderBoardId] = score;
-
-        if (callback != null)
-            callback(IsAuthenticated());
+        Social.ReportScore(score, leaderBoardId, callback);
     }
 
-    /// <summary>
-    /// Records an achievement's progress in percent (the highest is kept), as ReportScore.
-    /// </summary>
+    // progress in percent.
     public void ReportProgress(string achievementId, int progress, Action<bool> callback)
     {
-        int best;
-        if (!m_dReportedProgress.TryGetValue(achievementId, out best) || progress > best)
-            m_dReportedProgress[achievementId] = progress;
-
-        if (callback != null)
-            callback(IsAuthenticated());
+        Social.ReportProgress(achievementId, progress, callback);
     }
 
     /// <summary>

@@ -174,6 +174,7 @@ public class WebServer : MonoBehaviour
                     ParseItems(data);
                     MapManager.GetInst().ParseMapData((JsonArrayCollection)data["maps"]);
                 }
+                // isAllClear named from the member, isDropout as the handler names it
                 PlayerManager.GetInst().m_isAllClear = data["isAllClear"] != null && ToBool(data["isAllClear"].GetValue());
                 play.ExploreExitComplete(data["isDropout"] != null && ToBool(data["isDropout"].GetValue()));
                 break;
@@ -297,7 +298,7 @@ public class WebServer : MonoBehaviour
                 break;
             case "post/gets":
                 // Field name from the member (m_lStorageDataList), as the first commit names none.
-                StorageManager.GetInst().ParseStorageData((JsonArrayCollection)data["posts"]);
+                StorageManager.GetInst().ParseStorageData((JsonArrayCollection)data["storageDataList"]);
                 lobby.StorageGetComplete();
                 break;
             case "post/reward":

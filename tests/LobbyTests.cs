@@ -396,7 +396,7 @@ public class LobbyTests
     [Fact]
     public void MailClaimAndDelete()
     {
-        using (GameRun run = Lobby("", "post/gets", "'posts':[{'id':1,'storageType':1,'memo':'Welcome','reward':{'type':1,'refId':0,'ref':'500'}},{'id':2,'storageType':1,'memo':'Hello'}]",
+        using (GameRun run = Lobby("", "post/gets", "'storageDataList':[{'id':1,'storageType':1,'memo':'Welcome','reward':{'type':1,'refId':0,'ref':'500'}},{'id':2,'storageType':1,'memo':'Hello'}]",
             "post/reward", "'rewards':[{'type':1,'refId':0,'ref':'500'}]"))
         {
             Scene().OpenOkPanel("?", UI_Ok.State.PaySuccess_OpenMail);

@@ -11,13 +11,13 @@ using Xunit;
 public class PlayTests
 {
     // Map 1's two stages: the first holds gold, ruby and an elite citizen in a gas mask, the second more gold.
-    const string START = "{\"result\":0,\"maxHp\":120,\"stages\":[{\"gold\":50,\"ruby\":1,\"characters\":[{\"name\":\"Ann\",\"grade\":1,\"rareType\":2,\"sexType\":2,\"skinColorId\":1,\"hairId\":1,\"faceId\":1,\"jobId\":2,\"pollutionLevel\":2,\"itemMaskId\":301}]},{\"gold\":30}]}";
+    const string START = "{\"result\":0,\"maxHp\":120,\"stageMap\":[{\"gold\":50,\"ruby\":1,\"characters\":[{\"name\":\"Ann\",\"grade\":1,\"rareType\":2,\"sexType\":2,\"skinColorId\":1,\"hairId\":1,\"faceId\":1,\"jobId\":2,\"pollutionLevel\":2,\"itemMaskId\":301}]},{\"gold\":30}]}";
     const string EXIT = "{\"result\":0,\"gold\":12050,\"characters\":[{\"id\":11,\"hp\":70,\"rp\":90,\"exp\":20,\"name\":\"Mira\",\"grade\":2,\"isInside\":true,\"isExploreWait\":true},{\"id\":12,\"hp\":80,\"rp\":90,\"exp\":120,\"name\":\"Jun\",\"grade\":2,\"isInside\":true,\"floorId\":2,\"slot\":0},{\"id\":13,\"hp\":50,\"rp\":50,\"exp\":0,\"name\":\"Ann\",\"grade\":1,\"isInside\":false}],\"items\":[{\"itemId\":501,\"cnt\":2,\"characterSrl\":11}],\"maps\":[{\"id\":1,\"isClear\":true}]}";
 
     // A first stage that opens the ad box of this buff pack.
     static string Box(int buffPackId)
     {
-        return "{\"result\":0,\"stages\":[{\"adBuffPackId\":" + buffPackId + "}]}";
+        return "{\"result\":0,\"stageMap\":[{\"adBuffPackId\":" + buffPackId + "}]}";
     }
 
     // The example's login answer with one field changed.

@@ -33,6 +33,12 @@ namespace GooglePlayGames
             }
         }
 
+        // The service's own screen is not rebuilt: the board asked for is logged.
+        public void ShowLeaderboardUI(string leaderboardId)
+        {
+            Debug.Log("PlayGamesPlatform: leaderboard " + leaderboardId);
+        }
+
         public static PlayGamesPlatform Activate()
         {
             Social.Active = Instance;

@@ -30,5 +30,15 @@ namespace UnityEngine
         {
             get { return Active.localUser; }
         }
+
+        public static void ReportScore(long score, string board, System.Action<bool> callback)
+        {
+            Active.ReportScore(score, board, callback);
+        }
+
+        public static void ReportProgress(string achievementID, double progress, System.Action<bool> callback)
+        {
+            Active.ReportProgress(achievementID, progress, callback);
+        }
     }
 }
