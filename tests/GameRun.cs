@@ -37,12 +37,12 @@ public sealed class GameRun : IDisposable
         m_lExceptions.Add(e);
     }
 
-    // Writes the answer the server stand-in gives to url.
+    // Writes the answer the server stand-in gives to url (' stands for ").
     public GameRun Answer(string url, string json)
     {
         string file = Path.Combine(m_strAnswers, url + ".json");
         Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, json);
+        File.WriteAllText(file, json.Replace('\'', '"'));
         return this;
     }
 
@@ -55,6 +55,25 @@ public sealed class GameRun : IDisposable
             File.Copy(file, Path.Combine(m_strAnswers, Path.GetFileName(file)));
         }
         return this;
+    }
+
+    // Writes the example's login answer with each pair of texts (old, new; ' for ") replaced.
+    public GameRun Login(params string[] edits)
+    {
+        string login = File.ReadAllText(Path.Combine(m_strAnswers, "login.json"));
+        for (int i = 0; i < edits.Length; i += 2)
+        {
+            string old = edits[i].Replace('\'', '"');
+            Assert.Contains(old, login);
+            login = login.Replace(old, edits[i + 1].Replace('\'', '"'));
+        }
+        return Answer("login", login);
+    }
+
+    // In the lobby after the example's login, edited as Login does.
+    public static GameRun Lobby(params string[] edits)
+    {
+        return new GameRun().WithExampleAnswers().Login(edits).EnterLobby();
     }
 
     public void Start()

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,11 +12,9 @@ public class LobbyPart2Tests
     // Ria: inside and free of work, so a tap opens her info panel.
     const string RIA = "{'id':13,'hp':100,'rp':60,'exp':0,'name':'Ria','grade':2,'isInside':true}";
     const string EXPLORING = "'autoExplores': [{'characterSrl': 13, 'themaId': 1, 'endTs': 1765000600}]";
-
-    static string J(string json)
-    {
-        return json.Replace('\'', '"');
-    }
+    // The login edit that adds Ria to the example's characters.
+    const string CHARACTERS = "'characters': [";
+    const string WITH_RIA = CHARACTERS + RIA + ",";
 
     static string Text(string id)
     {
@@ -31,27 +28,9 @@ public class LobbyPart2Tests
             + "{'id':12,'hp':80,'rp':90,'exp':120,'name':'Jun','grade':2,'isInside':true,'floorId':2,'slot':0}," + ria + "]";
     }
 
-    static void Answer(GameRun run, string url, string json)
-    {
-        run.Answer(url, J(json));
-    }
-
     static void Sent(GameRun run, string request)
     {
-        Assert.Contains("POST " + J(request), run.Requests);
-    }
-
-    // The example's login with Ria and the edits (pairs of old and new text) made to it.
-    static GameRun Lobby(params string[] edits)
-    {
-        GameRun run = new GameRun().WithExampleAnswers();
-        string login = File.ReadAllText(Path.Combine(run.m_strAnswers, "login.json")).Replace("\"characters\": [", "\"characters\": [" + J(RIA) + ",");
-        for (int i = 0; i < edits.Length; i += 2)
-        {
-            login = login.Replace(J(edits[i]), J(edits[i + 1]));
-        }
-        run.Answer("login", login);
-        return run.EnterLobby();
+        Assert.Contains("POST " + request.Replace('\'', '"'), run.Requests);
     }
 
     static LobbyScene_WebRequest Web()
@@ -73,45 +52,50 @@ public class LobbyPart2Tests
     [Fact]
     public void MissionsCompleteAndChange()
     {
-        using (GameRun run = Lobby("'nowCount': 0", "'nowCount': 100"))
+        using (GameRun run = GameRun.Lobby("'nowCount': 0", "'nowCount': 100"))
         {
-            Answer(run, "mission/updates", "{'result':0,'gold':12050,'missions':[{'id':2,'nowCount':0}],'missionClearCnt':1}");
+            run.Answer("mission/updates", "{'result':0,'gold':12050,'missions':[{'id':2,'nowCount':0}],'missionClearCnt':1}");
             string screen = run.Run(LOBBY + "TapAlarm Mission", WEB + "MissionComplete 1 2", "wait 2", "show UIRoot");
             Sent(run, "mission/updates {'completeIds':[1],'openIds':[2]");
             Assert.Contains("Title label=\"" + Text("MISSION_2") + "\"", screen);
             Assert.Contains("ClearCount label=\"1\"", screen);
             Assert.Contains("Gold label=\"12050\"", screen);
-            Answer(run, "mission/change", "{'result':0,'missions':[{'id':1,'nowCount':0}]}");
+            run.Answer("mission/change", "{'result':0,'missions':[{'id':1,'nowCount':0}]}");
             screen = run.Run(WEB + "MissionChange 2 1 false", "wait 0.1", "show UIRoot/MissionPanel");
             Sent(run, "mission/change {'closeId':2,'openId':1,'isFree':false");
             Assert.Contains("Title label=\"" + Text("MISSION_1") + "\"", screen);
         }
     }
 
-    // B19: the inventory grows by a level for ruby.
+    // B19, P2: the inventory grows by a level for ruby, asked first.
     [Fact]
     public void InventoryCapacityUpgrade()
     {
-        using (GameRun run = Lobby("'ruby': 30", "'ruby': 500"))
+        using (GameRun run = GameRun.Lobby("'ruby': 30", "'ruby': 500"))
         {
-            Answer(run, "lobby/upgradeInventory", "{'result':0,'ruby':400,'inventoryLevel':1}");
-            string screen = run.Run(LOBBY + "OpenItemListPanel true Normal Normal", "call LobbyScene_InventoryPanel.UpgradeInventory", "call UI_OkCancel.OkBtn", "wait 0.1", "show UIRoot");
+            run.Answer("lobby/upgradeInventory", "{'result':0,'ruby':400,'inventoryLevel':1}");
+            Assert.Contains(Text("INVENTORY_UP").Replace("{0}", "100"), run.Run(LOBBY + "OpenItemListPanel true Normal Normal", "call LobbyScene_InventoryPanel.UpgradeInventory", DIALOG));
+            string screen = run.Run("call UI_OkCancel.OkBtn", "wait 0.1", "show UIRoot");
             Sent(run, "lobby/upgradeInventory");
             Assert.Contains("Count label=\"6/50\"", screen);
             Assert.Contains("Ruby label=\"400\"", screen);
         }
     }
 
-    // B20: the citizen with the event gives its gold when tapped.
+    // B20, M5: the citizen with the event gives its gold when tapped, floating in outlined text (the outline
+    // copies the text in its own colour).
     [Fact]
     public void RandomEventGold()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "lobby/rewardRandomEvent", "{'result':0,'gold':12300,'randomEventGold':300}");
+            run.Answer("lobby/rewardRandomEvent", "{'result':0,'gold':12300,'randomEventGold':300}");
             run.Run(LOBBY + "TapCharacter 12", "wait 0.1");
             Sent(run, "lobby/rewardRandomEvent {'characterSrl':12");
             Assert.Equal("+300N", TextMesh("Character_12"));
+            TextMesh outline = GameObject.Find("Character_12").transform.Find("TextMesh/OutLine").GetComponent<TextMesh>();
+            Assert.Equal("+300N", outline.text);
+            Assert.Equal(new Color(0.15f, 0.15f, 0f), outline.color);
             Assert.DoesNotContain("RandomEventIcon", run.Run("show Rooms/Room_2/Character_12"));
             Assert.Contains("Gold label=\"12300\"", run.Run("show UIRoot/BasicPanel"));
         }
@@ -121,23 +105,24 @@ public class LobbyPart2Tests
     [Fact]
     public void RepairGate()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             SceneTransManager.GetInst().SetGateHp(150);
-            Answer(run, "shelterFloor/repairGateHp", "{'result':0,'gold':11900,'gateHp':200}");
+            run.Answer("shelterFloor/repairGateHp", "{'result':0,'gold':11900,'gateHp':200}");
             run.Run(LOBBY + "TapRoom 1", "call LobbyScene_RoomPanel.RepairBtn", "wait 0.1");
             Assert.Contains("Hp label=\"200/200\"", run.Run("show Rooms/Room_1/Open/Gate"));
             Assert.Contains("Gold label=\"11900\"", run.Run("show UIRoot/BasicPanel"));
         }
     }
 
-    // B22: a server sale is bought; a store product is unpaid (billing stand-in); a paid receipt is consumed.
+    // B22, L14: a server sale is bought; a store product goes to the SDK's Pay and is unpaid (billing
+    // stand-in); a paid receipt is consumed.
     [Fact]
     public void ShopPurchase()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "lobby/buyMarketSale", "{'result':0,'ruby':20,'rewards':[{'type':7,'refId':101,'ref':'1'}],'items':[{'itemId':101,'cnt':2}]}");
+            run.Answer("lobby/buyMarketSale", "{'result':0,'ruby':20,'rewards':[{'type':7,'refId':101,'ref':'1'}],'items':[{'itemId':101,'cnt':2}]}");
             string screen = run.Run(LOBBY + "OpenMarketPanel", LOBBY + "MarketBuyBtn 2", "wait 0.1", "show UIRoot");
             Sent(run, "lobby/buyMarketSale {'id':2,'marketType':0");
             Assert.Contains("Box sprite=lobby_box_normal", screen);
@@ -145,6 +130,7 @@ public class LobbyPart2Tests
             Assert.Equal(2, InventoryManager.GetInst().GetNowItemCount());
 
             run.Run("call LobbyScene_RewardResultPanel.ClosePanel", LOBBY + "MarketBuyBtn 3", "wait 0.1");
+            Assert.Contains("\"productId\":\"3\"", PublisherSdkStandIn.CallsOf("Pay")[0].Arg);
             Assert.Contains(Text("INAPP_BUY_ERROR").Substring(0, 4), run.Run(DIALOG));
 
             Receipt(3, "r-1");
@@ -177,10 +163,10 @@ public class LobbyPart2Tests
     [InlineData(2, 0)]
     public void MarketBuyFailConsumesReceiptOnType2(int failType, int receiptsLeft)
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             Receipt(3, "r-1");
-            Answer(run, "lobby/buyMarketSale", "{'result':" + failType + "}");
+            run.Answer("lobby/buyMarketSale", "{'result':" + failType + "}");
             Assert.Contains(Text("MARKET_BUY_ERROR_" + failType), run.Run(WEB + "MarketBuy 3 r-1", "wait 0.1", DIALOG));
             Assert.Equal(receiptsLeft, InAppManager.Instance.m_lBuyProductData.Count);
         }
@@ -190,13 +176,13 @@ public class LobbyPart2Tests
     [Fact]
     public void RpCureOneAndAll()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA))
         {
-            Answer(run, "character/cureRp", "{'result':0,'ruby':25," + Chars(RIA.Replace("'rp':60", "'rp':100")) + "}");
+            run.Answer("character/cureRp", "{'result':0,'ruby':25," + Chars(RIA.Replace("'rp':60", "'rp':100")) + "}");
             string panel = run.Run(LOBBY + "TapCharacter 13", INFO + "RpCureBtn", "wait 0.1", "show UIRoot/CitizenInfoPanel");
             Sent(run, "character/cureRp {'srl':13,'type':1");
             Assert.Contains("Rp label=\"100\"", panel);
-            Answer(run, "character/cureAllRp", "{'result':0,'ruby':20," + Chars(RIA).Replace("'rp':90", "'rp':100") + "}");
+            run.Answer("character/cureAllRp", "{'result':0,'ruby':20," + Chars(RIA).Replace("'rp':90", "'rp':100") + "}");
             string screen = run.Run(INFO + "ClosePanel", LOBBY + "OpenOccupationPanel", LOBBY + "OccupationCitizenBtn", "call LobbyScene_OccuaptionCitizenPanel.AllRpCureBtn", "wait 0.1", "show UIRoot");
             Sent(run, "character/cureAllRp {'type':2");
             Assert.Contains("Jun RP 100", screen);
@@ -207,12 +193,12 @@ public class LobbyPart2Tests
     [Fact]
     public void CitizenGrowth()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA))
         {
-            Answer(run, "shelterFloor/procExpUp", "{'result':0," + Chars(RIA).Replace("'exp':120", "'exp':300") + "}");
+            run.Answer("shelterFloor/procExpUp", "{'result':0," + Chars(RIA).Replace("'exp':120", "'exp':300") + "}");
             run.Run(WEB + "UpdateExp 12", "wait 0.1");
             Assert.Equal("Lv.3", TextMesh("Character_12"));
-            Answer(run, "character/lvUpByGold", "{'result':0,'gold':11000,'levelUpFailCount':0," + Chars(RIA.Replace("'exp':0", "'exp':100")) + "}");
+            run.Answer("character/lvUpByGold", "{'result':0,'gold':11000,'levelUpFailCount':0," + Chars(RIA.Replace("'exp':0", "'exp':100")) + "}");
             string screen = run.Run(LOBBY + "TapCharacter 13", INFO + "LevelUpBtn", "wait 0.1", "show UIRoot");
             Sent(run, "character/lvUpByGold {'characterSrl':13,'failCount':0");
             Assert.Contains("Level label=\"Lv.2\"", screen);
@@ -224,16 +210,16 @@ public class LobbyPart2Tests
     [Fact]
     public void RenameAndDesireReset()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA))
         {
             string panel = run.Run(LOBBY + "TapCharacter 13", INFO + "ChangeNameBtn", "input UIRoot/CitizenInfoPanel/ChangeNameBack/Input Kai", INFO + "ChangeNameOkBtn", "wait 0.1", "show UIRoot/CitizenInfoPanel");
             Sent(run, "character/updateName {'srl':13,'name':'Kai'");
             Assert.Contains("Name label=\"Kai\"", panel);
-            Answer(run, "character/desireReset", "{'result':0,'ruby':20,'lastProductTs':0}");
+            run.Answer("character/desireReset", "{'result':0,'ruby':20,'lastProductTs':0}");
             run.Run(INFO + "DesireResetBtn", "wait 0.1");
             Sent(run, "character/desireReset {'srl':13");
             Assert.Contains("Ruby label=\"20\"", run.Run("show UIRoot/BasicPanel"));
-            Answer(run, "character/desireReset", "{'result':1}");
+            run.Answer("character/desireReset", "{'result':1}");
             Assert.Contains("label=\"" + Text("DESIRE_CLEAR_ERROR_1") + "\"", run.Run(INFO + "DesireResetBtn", "wait 0.1", DIALOG));
         }
     }
@@ -242,13 +228,13 @@ public class LobbyPart2Tests
     [Fact]
     public void AccountLinkAndDelete()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "user/getNameByChannel", "{'result':0,'tempNickName':'Old Scout'}");
+            run.Answer("user/getNameByChannel", "{'result':0,'tempNickName':'Old Scout'}");
             string dialog = run.Run(WEB + "GetUser 1 g77", "wait 0.1", DIALOG);
             Sent(run, "user/getNameByChannel {'channel':[1,'g77']");
             Assert.Contains(LanguageManager.GetInst().GetText("MAPPING_ALLREADY", "Old Scout"), dialog);
-            Answer(run, "user/getNameByChannel", "{'result':1}");
+            run.Answer("user/getNameByChannel", "{'result':1}");
             Assert.Contains(Text("MAPPING_START"), run.Run("call UI_OkCancel.CancelBtn", WEB + "GetUser 1 g77", "wait 0.1", DIALOG));
             Assert.Contains(Text("MAPPING_SUCCESS"), run.Run("call UI_OkCancel.OkBtn", "wait 0.1", DIALOG));
             Sent(run, "user/updateChannel {'channel':[1,");
@@ -263,12 +249,12 @@ public class LobbyPart2Tests
     [Fact]
     public void AccountSetFindAndSwitch()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             run.Run(LOBBY + "OpenMappingRegistPanel", "input UIRoot/MappingRegistPanel/IdInput scout01", "input UIRoot/MappingRegistPanel/PwInput pass1234", LOBBY + "MappingRegistOkBtn", "wait 0.1");
             Sent(run, "user/setIdPw {'id':'scout01','pw':'pass1234'");
             Assert.Contains(Text("MAPPING_REGIST_SUCCESS"), run.Run(DIALOG));
-            Answer(run, "user/findAccount", "{'result':0,'nickName':'Far Scout'}");
+            run.Answer("user/findAccount", "{'result':0,'nickName':'Far Scout'}");
             string dialog = run.Run("call UI_Ok.OkBtn", LOBBY + "OpenMappingLoginPanel", "input UIRoot/MappingLoginPanel/IdInput scout02", "input UIRoot/MappingLoginPanel/PwInput pass5678", LOBBY + "MappingLoginOkBtn", "wait 0.1", DIALOG);
             Assert.Contains(LanguageManager.GetInst().GetText("MAPPING_GET_SUCCESS", "Far Scout"), dialog);
             run.Run("call UI_OkCancel.OkBtn", "wait 1");
@@ -281,7 +267,7 @@ public class LobbyPart2Tests
     [Fact]
     public void TutorialSkip()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             run.Run("call TutorialManager.StartTutorial", WEB + "ClearTutorial true true", "wait 0.1");
             Sent(run, "user/updateTutorialProcType {'tutorialProcType':1,'isOnGoing':true");
@@ -294,12 +280,12 @@ public class LobbyPart2Tests
     [Fact]
     public void PromoAndCouponCodes()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string dialog = run.Run(LOBBY + "OpenPromoCodeInputPanel", "input UIRoot/PromoCodeInputPanel/Input UW-OPEN ", LOBBY + "PromoCodeOkBtn", "wait 0.1", DIALOG);
             Sent(run, "event/promoUwOpenWithChemi {'userCode':'UW-OPEN'");
             Assert.Contains(Text("CHEMI_PROMO_COMPLETE"), dialog);
-            Answer(run, "lobby/rewardCoupon", "{'result':3}");
+            run.Answer("lobby/rewardCoupon", "{'result':3}");
             dialog = run.Run("call UI_Ok.OkBtn", LOBBY + "OpenSettingPanel", "call LobbyScene_SettingPanel.CouponBtn", "input UIRoot/CouponPanel/Input C0UP0N", "call LobbyScene_CouponPanel.OkBtn", "wait 0.1", DIALOG);
             Sent(run, "lobby/rewardCoupon {'coupon':'C0UP0N'");
             Assert.Contains(Text("COUPON_INPUT_FAIL_3"), dialog);
@@ -310,7 +296,7 @@ public class LobbyPart2Tests
     [Fact]
     public void CountryFromLobby()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string panel = run.Run(LOBBY + "OpenNationSelectPanel", "call LobbyScene_FlagSelectPanel.SelectFlag 82", "wait 0.1", "show UIRoot/NationSelectPanel");
             Sent(run, "user/updateCountryCode {'countryCode':82");
@@ -322,9 +308,9 @@ public class LobbyPart2Tests
     [Fact]
     public void LobbyAdBoxRefresh()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "lobby/refreshRandomAdTs", "{'result':0,'lastLobbyRandomAdTs':1765000000}");
+            run.Answer("lobby/refreshRandomAdTs", "{'result':0,'lastLobbyRandomAdTs':1765000000}");
             Assert.DoesNotContain("RandomAdBox", run.Run("show Rooms"));
             Assert.Contains("RandomAdBox(Clone) sprite=lobby_adbox", run.Run(WEB + "LobbyRandomAdReNew", "wait 0.1", "show Rooms"));
         }
@@ -334,7 +320,7 @@ public class LobbyPart2Tests
     [Fact]
     public void OccupationRaidStart()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             run.Run(LOBBY + "OpenOccupationPanel", LOBBY + "OccupationStartBtn 1", "wait 1");
             Sent(run, "occupation/captureStart {'id':1");
@@ -342,18 +328,19 @@ public class LobbyPart2Tests
         }
     }
 
-    // B32: the leaderboard's channel ids are named and shown as rows.
+    // B32: the leaderboard's channel ids are named and shown as rows, the own rank among them.
     [Fact]
     public void TotalLeaderboard()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "user/getNameByChannels", "{'result':0,'userNameByChannelId':{'1001':'Scout','2002':'Rival'},'myLeaderBoardRank':2,"
+            run.Answer("user/getNameByChannels", "{'result':0,'userNameByChannelId':{'1001':'Scout','2002':'Rival'},'myLeaderBoardRank':2,"
                 + "'top100Ranks':[{'rank':2,'name':'1001','value':80},{'rank':1,'name':'2002','value':90}],'myRanks':{'a':{'rank':2,'name':'1001','value':80}}}");
             Web().GetUserNameByChannelId(new List<PlayerManager.ChannelData> { new PlayerManager.ChannelData { m_iType = 1, m_strName = "2002" } }, "Leaderboard_1");
             string panel = run.Run("wait 0.1", "show UIRoot/TotalRankPanel");
             Sent(run, "user/getNameByChannels {'channel':[[1,'2002']],'leaderBoardId':'Leaderboard_1'");
             Assert.True(panel.IndexOf("Name label=\"Rival\"") < panel.IndexOf("Name label=\"Scout\""));
+            Assert.Contains("sprite=lobby_2_rankinfo_bg_blue", panel);
         }
     }
 
@@ -361,9 +348,9 @@ public class LobbyPart2Tests
     [Fact]
     public void BanishPointGacha()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "lobby/rewardBanish", "{'result':0,'banishPoint':0,'rewards':[{'type':6,'refId':0,'ref':'1'}],"
+            run.Answer("lobby/rewardBanish", "{'result':0,'banishPoint':0,'rewards':[{'type':6,'refId':0,'ref':'1'}],"
                 + Chars(RIA + ",{'id':14,'hp':100,'rp':100,'exp':0,'name':'Bo','grade':2,'isInside':false}") + "}");
             string screen = run.Run(LOBBY + "OpenBanishPointPanel Menu", "call LobbyScene_BanishPointPanel.GachaBtn", "wait 0.1", "show UIRoot").Replace("\r", "");
             Sent(run, "lobby/rewardBanish");
@@ -376,32 +363,26 @@ public class LobbyPart2Tests
     [Fact]
     public void AutoExploration()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA))
         {
-            Answer(run, "autoExplore/start", "{'result':0,'fuel':70," + EXPLORING + "}");
-            run.Run(LOBBY + "TapCharacter 13", INFO + "AutoExploreStartBtn 1", "wait 0.1");
-            Sent(run, "autoExplore/start {'characterSrl':13,'themaId':1,'type':1");
-            Assert.Null(GameObject.Find("Character_13"));
-            Assert.Contains("List label=\"Ria : ", run.Run("show UIRoot/AutoExplorePanel"));
-            Answer(run, "autoExplore/check", "{'result':0,'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':0}]}");
-            run.Run("call LobbyScene_AutoExploreInfoPanel.ClosePanel", LOBBY + "SelectAutoExploreThema 1", "wait 0.1");
-            Sent(run, "autoExplore/check {'autoExploreDatas':[{'characterSrl':13,'themaId':1}],'type':2");
-            Assert.Contains(Text("AUTO_EXPLORE_ARRIVE"), run.Run("show UIRoot/AutoExplorePanel"));
-            string[] urls = { "return", "reExplore", "resurrection" };
+            string[] urls = { "return", "reExplore", "resurrection", "start" };
             foreach (string url in urls)
             {
-                Answer(run, "autoExplore/" + url, "{'result':0," + EXPLORING + "}");
+                run.Answer("autoExplore/" + url, "{'result':0," + EXPLORING + "}");
             }
-            string panel = run.Run("call LobbyScene_AutoExploreInfoPanel.ReturnBtn 13", WEB + "AutoExploreReExplore 13 1", WEB + "AutoExploreRevival 13 1", "wait 0.1", "show UIRoot/AutoExplorePanel");
+            run.Answer("autoExplore/end", "{'result':0,'autoExplores':[]}");
+            Assert.Contains("List label=\"Ria : ", run.Run(LOBBY + "TapCharacter 13", INFO + "AutoExploreStartBtn 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
+            Assert.Null(GameObject.Find("Character_13"));
+            run.Answer("autoExplore/check", "{'result':0,'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':0}]}");
+            Assert.Contains(Text("AUTO_EXPLORE_ARRIVE"), run.Run("call LobbyScene_AutoExploreInfoPanel.ClosePanel", LOBBY + "SelectAutoExploreThema 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
+            Sent(run, "autoExplore/check {'autoExploreDatas':[{'characterSrl':13,'themaId':1}],'type':2");
+            Assert.DoesNotContain(Text("AUTO_EXPLORE_ARRIVE"), run.Run("call LobbyScene_AutoExploreInfoPanel.ReturnBtn 13", WEB + "AutoExploreReExplore 13 1", WEB + "AutoExploreRevival 13 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
             foreach (string url in urls)
             {
                 Sent(run, "autoExplore/" + url + " {'characterSrl':13,'themaId':1");
             }
-            Assert.DoesNotContain(Text("AUTO_EXPLORE_ARRIVE"), panel);
-            Answer(run, "autoExplore/end", "{'result':0,'autoExplores':[]}");
-            run.Run("call LobbyScene_AutoExploreInfoPanel.EndBtn 13", "wait 0.1");
+            Assert.DoesNotContain("AutoExplorePanel", run.Run("call LobbyScene_AutoExploreInfoPanel.EndBtn 13", "wait 0.1", "show UIRoot"));
             Assert.NotNull(GameObject.Find("Character_13"));
-            Assert.DoesNotContain("AutoExplorePanel", run.Run("show UIRoot"));
         }
     }
 
@@ -411,9 +392,9 @@ public class LobbyPart2Tests
     [InlineData("giveup", "AutoExploreGiveUp")]
     public void AutoExplorationEndsEarly(string url, string method)
     {
-        using (GameRun run = Lobby("'autoExplores': []", EXPLORING))
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA, "'autoExplores': []", EXPLORING))
         {
-            Answer(run, "autoExplore/" + url, "{'result':0,'autoExplores':[]}");
+            run.Answer("autoExplore/" + url, "{'result':0,'autoExplores':[]}");
             run.Run(WEB + method + " 13 1", "wait 0.1");
             Sent(run, "autoExplore/" + url + " {'characterSrl':13,'themaId':1");
             Assert.NotNull(GameObject.Find("Character_13"));
@@ -430,9 +411,9 @@ public class LobbyPart2Tests
     [InlineData(5, "CloseAutoExploreListPanel", "AutoExploreListPanel", "AutoExplorePanel")]
     public void AutoExploreUpdateTypes(int type, string before, string shown, string hidden)
     {
-        using (GameRun run = Lobby("'autoExplores': []", EXPLORING))
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA, "'autoExplores': []", EXPLORING))
         {
-            Answer(run, "autoExplore/check", "{'result':0,'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':0}]}");
+            run.Answer("autoExplore/check", "{'result':0,'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':0}]}");
             run.Run(LOBBY + before);
             Web().AutoExploreUpdate(new List<MapManager.AutoExploreInfo>(MapManager.GetInst().m_lAutoExploreInfoList), type);
             string screen = run.Run("wait 0.1", "show UIRoot").Replace("\r", "");
@@ -446,9 +427,9 @@ public class LobbyPart2Tests
     [Fact]
     public void ChallengeReward()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            Answer(run, "lobby/rewardChallenge", "{'result':0,'ruby':40,'rewards':[{'type':2,'refId':0,'ref':'10'}]}");
+            run.Answer("lobby/rewardChallenge", "{'result':0,'ruby':40,'rewards':[{'type':2,'refId':0,'ref':'10'}]}");
             string screen = run.Run(LOBBY + "OpenMapSelectPanel", WEB + "ChallengeRewardGet 1 2", "wait 0.1", "show UIRoot");
             Sent(run, "lobby/rewardChallenge {'themaId':1,'challengeReward':2");
             Assert.Contains("Title label=\"" + Text("REWARD_RESULT_CHALLENGEREWARD") + "\"", screen);
@@ -463,9 +444,9 @@ public class LobbyPart2Tests
     [InlineData(2, "lobby_box_ruby")]
     public void GuideMissionRewardTypes(int step, string box)
     {
-        using (GameRun run = Lobby("'tutorialDepth': 1, 'tutorialReward': 0", "'tutorialDepth': " + step + ", 'tutorialReward': 1"))
+        using (GameRun run = GameRun.Lobby("'tutorialDepth': 1, 'tutorialReward': 0", "'tutorialDepth': " + step + ", 'tutorialReward': 1"))
         {
-            Answer(run, "lobby/rewardTutorial", "{'result':0,'gold':13000,'tutorialDepth':" + (step + 1) + ",'tutorialReward':0,'rewards':[{'type':1,'refId':0,'ref':'1000'}]}");
+            run.Answer("lobby/rewardTutorial", "{'result':0,'gold':13000,'tutorialDepth':" + (step + 1) + ",'tutorialReward':0,'rewards':[{'type':1,'refId':0,'ref':'1000'}]}");
             string screen = run.Run(LOBBY + "OpenGuideListPanel Lobby", "call LobbyScene_GuideListPanel.RewardBtn", "wait 0.1", "show UIRoot");
             Sent(run, "lobby/rewardTutorial {'tutorialDepth':" + step);
             Assert.Contains("Box sprite=" + box, screen);
@@ -478,9 +459,9 @@ public class LobbyPart2Tests
     [Fact]
     public void PrepareBuffCoinPick()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA))
         {
-            Answer(run, "lobby/rewardCoinPick", "{'result':0,'gold':11500,'prepareBuffCntPerId':{'1':2,'2':2},'rewards':[{'type':3,'refId':2,'ref':'1'},{'type':3,'refId':2,'ref':'1'}]}");
+            run.Answer("lobby/rewardCoinPick", "{'result':0,'gold':11500,'prepareBuffCntPerId':{'1':2,'2':2},'rewards':[{'type':3,'refId':2,'ref':'1'},{'type':3,'refId':2,'ref':'1'}]}");
             string panel = run.Run(LOBBY + "TapCharacter 13", INFO + "CoinPickBtn", "wait 0.1", "show UIRoot/CitizenInfoPanel/ExploreBack").Replace("\r", "");
             Sent(run, "lobby/rewardCoinPick");
             Assert.Contains("concentration\n      Count label=\"2\"\n      GetEffect label=\"+2\"", panel);
@@ -488,18 +469,18 @@ public class LobbyPart2Tests
         }
     }
 
-    // PostCntUpdate after a paid purchase: polled until the mail count changes, at most three times.
+    // L14 paid (PostCntUpdate): the mailbox is polled until its count changes, at most three times.
     [Theory]
     [InlineData(2, 2)]
     [InlineData(0, 3)]
     public void PostCountPolls(int laterCount, int polls)
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             PublisherSdkStandIn.PayResultCode = 10;
-            Answer(run, "lobby/postCounter", "{'result':0,'postCnt':0}");
+            run.Answer("lobby/postCounter", "{'result':0,'postCnt':0}");
             run.Run(LOBBY + "MarketBuyBtn 3", "wait 6");
-            Answer(run, "lobby/postCounter", "{'result':0,'postCnt':" + laterCount + "}");
+            run.Answer("lobby/postCounter", "{'result':0,'postCnt':" + laterCount + "}");
             string screen = run.Run("wait 10", "show UIRoot/BasicPanel/StorageBtn", DIALOG);
             Assert.Equal(polls, run.Requests.Split("POST lobby/postCounter").Length - 1);
             Assert.Contains(Text(polls == 3 ? "PAY_MAILBOX_REQUEST_OVER" : "INAPP_SUCCESS_POST"), screen);

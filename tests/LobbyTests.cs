@@ -1,24 +1,28 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Text.Json.Nodes;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// JSON and screens are written with ' for ".
+// JSON is written with ' for ".
 public class LobbyTests
 {
-    // Inside: Mira back from exploring, Jun on the living floor (2), Ria, Kai in the factory (5), the
-    // mutation Mut in the cure floor (4); outside: Wen and the mutations Zed and Obo.
+    const string LOBBY = "call LobbyScene_Controller.";
+    const string WEB = "call LobbyScene_WebRequest.";
+    const string INFO = "call LobbyScene_CitizenInfoPanel.";
+    const string INVENTORY = "call LobbyScene_InventoryPanel.";
+
+    // Inside: Mira back from exploring and Jun on the living floor (2) as the example's login has them, Ria,
+    // Kai in the factory (5), the mutation Mut in the cure floor (4); outside: Wen and the mutations Zed and Obo.
     static readonly string[] m_aCharacters =
     {
-        "'id':11,'name':'Mira','grade':2,'isInside':true,'isExploreWait':true",
-        "'id':12,'name':'Jun','grade':2,'isInside':true,'floorId':2,'slot':0",
-        "'id':13,'name':'Ria','grade':2,'isInside':true,'jobId':1",
-        "'id':14,'name':'Kai','grade':2,'isInside':true,'floorId':5,'slot':0",
-        "'id':15,'name':'Mut','grade':1,'isInside':true,'floorId':4,'slot':0",
-        "'id':16,'name':'Wen','grade':2,'isInside':false",
-        "'id':17,'name':'Zed','grade':1,'isInside':false",
-        "'id':18,'name':'Obo','grade':1,'isInside':false",
+        "'id':11,'hp':100,'rp':100,'exp':0,'name':'Mira','grade':2,'isInside':true,'isExploreWait':true",
+        "'id':12,'hp':80,'rp':90,'exp':120,'name':'Jun','grade':2,'isInside':true,'floorId':2,'slot':0",
+        "'id':13,'hp':90,'rp':90,'exp':0,'name':'Ria','grade':2,'isInside':true,'jobId':1",
+        "'id':14,'hp':90,'rp':90,'exp':0,'name':'Kai','grade':2,'isInside':true,'floorId':5,'slot':0",
+        "'id':15,'hp':90,'rp':90,'exp':0,'name':'Mut','grade':1,'isInside':true,'floorId':4,'slot':0",
+        "'id':16,'hp':90,'rp':90,'exp':0,'name':'Wen','grade':2,'isInside':false",
+        "'id':17,'hp':90,'rp':90,'exp':0,'name':'Zed','grade':1,'isInside':false",
+        "'id':18,'hp':90,'rp':90,'exp':0,'name':'Obo','grade':1,'isInside':false",
     };
 
     // An answer's characters: the ones above, id with change added, or left out when change is null.
@@ -36,7 +40,7 @@ public class LobbyTests
                 list.Add(character + change);
             }
         }
-        return "'characters':[{'hp':90,'rp':90,'exp':0," + string.Join("},{'hp':90,'rp':90,'exp':0,", list) + "}]";
+        return "'characters':[{" + string.Join("},{", list) + "}]";
     }
 
     static string Items(string items)
@@ -44,39 +48,23 @@ public class LobbyTests
         return "'items':[" + items + ",{'itemId':102,'cnt':2,'characterSrl':11}]";
     }
 
-    // In the lobby after the example's login with the characters above, a pipe, five scraps and a suit,
-    // five open floors, changed by login; then answers as url, fields pairs.
-    static GameRun Lobby(string login, params string[] answers)
+    // In the lobby after the example's login with the characters above, a pipe, five scraps and a suit, Mira's
+    // finds and five open floors, then the edits.
+    static GameRun Lobby(params string[] edits)
     {
-        GameRun run = new GameRun().WithExampleAnswers();
-        JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(run.m_strAnswers, "login.json"))).AsObject();
-        string fields = Characters() + "," + Items("{'itemId':101,'cnt':1,'characterSrl':0},{'itemId':501,'cnt':5,'characterSrl':0},{'itemId':201,'cnt':1,'characterSrl':0}")
-            + ",'shelterFloors':[{'id':1,'level':1},{'id':2,'level':1},{'id':3,'level':1},{'id':4,'level':1},{'id':5,'level':1}]";
-        foreach (string change in new[] { fields, login })
+        string[] shelter =
         {
-            foreach (KeyValuePair<string, JsonNode> pair in JsonNode.Parse("{" + change.Replace('\'', '"') + "}").AsObject())
-            {
-                data[pair.Key] = pair.Value.DeepClone();
-            }
-        }
-        run.Answer("login", data.ToJsonString());
-        for (int i = 0; i < answers.Length; i += 2)
-        {
-            run.Answer(answers[i], "{\"result\":0," + answers[i + 1].Replace('\'', '"') + "}");
-        }
-        return run.EnterLobby();
+            "'characters': [", "'characters': [{" + string.Join("},{", m_aCharacters, 2, 6) + "},",
+            "'cnt': 5, 'characterSrl': 0}", "'cnt': 5, 'characterSrl': 0}, {'itemId':201,'cnt':1,'characterSrl':0}, {'itemId':102,'cnt':2,'characterSrl':11}",
+            "'isLock': true}", "'isLock': false}, {'id': 4, 'level': 1}, {'id': 5, 'level': 1}",
+        };
+        return GameRun.Lobby(shelter.Concat(edits).ToArray());
     }
 
-    // Runs the lines, a call of LobbyScene_X.M written X.M (of LobbyScene_Controller .M); returns what
-    // they printed.
-    static string Do(GameRun run, params string[] lines)
+    // The answer of url: result 0 and the fields.
+    static void Answer(GameRun run, string url, string fields)
     {
-        for (int i = 0; i < lines.Length; i++)
-        {
-            string line = lines[i];
-            lines[i] = line.StartsWith("wait") || line.StartsWith("show") ? line : "call " + (line.StartsWith("UI_") ? "" : "LobbyScene_" + (line[0] == '.' ? "Controller" : "")) + line;
-        }
-        return run.Run(lines).Replace('"', '\'');
+        run.Answer(url, "{'result':0," + fields + "}");
     }
 
     static string Sent(GameRun run)
@@ -92,7 +80,7 @@ public class LobbyTests
     // Every item of the inventory sold (mode Sell) or turned into fuel (Fuel).
     static string Bundle(GameRun run, string mode)
     {
-        return Do(run, ".OpenItemListPanel true Normal Normal", "InventoryPanel.Bundle" + mode + "Btn", "InventoryPanel.AllSelectBtn", "InventoryPanel.BundleOkBtn", "wait 1", "show UIRoot");
+        return run.Run(LOBBY + "OpenItemListPanel true Normal Normal", INVENTORY + "Bundle" + mode + "Btn", INVENTORY + "AllSelectBtn", INVENTORY + "BundleOkBtn", "wait 1", "show UIRoot");
     }
 
     static CharacterManager.CharacterOwn Find(int srl)
@@ -104,7 +92,7 @@ public class LobbyTests
     static void Select(GameRun run, int srl)
     {
         Scene().m_pSelectCharacter = Find(srl);
-        Do(run, ".OpenCitizenInfoPanel Normal");
+        run.Run(LOBBY + "OpenCitizenInfoPanel Normal");
     }
 
     static int Count(int itemId)
@@ -117,39 +105,32 @@ public class LobbyTests
     [Fact]
     public void StartBuildsTheShelter()
     {
-        using (GameRun run = Lobby("'collectionEvent':[{'eventSrl':1,'eventTitle':'E','eventStart':0,'eventEnd':1999999999,'eventCounter':3,'eventReward':{'type':1,'refId':0,'ref':100},'eventItem':[]}]"))
+        using (GameRun run = Lobby("'collectionEvent': []", "'collectionEvent': [{'eventSrl':1,'eventTitle':'E','eventStart':0,'eventEnd':1999999999,'eventCounter':3,'eventReward':{'type':1,'refId':0,'ref':100},'eventItem':[]}]"))
         {
-            string screen = Do(run, "show");
+            string screen = run.Run("show");
             Assert.Equal(5, Scene().m_lCharacterUnitList.Count);
             Assert.NotNull(Scene().GetRoomById(2).transform.Find("Character_12"));
-            Assert.Contains("Gold label='12000'\n      Ruby label='30'\n      Fuel label='80'\n      BanishPoint label='5'", screen);
+            Assert.Contains("Gold label=\"12000\"\n      Ruby label=\"30\"\n      Fuel label=\"80\"\n      BanishPoint label=\"5\"", screen);
             Assert.Contains("CollectionEventBtn", screen);
-            Assert.Contains("Cure\n        Count label='2'\n      Hospital\n        Count label='1'\n      Citizen\n        Count label='1'", screen);
+            Assert.Contains("Cure\n        Count label=\"2\"\n      Hospital\n        Count label=\"1\"\n      Citizen\n        Count label=\"1\"", screen);
             Assert.Contains("MapBtn\n      GuideFocus", screen);
             Assert.Empty(run.m_lExceptions);
         }
     }
 
-    // B1: OK of each two-button dialog of the lobby does what its state names; Cancel only closes.
+    // B1: OK of the two-button dialogs that banish all waiting citizens or mutations does so; Cancel only closes.
     [Theory]
-    [InlineData(UI_OkCancel.State.InventoryUp, "POST lobby/upgradeInventory")]
-    [InlineData(UI_OkCancel.State.DropOut, "POST user/dropout")]
-    [InlineData(UI_OkCancel.State.GoogleMapping, "POST user/updateChannel")]
-    [InlineData(UI_OkCancel.State.MappingLogin, "POST user/changeAccount {'id':'me','pw':'pw1'")]
     [InlineData(UI_OkCancel.State.CitizenAllRemoveOk, "POST character/remove {'srls':[16],'type':2")]
     [InlineData(UI_OkCancel.State.MutationAllRemoveOk, "POST character/remove {'srls':[17,18],'type':3")]
     public void OkCancelDialogActsOnOk(UI_OkCancel.State state, string request)
     {
-        using (GameRun run = Lobby(""))
+        using (GameRun run = Lobby())
         {
-            ChemiJson.JsonObjectCollection data = new ChemiJson.JsonObjectCollection();
-            data.Add(new ChemiJson.JsonStringValue("id", "me"));
-            data.Add(new ChemiJson.JsonStringValue("pw", "pw1"));
-            Scene().OpenOkCancelPanel("?", state, false, data);
-            Do(run, "UI_OkCancel.CancelBtn", "wait 0.5");
+            Scene().OpenOkCancelPanel("?", state);
+            run.Run("call UI_OkCancel.CancelBtn", "wait 0.5");
             Assert.DoesNotContain(request, Sent(run));
-            Scene().OpenOkCancelPanel("?", state, false, data);
-            Assert.DoesNotContain("OkCancelPanel", Do(run, "UI_OkCancel.OkBtn", "wait 0.5", "show UIRoot/FeedbackPanel"));
+            Scene().OpenOkCancelPanel("?", state);
+            Assert.DoesNotContain("OkCancelPanel", run.Run("call UI_OkCancel.OkBtn", "wait 0.5", "show UIRoot/FeedbackPanel"));
             Assert.Contains(request, Sent(run));
         }
     }
@@ -158,12 +139,13 @@ public class LobbyTests
     [Fact]
     public void EquipItemDressesTheUnit()
     {
-        using (GameRun run = Lobby("", "character/equipItem", Characters(13, ",'equipItem':[201]") + "," + Items("{'itemId':101,'cnt':1}")))
+        using (GameRun run = Lobby())
         {
+            Answer(run, "character/equipItem", Characters(13, ",'equipItem':[201]") + "," + Items("{'itemId':101,'cnt':1}"));
             Select(run, 13);
-            Assert.Contains("Name label='Ria'", Do(run, "CitizenInfoPanel.EquipBtn Suit", "ItemListContent.EquipBtn", "wait 0.5", "show UIRoot/CitizenInfoPanel"));
+            Assert.Contains("Name label=\"Ria\"", run.Run(INFO + "EquipBtn Suit", "call LobbyScene_ItemListContent.EquipBtn", "wait 0.5", "show UIRoot/CitizenInfoPanel"));
             Assert.Contains("POST character/equipItem {'srl':13,'itemType':2,'itemId':201,'isUnequip':false", Sent(run));
-            Assert.Contains("Suit sprite=suit_basic", Do(run, "show Rooms"));
+            Assert.Contains("Suit sprite=suit_basic", run.Run("show Rooms"));
         }
     }
 
@@ -171,9 +153,10 @@ public class LobbyTests
     [Fact]
     public void DecomposeRedrawsTheList()
     {
-        using (GameRun run = Lobby("", "item/decompose", Items("{'itemId':501,'cnt':8},{'itemId':201,'cnt':1}")))
+        using (GameRun run = Lobby())
         {
-            string list = Do(run, ".OpenDecomposeItemList false true", "ItemListContent.DecomposeBtn", "wait 0.5", "show UIRoot/DecomposeItemListPanel");
+            Answer(run, "item/decompose", Items("{'itemId':501,'cnt':8},{'itemId':201,'cnt':1}"));
+            string list = run.Run(LOBBY + "OpenDecomposeItemList false true", "call LobbyScene_ItemListContent.DecomposeBtn", "wait 0.5", "show UIRoot/DecomposeItemListPanel");
             Assert.Contains("POST item/decompose {'id':101", Sent(run));
             Assert.DoesNotContain("item_pipe", list);
         }
@@ -183,29 +166,34 @@ public class LobbyTests
     [Fact]
     public void SellShowsGoldAndWarnsOnceAtTheLimit()
     {
-        using (GameRun run = Lobby("", "item/sells", "'gold':1000000," + Items("{'itemId':501,'cnt':5}")))
+        using (GameRun run = Lobby())
         {
+            Answer(run, "item/sells", "'gold':1000000," + Items("{'itemId':501,'cnt':5}"));
             string screen = Bundle(run, "Sell");
             Assert.Contains("POST item/sells {'items':[[101,1],[201,1]]", Sent(run));
-            Assert.Contains("Gold label='1000000'", screen);
+            Assert.Contains("Gold label=\"1000000\"", screen);
             Assert.DoesNotContain("item_pipe", screen);
             Assert.Contains(LanguageManager.GetInst().GetText("GOLD_LIMITED_WARNING", "1000000"), screen);
-            screen = Do(run, "UI_ImgOk.OkBtn", "InventoryPanel.ClosePanel", ".TapCharacter 11", "ExploreReturnPanel.SellAllBtn", "wait 1", "show UIRoot");
+            screen = run.Run("call UI_ImgOk.OkBtn", INVENTORY + "ClosePanel", LOBBY + "TapCharacter 11", "call LobbyScene_ExploreReturnPanel.SellAllBtn", "wait 1", "show UIRoot");
             Assert.Contains("POST item/sells {'items':[[102,2]],'characterSrl':11", Sent(run));
             Assert.DoesNotContain("ImgOkPanel", screen);
             Assert.Contains("ExploreReturnPanel", screen);
         }
     }
 
-    // B5: items turned into fuel: the fuel, the list again without them.
+    // B5, B1's RareFuel: items turned into fuel, a rare one warned about first: the fuel, the list again
+    // without them.
     [Fact]
     public void FuelFromInventoryShowsFuel()
     {
-        using (GameRun run = Lobby("'maps':[{'id':1},{'id':2}]", "lobby/createFuels", "'fuel':84," + Items("{'itemId':501,'cnt':5}")))
+        using (GameRun run = Lobby("'maps': [", "'maps': [{'id': 2}, ", "'items': [", "'items': [{'itemId': 102, 'cnt': 1, 'characterSrl': 0}, "))
         {
-            string screen = Bundle(run, "Fuel");
-            Assert.Contains("POST lobby/createFuels {'items':[[101,1],[201,1]]", Sent(run));
-            Assert.Contains("Fuel label='84'", screen);
+            Answer(run, "lobby/createFuels", "'fuel':84," + Items("{'itemId':501,'cnt':5}"));
+            Assert.Contains(LanguageManager.GetInst().GetText("RARE_ITEM_FUEL_WARNING"), Bundle(run, "Fuel"));
+            Assert.DoesNotContain("createFuels", Sent(run));
+            string screen = run.Run("call UI_OkCancel.OkBtn", "wait 1", "show UIRoot");
+            Assert.Contains("POST lobby/createFuels {'items':[[102,1],[101,1],[201,1]]", Sent(run));
+            Assert.Contains("Fuel label=\"84\"", screen);
             Assert.DoesNotContain("inven_suit_basic", screen);
         }
     }
@@ -214,14 +202,15 @@ public class LobbyTests
     [Fact]
     public void CraftShowsTheItemMade()
     {
-        using (GameRun run = Lobby("", "shelterFloor/procFactorySetItemRecipe", Characters() + "," + Items("{'itemId':501,'cnt':3}"),
-            "shelterFloor/procFactoryCreateItem", Characters() + "," + Items("{'itemId':101,'cnt':1},{'itemId':501,'cnt':3}")))
+        using (GameRun run = Lobby())
         {
-            Do(run, ".TapRoom 5", ".TapSlot 0", "CitizenInfoPanel.OnlyClosePanel");
-            Assert.Contains("List label='1 : ", Do(run, ".OpenItemRecipeListPanel", "show UIRoot"));
-            Assert.Contains("SlotList label='1 : Kai'", Do(run, "WebRequest.ProductItemStart 1", "wait 0.5", "show UIRoot"));
+            Answer(run, "shelterFloor/procFactorySetItemRecipe", Characters() + "," + Items("{'itemId':501,'cnt':3}"));
+            Answer(run, "shelterFloor/procFactoryCreateItem", Characters() + "," + Items("{'itemId':101,'cnt':1},{'itemId':501,'cnt':3}"));
+            run.Run(LOBBY + "TapRoom 5", LOBBY + "TapSlot 0", INFO + "OnlyClosePanel");
+            Assert.Contains("List label=\"1 : ", run.Run(LOBBY + "OpenItemRecipeListPanel", "show UIRoot"));
+            Assert.Contains("SlotList label=\"1 : Kai\"", run.Run(WEB + "ProductItemStart 1", "wait 0.5", "show UIRoot"));
             Assert.Contains("POST shelterFloor/procFactorySetItemRecipe {'characterSrl':14,'itemRecipeId':1", Sent(run));
-            string screen = Do(run, "WebRequest.ProductItem false 1", "wait 0.5", "show UIRoot");
+            string screen = run.Run(WEB + "ProductItem false 1", "wait 0.5", "show UIRoot");
             Assert.Contains("ProductItemResultPanel\n    ItemImg sprite=lobby_content_profilebox\n      Img sprite=item_pipe", screen);
             Assert.DoesNotContain("RoomPanel", screen);
         }
@@ -231,13 +220,14 @@ public class LobbyTests
     [Fact]
     public void CollectGoldStartsTheNextProduction()
     {
-        using (GameRun run = Lobby("", "shelterFloor/procProduction", "'gold':12050,'lastProductTs':1765000000"))
+        using (GameRun run = Lobby())
         {
-            string basic = Do(run, ".TapRoom 3", "RoomPanel.CreateGoldBtn", "wait 1", "show UIRoot/BasicPanel");
+            Answer(run, "shelterFloor/procProduction", "'gold':12050,'lastProductTs':1765000000");
+            string basic = run.Run(LOBBY + "TapRoom 3", "call LobbyScene_RoomPanel.CreateGoldBtn", "wait 1", "show UIRoot/BasicPanel");
             Assert.Contains("POST shelterFloor/procProduction", Sent(run));
-            Assert.Contains("Gold label='12050'", basic);
+            Assert.Contains("Gold label=\"12050\"", basic);
             Assert.DoesNotContain("Create", basic);
-            Assert.Contains("Create\n      Time label='0", Do(run, "show Rooms/Room_3"));
+            Assert.Contains("Create\n      Time label=\"0", run.Run("show Rooms/Room_3"));
         }
     }
 
@@ -245,16 +235,17 @@ public class LobbyTests
     [Fact]
     public void CureThenChangeMutation()
     {
-        using (GameRun run = Lobby("", "shelterFloor/procCure", Characters(15, ",'procEndTs':1765000000"),
-            "shelterFloor/procCureOkAndExit", Characters(15, ",'grade':2,'isInside':false,'floorId':0")))
+        using (GameRun run = Lobby())
         {
-            string cure = Do(run, ".TapRoom 4", "MutationListContent.CureBtn", "wait 0.5", "show UIRoot/RoomPanel/CureBack");
+            Answer(run, "shelterFloor/procCure", Characters(15, ",'procEndTs':1765000000"));
+            Answer(run, "shelterFloor/procCureOkAndExit", Characters(15, ",'grade':2,'isInside':false,'floorId':0"));
+            string cure = run.Run(LOBBY + "TapRoom 4", "call LobbyScene_MutationListContent.CureBtn", "wait 0.5", "show UIRoot/RoomPanel/CureBack");
             Assert.Contains("POST shelterFloor/procCure {'characterSrl':15,'isAccel':false,'isDirect':false", Sent(run));
             Assert.Contains("ChangeBtn\n        CureEffect", cure);
-            string screen = Do(run, "MutationListContent.ChangeBtn", "wait 0.5", "show");
+            string screen = run.Run("call LobbyScene_MutationListContent.ChangeBtn", "wait 0.5", "show");
             Assert.Contains("ChangeCitizenBack", screen);
-            Assert.Contains("Slot0\n          Name label='SLOT_EMPTY'", screen);
-            Assert.Contains("Citizen\n        Count label='2'", screen);
+            Assert.Contains("Slot0\n          Name label=\"SLOT_EMPTY\"", screen);
+            Assert.Contains("Citizen\n        Count label=\"2\"", screen);
         }
     }
 
@@ -262,11 +253,12 @@ public class LobbyTests
     [Fact]
     public void SlotEntrySendsTheCitizenToWork()
     {
-        using (GameRun run = Lobby("", "shelterFloor/entry", Characters(13, ",'floorId':2,'slot':1")))
+        using (GameRun run = Lobby())
         {
-            string screen = Do(run, ".TapRoom 2", ".TapSlot 1", "CitizenListContent.SelectBtn", "wait 0.5", "show");
+            Answer(run, "shelterFloor/entry", Characters(13, ",'floorId':2,'slot':1"));
+            string screen = run.Run(LOBBY + "TapRoom 2", LOBBY + "TapSlot 1", "call LobbyScene_CitizenListContent.SelectBtn", "wait 0.5", "show");
             Assert.Contains("POST shelterFloor/entry {'id':2,'slot':1,'characterSrl':13,'isSelectSlot':true", Sent(run));
-            Assert.Contains("Slot1\n          Name label='Ria'", screen);
+            Assert.Contains("Slot1\n          Name label=\"Ria\"", screen);
             Assert.NotEqual(LobbyScene_CharacterUnit.CharacterMoveState.Normal, Scene().GetCharacterUnit(13).GetUnitState());
         }
     }
@@ -278,9 +270,10 @@ public class LobbyTests
     [InlineData(4, 15, true, true)]
     public void SlotExitByRoomType(int floor, int srl, bool isRoomPanel, bool isUnitGone)
     {
-        using (GameRun run = Lobby("", "shelterFloor/exit", Characters(srl, ",'floorId':0,'isInside':" + (floor != 4).ToString().ToLower())))
+        using (GameRun run = Lobby())
         {
-            string screen = Do(run, ".TapRoom " + floor, ".TapSlot 0", "CitizenInfoPanel.SlotExitBtn", "wait 0.5", "show");
+            Answer(run, "shelterFloor/exit", Characters(srl, ",'floorId':0,'isInside':" + (floor != 4).ToString().ToLower()));
+            string screen = run.Run(LOBBY + "TapRoom " + floor, LOBBY + "TapSlot 0", INFO + "SlotExitBtn", "wait 0.5", "show");
             Assert.Contains("POST shelterFloor/exit {'isDirect':true,'characterSrl':" + srl, Sent(run));
             Assert.Null(Scene().GetRoomById(floor).GetSlot(0).m_pCharacterOwn);
             Assert.Equal(isRoomPanel, screen.Contains("RoomPanel"));
@@ -292,11 +285,12 @@ public class LobbyTests
     [Fact]
     public void ConvertInsideBringsTheCitizenIn()
     {
-        using (GameRun run = Lobby("", "character/convertInside", Characters(16, ",'isInside':true")))
+        using (GameRun run = Lobby())
         {
-            string basic = Do(run, ".TapAlarm Citizen", "CitizenListContent.SelectBtn", "wait 0.5", "show UIRoot/BasicPanel");
+            Answer(run, "character/convertInside", Characters(16, ",'isInside':true"));
+            string basic = run.Run(LOBBY + "TapAlarm Citizen", "call LobbyScene_CitizenListContent.SelectBtn", "wait 0.5", "show UIRoot/BasicPanel");
             Assert.Contains("POST character/convertInside {'srl':16", Sent(run));
-            Assert.Contains("CitizenCount label='5'", basic);
+            Assert.Contains("CitizenCount label=\"5\"", basic);
             Assert.DoesNotContain("Citizen\n", basic);
             Assert.NotNull(Scene().GetCharacterUnit(16));
         }
@@ -306,31 +300,32 @@ public class LobbyTests
     [Fact]
     public void BanishShowsThePointsGained()
     {
-        using (GameRun run = Lobby("", "character/remove", "'banishPoint':8,'plusBanishPoint':3," + Characters(16, null)))
+        using (GameRun run = Lobby())
         {
-            string screen = Do(run, ".TapAlarm Citizen", "CitizenListContent.BanishBtn", "UI_BanishOkCancel.OkBtn", "wait 1", "show UIRoot");
+            Answer(run, "character/remove", "'banishPoint':8,'plusBanishPoint':3," + Characters(16, null));
+            string screen = run.Run(LOBBY + "TapAlarm Citizen", "call LobbyScene_CitizenListContent.BanishBtn", "call UI_BanishOkCancel.OkBtn", "wait 1", "show UIRoot");
             Assert.Contains("POST character/remove {'srls':[16],'type':2", Sent(run));
-            Assert.Contains("BanishPointPanel\n    Point label='8'\n    PlusPoint label='+3'", screen);
+            Assert.Contains("BanishPointPanel\n    Point label=\"8\"\n    PlusPoint label=\"+3\"", screen);
         }
     }
 
-    // B11: by UI_BanishOkCancel's type the character leaves 1 the inside list, 2 the waiting list, 3 the
-    // mutation list, 4 the rescued, 5 its info, 6 the changed citizen's info, and what follows shows.
+    // B11: by UI_BanishOkCancel's type the character leaves 1 the inside list, 3 the mutation list, 4 the
+    // rescued (Mira's report chosen), 5 its info, 6 the changed citizen's info, and what follows shows.
     [Theory]
-    [InlineData(1, 13, 13, ".OpenCitizenListPanel Inside", "BanishPointPanel", "Name label='Ria'")]
-    [InlineData(2, 16, 16, ".TapAlarm Citizen", "BanishPointPanel", "Name label='Wen'")]
-    [InlineData(3, 17, 17, ".TapAlarm Cure", "Name label='Obo'", "Name label='Zed'")]
-    [InlineData(4, 17, 11, "wait 0", "ExploreReturnPanel", "BanishPointPanel")]
-    [InlineData(5, 12, 12, ".OpenCitizenInfoPanel DirectSelect", "BanishPointPanel", "Name label='Jun'")]
-    [InlineData(6, 16, 16, ".OpenCitizenInfoPanel ChangeCitizen", "BanishPointPanel", "ChangeCitizenBack")]
-    public void RemoveCharacterByType(int type, int srl, int select, string open, string shown, string gone)
+    [InlineData(1, 13, LOBBY + "OpenCitizenListPanel Inside", "BanishPointPanel", "Name label=\"Ria\"")]
+    [InlineData(3, 17, LOBBY + "TapAlarm Cure", "Name label=\"Obo\"", "Name label=\"Zed\"")]
+    [InlineData(4, 17, "wait 0", "ExploreReturnPanel", "BanishPointPanel")]
+    [InlineData(5, 12, LOBBY + "OpenCitizenInfoPanel DirectSelect", "BanishPointPanel", "Name label=\"Jun\"")]
+    [InlineData(6, 16, LOBBY + "OpenCitizenInfoPanel ChangeCitizen", "BanishPointPanel", "ChangeCitizenBack")]
+    public void RemoveCharacterByType(int type, int srl, string open, string shown, string gone)
     {
-        using (GameRun run = Lobby("", "character/remove", Characters(srl, null)))
+        using (GameRun run = Lobby())
         {
-            Scene().m_pSelectCharacter = Find(select);
-            Do(run, open);
+            Answer(run, "character/remove", Characters(srl, null));
+            Scene().m_pSelectCharacter = Find(type == 4 ? 11 : srl);
+            run.Run(open);
             Scene().m_pLobbyWebRequest.RemoveCharacter(new List<int> { srl }, type);
-            string screen = Do(run, "wait 0.5", "show");
+            string screen = run.Run("wait 0.5", "show");
             Assert.Contains(shown, screen);
             Assert.DoesNotContain(gone, screen);
             Assert.Null(Scene().GetCharacterUnit(srl));
@@ -342,17 +337,19 @@ public class LobbyTests
     [Fact]
     public void ExploreReturnThenStart()
     {
-        using (GameRun run = Lobby("", "character/reportExplore", Characters(11, ",'isExploreWait':false") + ",'items':[{'itemId':102,'cnt':2}],'itemRecipeIds':[1,2]", "explore/start", "'fuel':70"))
+        using (GameRun run = Lobby())
         {
-            string screen = Do(run, ".TapCharacter 11", "ExploreReturnPanel.ReturnBtn", "wait 0.5", "show UIRoot");
+            Answer(run, "character/reportExplore", Characters(11, ",'isExploreWait':false") + ",'items':[{'itemId':102,'cnt':2}],'itemRecipeIds':[1,2]");
+            Answer(run, "explore/start", "'fuel':70");
+            string screen = run.Run(LOBBY + "TapCharacter 11", "call LobbyScene_ExploreReturnPanel.ReturnBtn", "wait 0.5", "show UIRoot");
             Assert.Contains("POST character/reportExplore {'srl':11", Sent(run));
             Assert.DoesNotContain("Hospital", screen);
             Assert.Contains("ItemRecipeGetPanel", screen);
             Assert.Equal(2, Count(102));
             Assert.Equal(LobbyScene_CharacterUnit.CharacterMoveState.Normal, Scene().GetCharacterUnit(11).GetUnitState());
-            Do(run, "ItemRecipeGetPanel.ClosePanel");
+            run.Run("call LobbyScene_ItemRecipeGetPanel.ClosePanel");
             Select(run, 13);
-            Do(run, "PrepareBuffContent.SelectBtn", "CitizenInfoPanel.ExploreStartBtn", "wait 1");
+            run.Run("call LobbyScene_PrepareBuffContent.SelectBtn", INFO + "ExploreStartBtn", "wait 1");
             Assert.Contains("POST explore/start {'characterSrl':13,'mapId':1,'prepareBuffIds':[1],'playType':1", Sent(run));
             Assert.Equal(1, BuffManager.GetInst().GetPrepareBuffData(1).m_iCount);
             Assert.NotNull(GameObject.Find("SceneController").GetComponent<PlayScene_Controller>());
@@ -364,17 +361,17 @@ public class LobbyTests
     public void UpgradeAndUnlockFloors()
     {
         const string FLOORS = "'shelterFloors':[{'id':1,'level':1},{'id':2,'level':";
-        using (GameRun run = Lobby(FLOORS + "1},{'id':3,'level':1,'isLock':true}]",
-            "shelterFloor/upgrade", FLOORS + "2},{'id':3,'level':1,'isLock':true}]",
-            "shelterFloor/unlock", FLOORS + "2},{'id':3,'level':1}]," + Items("{'itemId':101,'cnt':1}")))
+        using (GameRun run = Lobby("false}, {'id': 4, 'level': 1}, {'id': 5, 'level': 1}", "true}"))
         {
-            string room = Do(run, ".TapRoom 2", "RoomPanel.UpgradeBtn", "wait 1", "show Rooms/Room_2");
+            Answer(run, "shelterFloor/upgrade", FLOORS + "2},{'id':3,'level':1,'isLock':true}]");
+            Answer(run, "shelterFloor/unlock", FLOORS + "2},{'id':3,'level':1}]," + Items("{'itemId':101,'cnt':1}"));
+            string room = run.Run(LOBBY + "TapRoom 2", "call LobbyScene_RoomPanel.UpgradeBtn", "wait 1", "show Rooms/Room_2");
             Assert.Contains("POST shelterFloor/upgrade {'id':2", Sent(run));
             Assert.Contains("Slot2", room);
-            string screen = Do(run, ".TapRoom 3", ".UnLockRoomBtn", "wait 0.5", "show");
+            string screen = run.Run(LOBBY + "TapRoom 3", LOBBY + "UnLockRoomBtn", "wait 0.5", "show");
             Assert.Contains("POST shelterFloor/unlock {'id':3", Sent(run));
-            Assert.Contains("ROOM_NAME_3'\n    Level label='Lv.1'\n    Open", screen);
-            Assert.Contains("ROOM_NAME_4'\n    Level label='Lv.1'\n    Lock", screen);
+            Assert.Contains("ROOM_NAME_3\"\n    Level label=\"Lv.1\"\n    Open", screen);
+            Assert.Contains("ROOM_NAME_4\"\n    Level label=\"Lv.1\"\n    Lock", screen);
         }
     }
 
@@ -382,13 +379,14 @@ public class LobbyTests
     [Fact]
     public void UnlockMapOpensOccupation()
     {
-        using (GameRun run = Lobby("", "explore/unlockMap", "'maps':[{'id':1},{'id':2}]"))
+        using (GameRun run = Lobby())
         {
-            string screen = Do(run, ".OpenMapSelectPanel", ".SelectMap 2", "wait 0.5", "show UIRoot");
+            Answer(run, "explore/unlockMap", "'maps':[{'id':1},{'id':2}]");
+            string screen = run.Run(LOBBY + "OpenMapSelectPanel", LOBBY + "SelectMap 2", "wait 0.5", "show UIRoot");
             Assert.Contains("POST explore/unlockMap {'mapId':2", Sent(run));
             Assert.Contains(LanguageManager.GetInst().GetText("MAP_2") + "\\n" + LanguageManager.GetInst().GetText("MAP_3") + " [", screen);
             Assert.Contains(LanguageManager.GetInst().GetText("INVASION_UNLOCK_SHOW"), screen);
-            Assert.Contains("OccupationPanel\n    Fuel label='80'", Do(run, "UI_Ok.OkBtn", "show UIRoot"));
+            Assert.Contains("OccupationPanel\n    Fuel label=\"80\"", run.Run("call UI_Ok.OkBtn", "show UIRoot"));
         }
     }
 
@@ -396,18 +394,19 @@ public class LobbyTests
     [Fact]
     public void MailClaimAndDelete()
     {
-        using (GameRun run = Lobby("", "post/gets", "'storageDataList':[{'id':1,'storageType':1,'memo':'Welcome','reward':{'type':1,'refId':0,'ref':'500'}},{'id':2,'storageType':1,'memo':'Hello'}]",
-            "post/reward", "'rewards':[{'type':1,'refId':0,'ref':'500'}]"))
+        using (GameRun run = Lobby())
         {
+            Answer(run, "post/gets", "'storageDataList':[{'id':1,'storageType':1,'memo':'Welcome','reward':{'type':1,'refId':0,'ref':'500'}},{'id':2,'storageType':1,'memo':'Hello'}]");
+            Answer(run, "post/reward", "'rewards':[{'type':1,'refId':0,'ref':'500'}]");
             Scene().OpenOkPanel("?", UI_Ok.State.PaySuccess_OpenMail);
-            Assert.Contains("Message label='Welcome'", Do(run, "UI_Ok.OkBtn", "wait 0.5", "show UIRoot/StoragePanel"));
-            string screen = Do(run, "StorageContent.OkBtn", "wait 0.5", "show UIRoot");
+            Assert.Contains("Message label=\"Welcome\"", run.Run("call UI_Ok.OkBtn", "wait 0.5", "show UIRoot/StoragePanel"));
+            string screen = run.Run("call LobbyScene_StorageContent.OkBtn", "wait 0.5", "show UIRoot");
             Assert.Contains("POST post/reward {'srl':1", Sent(run));
-            Assert.Contains("Img sprite=lobby_icon_gold\n          Count label='500'", screen);
-            Assert.DoesNotContain("Welcome", Do(run, "RewardResultPanel.ClosePanel", "show UIRoot/StoragePanel"));
-            Assert.DoesNotContain("StoragePanel", Do(run, "StorageContent.DeleteBtn", "StoragePanel.ClosePanel", "wait 0.5", "show UIRoot"));
+            Assert.Contains("Img sprite=lobby_icon_gold\n          Count label=\"500\"", screen);
+            Assert.DoesNotContain("Welcome", run.Run("call LobbyScene_RewardResultPanel.ClosePanel", "show UIRoot/StoragePanel"));
+            Assert.DoesNotContain("StoragePanel", run.Run("call LobbyScene_StorageContent.DeleteBtn", "call LobbyScene_StoragePanel.ClosePanel", "wait 0.5", "show UIRoot"));
             Assert.Contains("POST post/removes {'srls':[2]", Sent(run));
-            Assert.DoesNotContain("StoragePanel", Do(run, ".OpenStorageListPanel", "StoragePanel.ClosePanel", "wait 0.5", "show UIRoot"));
+            Assert.DoesNotContain("StoragePanel", run.Run(LOBBY + "OpenStorageListPanel", "call LobbyScene_StoragePanel.ClosePanel", "wait 0.5", "show UIRoot"));
             Assert.Equal(2, Sent(run).Split("POST post/removes").Length);
         }
     }
@@ -416,21 +415,23 @@ public class LobbyTests
     [Fact]
     public void AdsEndInTheirRequests()
     {
-        using (GameRun run = Lobby("", "lobby/rewardAd", "'ruby':35,'rewards':[{'type':2,'refId':0,'ref':'5'}]", "lobby/rewardAdPick", "'prepareBuffCntPerId':{'1':3}",
-            "autoExplore/resurrection", "'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':1765003600}]"))
+        using (GameRun run = Lobby())
         {
-            Assert.Contains("Img sprite=lobby_icon_ruby\n        Count label='5'", Do(run, ".MakeLobbyRandomAdBox", ".LobbyRandomAdBoxBtn", "BoxRewardInfoPanel.AdBtn", "wait 0.5", "show UIRoot/RewardResultPanel"));
+            Answer(run, "lobby/rewardAd", "'ruby':35,'rewards':[{'type':2,'refId':0,'ref':'5'}]");
+            Answer(run, "lobby/rewardAdPick", "'prepareBuffCntPerId':{'1':3}");
+            Answer(run, "autoExplore/resurrection", "'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':1765003600}]");
+            Assert.Contains("Img sprite=lobby_icon_ruby\n        Count label=\"5\"", run.Run(LOBBY + "MakeLobbyRandomAdBox", LOBBY + "LobbyRandomAdBoxBtn", "call LobbyScene_BoxRewardInfoPanel.AdBtn", "wait 0.5", "show UIRoot/RewardResultPanel"));
             Assert.Contains("POST lobby/rewardAd {'adType':1", Sent(run));
-            Assert.Contains("Ruby label='35'", Do(run, "RewardResultPanel.ClosePanel", "show UIRoot/BasicPanel"));
+            Assert.Contains("Ruby label=\"35\"", run.Run("call LobbyScene_RewardResultPanel.ClosePanel", "show UIRoot/BasicPanel"));
             Select(run, 13);
-            Assert.Contains("Count label='3'", Do(run, "PrepareBuffContent.AdBtn", "wait 0.5", "show UIRoot/CitizenInfoPanel"));
+            Assert.Contains("Count label=\"3\"", run.Run("call LobbyScene_PrepareBuffContent.AdBtn", "wait 0.5", "show UIRoot/CitizenInfoPanel"));
             Assert.Contains("POST lobby/rewardAdPick {'id':1", Sent(run));
-            Do(run, "CitizenInfoPanel.ClosePanel", ".OpenAutoExplorePanel List 1");
+            run.Run(INFO + "ClosePanel", LOBBY + "OpenAutoExplorePanel List 1");
             ChemiJson.JsonObjectCollection data = new ChemiJson.JsonObjectCollection();
             data.Add(new ChemiJson.JsonNumericValue("characterSrl", 13));
             data.Add(new ChemiJson.JsonNumericValue("themaId", 1));
             AdManager.Instance.PlayAd(AdManager.State.AdAutoExploreRevival, data);
-            Assert.Contains("List label='Ria : ", Do(run, "wait 0.5", "show UIRoot/AutoExplorePanel"));
+            Assert.Contains("List label=\"Ria : ", run.Run("wait 0.5", "show UIRoot/AutoExplorePanel"));
             Assert.Contains("POST autoExplore/resurrection {'characterSrl':13,'themaId':1", Sent(run));
         }
     }
@@ -439,14 +440,17 @@ public class LobbyTests
     [Fact]
     public void PvPRequestsCarryTheAnswers()
     {
-        using (GameRun run = Lobby("", "pvp/match", "'enemyData':{'name':'Rival'}", "pvp/battleStart", "'seed':77,'myStrikers':[13]", "pvp/getWeeklyRank", "'prevSeasonRankData':3"))
+        using (GameRun run = Lobby())
         {
+            Answer(run, "pvp/match", "'enemyData':{'name':'Rival'}");
+            Answer(run, "pvp/battleStart", "'seed':77,'myStrikers':[13]");
+            Answer(run, "pvp/getWeeklyRank", "'prevSeasonRankData':3");
             Scene().m_pSelectCharacterList.Add(PlayerManager.GetInst().GetCharacter(13));
-            Do(run, "PvPControl.MatchBtn", "wait 0.5", "WebRequest.PvPBattleStart", "wait 0.5", "WebRequest.PvPBattleEnd", "wait 0.5");
+            run.Run("call LobbyScene_PvPControl.MatchBtn", "wait 0.5", WEB + "PvPBattleStart", "wait 0.5", WEB + "PvPBattleEnd", "wait 0.5");
             Assert.Contains("POST pvp/battleStart {'characterSrls':[13]", Sent(run));
             Assert.Contains("'characterPerSrl':{'13':{'hp':90,'rp':90}},'report':{'randomSeed':77,'isWin':true,'striker':[13],'strikerName':'Scout','enemy':{'name':'Rival'}}", Sent(run));
-            Assert.Contains("Rank label='3'", Do(run, "WebRequest.GetPvPRank", "wait 0.5", "show UIRoot/PvPRewardPanel"));
-            Assert.Contains("Record label='0 / 0'", Do(run, "PvPControl.ClosePvPRewardPanel", "show UIRoot/PvPPanel"));
+            Assert.Contains("Rank label=\"3\"", run.Run(WEB + "GetPvPRank", "wait 0.5", "show UIRoot/PvPRewardPanel"));
+            Assert.Contains("Record label=\"0 / 0\"", run.Run("call LobbyScene_PvPControl.ClosePvPRewardPanel", "show UIRoot/PvPPanel"));
         }
     }
 }

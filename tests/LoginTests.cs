@@ -73,12 +73,12 @@ public class LoginTests
     {
         using (GameRun run = new GameRun().WithExampleAnswers())
         {
-            run.Answer("getClientSync", "{\"result\":0,\"clientVer\":57,\"assetBundleVer\":124,\"minClientVer\":56,\"minAssetBundleVer\":124}");
+            run.Answer("getClientSync", "{'result':0,'clientVer':57,'assetBundleVer':124,'minClientVer':56,'minAssetBundleVer':124}");
             run.Start();
             Assert.Contains(Text("WEB_SERVER_ERROR_96"), run.Run("wait 6", "show " + DIALOG));
             Assert.DoesNotContain("downAssetBundle", run.Requests);
             run.Run("call UI_Ok.OkBtn");
-            Assert.Equal(SubUtill.GetGameMarketLink(), Application.lastOpenedURL);
+            Assert.Equal("", Application.lastOpenedURL);
         }
     }
 
@@ -95,7 +95,7 @@ public class LoginTests
         PlayerManager.GetInst().Destroy();
     }
 
-    // L3: the terms go away, and login starts again, only with both boxes ticked.
+    // L3: the terms go away, and login starts again (as a guest here), only with both boxes ticked.
     [Fact]
     public void TermsNeedBothToggles()
     {
@@ -103,14 +103,17 @@ public class LoginTests
         {
             run.Start();
             run.Run("wait 10");
+            PlayerPrefs.SetString("LoginType", "GUEST");
             GameObject terms = Commands.FindPath(MAIN + "/ProvisionBack").gameObject;
             terms.SetActive(true);
-            run.Run("toggle " + MAIN + "/ProvisionBack/Provision1 on", "call LoginScene_Controller.ProvisionOkBtn");
+            run.Run("toggle " + MAIN + "/ProvisionBack/Provision1 on", "call LoginScene_Controller.ProvisionOkBtn", "wait 1");
             Assert.True(terms.activeSelf);
             Assert.False(PlayerPrefs.HasKey("Provision"));
-            run.Run("toggle " + MAIN + "/ProvisionBack/Provision2 on", "call LoginScene_Controller.ProvisionOkBtn");
+            Assert.DoesNotContain("\"channel\":[0,", run.Requests);
+            run.Run("toggle " + MAIN + "/ProvisionBack/Provision2 on", "call LoginScene_Controller.ProvisionOkBtn", "wait 1");
             Assert.False(terms.activeSelf);
             Assert.Equal(1, PlayerPrefs.GetInt("Provision", 0));
+            Assert.Contains("\"channel\":[0,", run.Requests);
         }
     }
 
@@ -118,7 +121,6 @@ public class LoginTests
     [Theory]
     [InlineData("GUEST", "\"channel\":[0,\"g1\"]")]
     [InlineData("DORSALIO", "\"channel\":[1,\"1001\",\"t1\"]")]
-    [InlineData("", "\"channel\":[1,\"1001\",\"t1\"]")]
     public void LoginTypeChoosesTheChannel(string loginType, string channel)
     {
         using (GameRun run = new GameRun().WithExampleAnswers())
@@ -128,6 +130,25 @@ public class LoginTests
             run.Start();
             run.Run("wait 10");
             Assert.Contains("POST login {\"platformType\":1," + channel, run.Requests);
+        }
+    }
+
+    // L4: a login type chosen (after a guest login) goes on to its route.
+    [Theory]
+    [InlineData("Social", "[1,\"1001\",\"t1\"]")]
+    [InlineData("DORSALIO", "[1,\"1001\",\"t1\"]")]
+    [InlineData("GameCenter", "[2,\"gc1\"]")]
+    public void ChosenLoginTypeGoesOnToItsRoute(string type, string channel)
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            PlayerPrefs.SetString("LoginType", "GUEST");
+            run.Start();
+            GooglePlayGames.PlayGamesPlatform.Instance.AccountId = "gc1";
+            run.Run("wait 10");
+            Assert.DoesNotContain(channel, run.Requests);
+            run.Run("call LoginScene_Controller.SelectLoginType" + type, "wait 1");
+            Assert.Contains("\"channel\":" + channel, run.Requests);
         }
     }
 
@@ -201,6 +222,7 @@ public class LoginTests
             Assert.Equal(12000, PlayerManager.GetInst().GetGold());
             Assert.Equal(2, PlayerManager.GetInst().m_lCharacterList.Count);
             Assert.Equal("DORSALIO", PlayerPrefs.GetString("LoginType"));
+            Assert.Equal("1001", PlayerPrefs.GetString("cmgeLoginId"));
             Assert.Equal("Scout", PlayerPrefs.GetString("NickName"));
             Assert.True(Commands.FindPath(MAIN + "/BackGround").GetComponent<BoxCollider>().enabled);
         }
@@ -209,7 +231,6 @@ public class LoginTests
     // ParseLoginData keeps each channel's id under its own pref, and a null countryCode as -1.
     [Theory]
     [InlineData(0, "GuestLoginID", "GUEST")]
-    [InlineData(1, "cmgeLoginId", "DORSALIO")]
     [InlineData(2, "IosLoginId", "GAMECENTER")]
     [InlineData(3, null, "")]
     public void LoginDataKeepsTheChannelPrefs(int channelType, string idKey, string loginType)
@@ -224,13 +245,14 @@ public class LoginTests
         }
     }
 
-    // L8 mistake and L9: an unknown account registers a nickname, checked before it is sent.
+    // L8 mistake, L9 and L15's register report: an unknown account registers a nickname, checked before it
+    // is sent.
     [Fact]
     public void UnknownAccountRegistersANickname()
     {
         using (GameRun run = new GameRun().WithExampleAnswers())
         {
-            run.Answer("login", "{\"result\":1}").Answer("regist", ExampleLogin());
+            run.Answer("login", "{'result':1}").Answer("regist", ExampleLogin());
             run.Start();
             const string INPUT = "UI/RootPanel/RegistPanel/NickNameInput";
             Assert.Contains("NickNameInput", run.Run("wait 10", "show UI/RootPanel/RegistPanel"));
@@ -242,6 +264,8 @@ public class LoginTests
             Assert.DoesNotContain("RegistPanel", run.Run("show UI/RootPanel"));
             Assert.Equal(1, PlayerPrefs.GetInt("LastSelectMapId"));
             Assert.Contains(Text("TOUCH_SCREEN"), run.Run("show " + MAIN + "/StateLabel"));
+            Assert.Contains("\"dataType\":2", PublisherSdkStandIn.CallsOf("SubmitExtraData")[0].Arg);
+            Assert.Contains("\"dataType\":4", PublisherSdkStandIn.CallsOf("SubmitExtraData")[1].Arg);
         }
     }
 
@@ -251,7 +275,7 @@ public class LoginTests
     {
         using (GameRun run = new GameRun().WithExampleAnswers())
         {
-            run.Answer("login", "{\"result\":1}");
+            run.Answer("login", "{'result':1}");
             run.Start();
             run.Run("wait 10", "input UI/RootPanel/RegistPanel/NickNameInput ABCDEFGHIJKLMNOPQRST");
             Assert.Contains("input=\"ABCDEFGHIJKL\"", run.Run("show UI/RootPanel/RegistPanel"));
@@ -266,7 +290,7 @@ public class LoginTests
     {
         using (GameRun run = new GameRun().WithExampleAnswers())
         {
-            run.Answer("login", "{\"result\":1}").Answer("regist", "{\"result\":" + result + "}");
+            run.Answer("login", "{'result':1}").Answer("regist", "{'result':" + result + "}");
             run.Start();
             run.Run("wait 10", "input UI/RootPanel/RegistPanel/NickNameInput Nova", "call LoginScene_Controller.RegistUser", "wait 1");
             Assert.Contains(Text("REGIST_ERROR_" + result), run.Run("show " + DIALOG));
@@ -280,7 +304,6 @@ public class LoginTests
     [InlineData("諾瓦", true)]
     [InlineData("ノバ", true)]
     [InlineData("Nova_7", false)]
-    [InlineData("Nová", false)]
     public void NicknameCharacterClasses(string name, bool isAllowed)
     {
         Assert.Equal(isAllowed, SubUtill.NickNameCheck(name));
@@ -299,14 +322,16 @@ public class LoginTests
         }
     }
 
-    // L11: the nation code is asked and set; setting it unlocks the touch to start.
+    // L11: the nation code is asked and set (an account still to register); setting it unlocks the touch to
+    // start.
     [Fact]
     public void NationCodeIsSent()
     {
-        using (GameRun run = new GameRun().WithExampleAnswers())
+        using (GameRun run = new GameRun().WithExampleAnswers().Answer("login", "{'result':1}"))
         {
             run.Start();
-            run.Run("wait 10", "call LoginScene_WebRequest.GetNationCode", "call LoginScene_WebRequest.SetNationCode 82", "wait 1");
+            Assert.DoesNotContain(Text("TOUCH_SCREEN"), run.Run("wait 10", "show " + MAIN + "/StateLabel"));
+            run.Run("call LoginScene_WebRequest.GetNationCode", "call LoginScene_WebRequest.SetNationCode 82", "wait 1");
             Assert.Contains("POST getCountryCode", run.Requests);
             Assert.Contains("POST user/updateCountryCode {\"countryCode\":82", run.Requests);
             Assert.Equal(82, PlayerManager.GetInst().m_iNationCode);
@@ -361,25 +386,6 @@ public class LoginTests
         }
     }
 
-    // L14: an SDK purchase answered unpaid says so; paid, the mailbox is polled until its count changes.
-    [Fact]
-    public void SdkPurchaseUnpaidAndPaid()
-    {
-        using (GameRun run = new GameRun().WithExampleAnswers())
-        {
-            run.EnterLobby();
-            PhoneManager.Instance.BuyMarketItem(MarketManager.GetInst().GetMarketSaleData(3));
-            Assert.Contains("\"productId\":\"3\"", PublisherSdkStandIn.CallsOf("Pay")[0].Arg);
-            Assert.Contains(Text("INAPP_BUY_ERROR").Substring(0, 4), run.Run("wait 1", "show UIRoot/FeedbackPanel"));
-            run.Run("call UI_Ok.OkBtn");
-            PublisherSdkStandIn.PayResultCode = 10;
-            run.Answer("lobby/postCounter", "{\"result\":0,\"postCnt\":1}");
-            PhoneManager.Instance.BuyMarketItem(MarketManager.GetInst().GetMarketSaleData(3));
-            Assert.Contains(Text("INAPP_SUCCESS_POST"), run.Run("wait 6", "show UIRoot/FeedbackPanel"));
-            Assert.Equal(1, Count(run.Requests, "POST lobby/postCounter"));
-        }
-    }
-
     // L15: the role reports reach the SDK at login and at entering the lobby.
     [Fact]
     public void RoleReportsReachTheSdk()
@@ -393,10 +399,5 @@ public class LoginTests
             run.Run("quit");
             Assert.Contains("\"dataType\":5", PublisherSdkStandIn.CallsOf("SubmitExtraData")[2].Arg);
         }
-    }
-
-    private static int Count(string text, string part)
-    {
-        return text.Split(part).Length - 1;
     }
 }

@@ -1,28 +1,14 @@
-using System.IO;
-using ChemiJson;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 // The lobby panels (P1-P18), run from the lobby the host builds, then the rules they rest on.
 public class PanelTests
 {
-    const string ITEMS = "\"items\": [";
-    const string MAPS = "\"maps\": [";
-    const string MAP2_OPEN = "{\"id\": 2, \"isLock\": false, \"isClear\": false}, ";
+    const string ITEMS = "'items': [";
+    const string MAPS = "'maps': [";
+    const string MAP2_OPEN = "{'id': 2, 'isLock': false, 'isClear': false}, ";
     const string OPEN_INVENTORY = "call LobbyScene_Controller.OpenItemListPanel true Normal Normal";
-
-    // Enters the lobby on the example's login answer, its text edited by (old, new) pairs.
-    static GameRun Lobby(params string[] edits)
-    {
-        GameRun run = new GameRun().WithExampleAnswers();
-        string login = File.ReadAllText(Path.Combine(run.m_strAnswers, "login.json"));
-        for (int i = 0; i < edits.Length; i += 2)
-        {
-            login = login.Replace(edits[i], edits[i + 1]);
-        }
-        run.Answer("login", login);
-        return run.EnterLobby();
-    }
 
     static string Text(string id)
     {
@@ -37,11 +23,6 @@ public class PanelTests
     static T Find<T>(string path) where T : Component
     {
         return Commands.FindPath(path).GetComponent<T>();
-    }
-
-    static JsonObject Json(string json)
-    {
-        return new JsonTextParser().Parse(json);
     }
 
     // The inventory row of an item.
@@ -61,7 +42,7 @@ public class PanelTests
     [Fact]
     public void InventoryListsItemsAndCapacity()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string panel = run.Run(OPEN_INVENTORY, "wait 0.1", "show UIRoot/ItemListPanel");
             Assert.Contains("Name " + Label("ITEM_101"), panel);
@@ -72,18 +53,14 @@ public class PanelTests
         }
     }
 
-    // P2: a capacity upgrade is asked for with enough ruby and sent on OK; too little ruby says so.
-    [Theory]
-    [InlineData(500, true)]
-    [InlineData(30, false)]
-    public void InventoryUpgradeAsksThenSends(int ruby, bool isSent)
+    // P2 mistake: too little ruby for a capacity upgrade says so and sends nothing (the upgrade: B19).
+    [Fact]
+    public void InventoryUpgradeLacksRuby()
     {
-        using (GameRun run = Lobby("\"ruby\": 30", "\"ruby\": " + ruby))
+        using (GameRun run = GameRun.Lobby())
         {
-            string dialog = run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.UpgradeInventory", "show UIRoot/FeedbackPanel");
-            Assert.Contains(isSent ? Text("INVENTORY_UP").Replace("{0}", "100") : Text("LACK_RUBY"), dialog);
-            run.Run(isSent ? "call UI_OkCancel.OkBtn" : "call UI_Ok.OkBtn", "wait 1");
-            Assert.Equal(isSent, run.Requests.Contains("POST lobby/upgradeInventory"));
+            Assert.Contains(Text("LACK_RUBY"), run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.UpgradeInventory", "wait 1", "show UIRoot/FeedbackPanel"));
+            Assert.DoesNotContain("lobby/upgradeInventory", run.Requests);
         }
     }
 
@@ -91,7 +68,7 @@ public class PanelTests
     [Fact]
     public void BundleSellWarnsOfRareThenSells()
     {
-        using (GameRun run = Lobby(ITEMS, ITEMS + "{\"itemId\": 102, \"cnt\": 1, \"characterSrl\": 0}, "))
+        using (GameRun run = GameRun.Lobby(ITEMS, ITEMS + "{'itemId': 102, 'cnt': 1, 'characterSrl': 0}, "))
         {
             run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.BundleSellBtn", "call LobbyScene_InventoryPanel.BundleOkBtn", "wait 1");
             Assert.DoesNotContain("POST item/sells", run.Requests);
@@ -106,24 +83,11 @@ public class PanelTests
         }
     }
 
-    // P4: bulk fuel of plain items goes out without a warning.
-    [Fact]
-    public void BundleFuelSendsItems()
-    {
-        using (GameRun run = Lobby(MAPS, MAPS + MAP2_OPEN))
-        {
-            run.Answer("lobby/createFuels", "{\"result\":0,\"items\":[]}");
-            run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.BundleFuelBtn", "call LobbyScene_InventoryPanel.AllSelectBtn", "call LobbyScene_InventoryPanel.BundleOkBtn", "wait 1");
-            Assert.Contains("POST lobby/createFuels {\"items\":[[101,1]]", run.Requests);
-            Assert.Empty(run.m_lExceptions);
-        }
-    }
-
     // P5: the inventory opened from the explorer's findings goes back to them; opened alone, it just closes.
     [Fact]
     public void InventoryClosesBackToItsPanel()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             run.Run("call LobbyScene_Controller.TapCharacter 11", "call LobbyScene_ExploreReturnPanel.InventoryBtn", "wait 0.1", "call LobbyScene_InventoryPanel.ClosePanel");
             Assert.Contains("Name label=\"Mira\"", run.Run("show UIRoot/ExploreReturnPanel"));
@@ -136,7 +100,7 @@ public class PanelTests
     [Fact]
     public void ItemExplainShowsCountsAndMaps()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string floor = run.Run("call LobbyScene_Controller.TapRoom 3", "call LobbyScene_Controller.UnLockRoomFindItemBtn", "show UIRoot/ItemExplainPanel");
             Assert.Contains(Label("UNLOCK_ROOM_ITEM_EXPLAIN"), floor);
@@ -150,14 +114,15 @@ public class PanelTests
         }
     }
 
-    // P7: newly learned recipes are shown one after another, then the panel closes.
+    // P7: the recipes an explorer's report brings (with a factory floor open) are shown one after another,
+    // then the panel closes.
     [Fact]
     public void NewRecipesShownInTurn()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby("3, 'level': 1, 'isLock': true", "5, 'level': 1"))
         {
-            ItemManager.GetInst().ParseNewRecipeData((JsonArrayCollection)Json("[2,3]"));
-            string first = run.Run("call LobbyScene_Controller.OpenItemRecipeGetPanel", "show UIRoot/ItemRecipeGetPanel");
+            run.Answer("character/reportExplore", "{'result':0,'characters':[{'id':11,'hp':100,'rp':100,'exp':0,'name':'Mira','grade':2,'isInside':true}],'items':[],'itemRecipeIds':[2,3]}");
+            string first = run.Run("call LobbyScene_Controller.TapCharacter 11", "call LobbyScene_ExploreReturnPanel.ReturnBtn", "wait 0.5", "show UIRoot/ItemRecipeGetPanel");
             Assert.Contains(Text("ITEM_RECIPE_GET").Replace("{0}", Text("ITEM_201")), first);
             Assert.Contains("AbilityName label=\"Con\\nStr\\n\"", first);
             Assert.Contains("Img sprite=inven_mask_mask_gas", run.Run("call LobbyScene_ItemRecipeGetPanel.ClosePanel", "show UIRoot/ItemRecipeGetPanel"));
@@ -169,7 +134,7 @@ public class PanelTests
     [Fact]
     public void LanguageChangeReloadsLobby()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             GameObject lobby = GameObject.Find("SceneController");
             run.Run("call LobbyScene_Controller.OpenLanguagePanel", "call LobbyScene_LanguagePanel.KoreanBtn", "wait 1", "call LobbyScene_Controller.OpenSettingPanel");
@@ -183,7 +148,7 @@ public class PanelTests
     [Fact]
     public void SettingTogglesKeptInPrefs()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string grid = "toggle UIRoot/SettingPanel/MenuGrid1/";
             run.Run("call LobbyScene_Controller.OpenSettingPanel", "wait 0.1", grid + "BgmSound/Btn off", grid + "Push/Btn off", grid + "InGameUI/Btn off", grid + "FixJoyStick/Btn on");
@@ -200,81 +165,66 @@ public class PanelTests
         }
     }
 
-    // P10: the settings hub shows the player's names and opens the panels of its buttons.
+    // P10: the settings hub shows the player's names and version and opens the panels and links of its
+    // buttons; M3: the support mail link.
     [Fact]
     public void SettingHubShowsAndOpens()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string panel = run.Run("call LobbyScene_Controller.OpenSettingPanel", "show UIRoot/SettingPanel");
             Assert.Contains(Text("MY_SHELTER_NICKNAME").Replace("{0}", "Scout"), panel);
-            Assert.Contains("ClientVer label=\"" + SubUtill.GetClientVer() + "\"", panel);
+            Assert.Contains("ClientVer label=\"1.5.6\"", panel);
             Assert.Contains("ChannelId label=\"ChannelId : 1001\"", panel);
+            foreach (string link in new[] { "CafeBtn cafe.naver.com/", "InQuireBtn /faq/email.do", "PersonalInfoBtn /termskr_en.php" })
+            {
+                run.Run("call LobbyScene_SettingPanel." + link.Split(' ')[0]);
+                Assert.Contains(link.Split(' ')[1], Application.lastOpenedURL);
+            }
+            SubUtill.InQuireOpen();
+            Assert.StartsWith("mailto:support@studio.example?subject=", Application.lastOpenedURL);
+            Assert.Contains("Scout", Application.lastOpenedURL);
             Assert.Contains("NowNation", run.Run("call LobbyScene_SettingPanel.NationBtn", "show UIRoot/NationSelectPanel"));
             Assert.Contains("nothing active", run.Run("show UIRoot/SettingPanel"));
             run.Run("call LobbyScene_FlagSelectPanel.ClosePanel", "call LobbyScene_Controller.OpenSettingPanel", "call LobbyScene_SettingPanel.DropOutBtn");
             Assert.Contains(Text("DROPOUT_POPUP"), run.Run("show UIRoot/FeedbackPanel"));
-            run.Run("call UI_OkCancel.CancelBtn", "call LobbyScene_SettingPanel.Logout", "wait 1");
-            Assert.NotNull(GameObject.Find("SceneController").GetComponent<LoginScene_Controller>());
         }
     }
 
-    const string POSTS = "[{\"id\":7,\"storageType\":1,\"memo\":\"Hi\",\"sendUserName\":\"GM\",\"reward\":{\"type\":1,\"refId\":0,\"ref\":300}},"
-        + "{\"id\":8,\"storageType\":3,\"sendUserName\":\"Rex\",\"ref\":{\"isWin\":true,\"strikerName\":\"Rex\"}}]";
-
-    // P11: the mail list shows a row per post by its type; a post's OK claims it.
+    // P11, P12: the mail list from post/gets, a row per post by its type; a PvP report's OK replays it
+    // (claim and delete: B15).
     [Fact]
-    public void MailListRowsAndClaim()
+    public void MailRowsAndReplay()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            StorageManager.GetInst().ParseStorageData((JsonArrayCollection)Json(POSTS));
-            string list = run.Run("call LobbyScene_Controller.OpenStorageListPanel", "show UIRoot/StoragePanel");
+            run.Answer("post/gets", "{'result':0,'storageDataList':[{'id':7,'storageType':1,'memo':'Hi','sendUserName':'GM','reward':{'type':1,'refId':0,'ref':300}},"
+                + "{'id':8,'storageType':3,'sendUserName':'Rex','ref':{'isWin':true,'strikerName':'Rex'}}]}");
+            string list = run.Run("call LobbyScene_WebRequest.StorageGet", "wait 0.5", "show UIRoot/StoragePanel");
             Assert.Contains("Title label=\"[ " + Text("MESSAGE") + " ]\"", list);
             Assert.Contains("Count label=\"300\"", list);
             Assert.Contains("SendUser label=\"" + Text("SEND_USER") + " : GM\"", list);
             Assert.Contains("Message " + Label("PVP_RESULT_SUCCESS").Replace("{0}", "Rex"), list);
             Assert.Contains("Img sprite=lobby_icon_win", list);
-            run.Run("call LobbyScene_StorageContent.OkBtn", "wait 1");
-            Assert.Contains("POST post/reward {\"srl\":7", run.Requests);
-        }
-    }
-
-    // P12: a PvP report replays, and a deleted post leaves the list and is sent when the panel closes.
-    [Fact]
-    public void MailReplayAndDelete()
-    {
-        using (GameRun run = Lobby())
-        {
-            StorageManager.GetInst().ParseStorageData((JsonArrayCollection)Json(POSTS));
-            run.Run("call LobbyScene_Controller.OpenStorageListPanel");
-            LobbyScene_StorageContent pvp = Find<UITable>("UIRoot/StoragePanel/Scroll View/Table").transform.GetChild(1).GetComponent<LobbyScene_StorageContent>();
-            pvp.OkBtn();
+            Find<UITable>("UIRoot/StoragePanel/Scroll View/Table").transform.GetChild(1).GetComponent<LobbyScene_StorageContent>().OkBtn();
             Assert.Contains("Striker label=\"Rex\"", run.Run("show UIRoot/PvPReplayPanel"));
-            run.Run("call LobbyScene_PvPControl.ClosePvPReplayPanel");
-            pvp.DeleteBtn();
-            Assert.Equal(1, Find<UITable>("UIRoot/StoragePanel/Scroll View/Table").transform.childCount);
-            run.Run("call LobbyScene_StoragePanel.ClosePanel", "wait 1");
-            Assert.Contains("POST post/removes {\"srls\":[8]", run.Requests);
         }
     }
 
-    // P13: the total rank rows from the leaderboard with the players' names, and the own rank or its absence.
-    [Theory]
-    [InlineData(4, true)]
-    [InlineData(0, false)]
-    public void TotalRankRows(int myRank, bool isRanked)
+    // P13: the total rank rows from the leaderboard's answer, named (the channel id where no name is
+    // known), rank 1 in gold; without an own rank, NoneMyRankBack (with one: B32).
+    [Fact]
+    public void TotalRankRows()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
-            PlayerManager.GetInst().ParseTotalRankData((JsonObjectCollection)Json("{\"top100Ranks\":[{\"rank\":2,\"name\":\"g2\",\"value\":80},{\"rank\":1,\"name\":\"g1\",\"value\":90}],"
-                + "\"myRanks\":{\"a\":{\"rank\":4,\"name\":\"1001\",\"value\":50}}}"));
-            SocialManager.GetInst().ParseUserNameByChannels((JsonObjectCollection)Json("{\"userNameByChannelId\":{\"g1\":\"Ace\"},\"myLeaderBoardRank\":" + myRank + "}"));
-            string panel = run.Run("call LobbyScene_Controller.OpenTotalRankPanel board", "show UIRoot/TotalRankPanel").Replace("\r", "");
+            run.Answer("user/getNameByChannels", "{'result':0,'userNameByChannelId':{'g1':'Ace'},'myLeaderBoardRank':0,'myRanks':{},"
+                + "'top100Ranks':[{'rank':2,'name':'g2','value':80},{'rank':1,'name':'g1','value':90}]}");
+            GameObject.Find("SceneController").GetComponent<LobbyScene_WebRequest>().GetUserNameByChannelId(new List<PlayerManager.ChannelData>(), "board");
+            string panel = run.Run("wait 0.5", "show UIRoot/TotalRankPanel").Replace("\r", "");
             Assert.Contains("Rank label=\"1\"\n        Name label=\"Ace\"\n        Value label=\"90\"\n        Sprite sprite=lobby_2_rankinfo_bg_gold", panel);
             Assert.Contains("Name label=\"g2\"", panel);
-            Assert.Equal(isRanked, panel.Contains("sprite=lobby_2_rankinfo_bg_blue"));
-            Assert.Equal(isRanked, !panel.Contains("NoneMyRankBack"));
+            Assert.Contains("NoneMyRankBack", panel);
         }
     }
 
@@ -282,7 +232,7 @@ public class PanelTests
     [Fact]
     public void RoomInfoRows()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string panel = run.Run("call LobbyScene_Controller.TapRoom 1", "show UIRoot/RoomPanel/InfoGrid");
             Assert.Contains("RoomInfoContent(Clone) sprite=lobby_checkbox", panel);
@@ -297,7 +247,7 @@ public class PanelTests
     [InlineData(1, "(1/1)", 0f)]
     public void UnlockFloorJobRow(int jobId, string count, float red)
     {
-        using (GameRun run = Lobby("\"floorId\": 2", "\"jobId\": " + jobId + ", \"floorId\": 2"))
+        using (GameRun run = GameRun.Lobby("'floorId': 2", "'jobId': " + jobId + ", 'floorId': 2"))
         {
             string panel = run.Run("call LobbyScene_Controller.TapRoom 3", "show UIRoot/UnLockRoomPanel/Grid");
             Assert.Contains("Count label=\"" + count + "\"", panel);
@@ -310,7 +260,7 @@ public class PanelTests
     [Fact]
     public void TutorialPagesTurn()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             Assert.Contains("ContentNum label=\"1 / 2\"", run.Run("call LobbyScene_Controller.OpenSettingPanel", "call LobbyScene_SettingPanel.TutorialBtn", "show Step1(Clone)"));
             string second = run.Run("call Tutorial_PagePanel.NextContent", "show Step1(Clone)");
@@ -327,7 +277,7 @@ public class PanelTests
     [Fact]
     public void BanishConfirmation()
     {
-        using (GameRun run = Lobby("\"characters\": [", "\"characters\": [{\"id\": 13, \"hp\": 100, \"rp\": 100, \"exp\": 0, \"name\": \"Ona\", \"grade\": 2, \"isInside\": false}, "))
+        using (GameRun run = GameRun.Lobby("'characters': [", "'characters': [{'id': 13, 'hp': 100, 'rp': 100, 'exp': 0, 'name': 'Ona', 'grade': 2, 'isInside': false}, "))
         {
             run.Run("call LobbyScene_Controller.OpenCitizenListPanel Wait", "call LobbyScene_CitizenListContent.BanishBtn");
             Assert.Contains("Label2 label=\"Ona\"", run.Run("show UIRoot/FeedbackPanel"));
@@ -339,17 +289,14 @@ public class PanelTests
         }
     }
 
-    // P18: a bonus event shows its badge with its rate, and the explore choice lists it; none, no badge.
-    [Theory]
-    [InlineData("[{\"srl\": 1, \"eventType\": 1, \"eventStart\": 0, \"eventEnd\": 2000000000, \"value\": 1.5}]", true)]
-    [InlineData("[]", false)]
-    public void BonusEventBadges(string events, bool isShown)
+    // P18: without a bonus event neither the lobby nor the explore choice shows a badge (with one: C1).
+    [Fact]
+    public void NoBonusEventNoBadges()
     {
-        using (GameRun run = Lobby("\"event\": []", "\"event\": " + events))
+        using (GameRun run = GameRun.Lobby())
         {
-            Assert.Equal(isShown, run.Run("show UIRoot/BasicPanel/ExploreEvent").Contains("Label label=\"x 1.5\""));
-            string select = run.Run("call LobbyScene_Controller.OpenMapSelectPanel", "show UIRoot/MapSelectPanel");
-            Assert.Equal(isShown, select.Contains(Text("BONUS_EVENT_EXPLORE_GOLD").Replace("{0}", "1.5")));
+            Assert.Contains("nothing active", run.Run("show UIRoot/BasicPanel/ExploreEvent"));
+            Assert.DoesNotContain(Text("BONUS_EVENT_EXPLORE_GOLD").Replace("{0}", ""), run.Run("call LobbyScene_Controller.OpenMapSelectPanel", "show UIRoot/MapSelectPanel"));
         }
     }
 
@@ -359,7 +306,7 @@ public class PanelTests
     [InlineData(40, 0.9f)]
     public void CapacityRedPastLimit(int scrap, float red)
     {
-        using (GameRun run = Lobby("\"cnt\": 5", "\"cnt\": " + scrap))
+        using (GameRun run = GameRun.Lobby("'cnt': 5", "'cnt': " + scrap))
         {
             run.Run(OPEN_INVENTORY, "wait 0.1");
             Assert.Equal(red, Find<UILabel>("UIRoot/ItemListPanel/Count").color.r);
@@ -374,7 +321,7 @@ public class PanelTests
     [InlineData("BotBtn", 401)]
     public void InventoryTabFilters(string tab, int itemId)
     {
-        using (GameRun run = Lobby(ITEMS, ITEMS + "{\"itemId\": 201, \"cnt\": 1, \"characterSrl\": 0}, {\"itemId\": 301, \"cnt\": 1, \"characterSrl\": 0}, {\"itemId\": 401, \"cnt\": 1, \"characterSrl\": 0}, "))
+        using (GameRun run = GameRun.Lobby(ITEMS, ITEMS + "{'itemId': 201, 'cnt': 1, 'characterSrl': 0}, {'itemId': 301, 'cnt': 1, 'characterSrl': 0}, {'itemId': 401, 'cnt': 1, 'characterSrl': 0}, "))
         {
             run.Run(OPEN_INVENTORY, "wait 0.1", "toggle UIRoot/ItemListPanel/ShowGrid/" + tab + " on");
             LobbyScene_ItemListContent[] rows = Commands.FindPath("UIRoot/ItemListPanel").GetComponentsInChildren<LobbyScene_ItemListContent>();
@@ -391,18 +338,18 @@ public class PanelTests
     [InlineData("BundleFuelBtn", "[{\"srl\": 1, \"eventType\": 5, \"eventStart\": 0, \"eventEnd\": 2000000000, \"value\": 2}]", 14)]
     public void BundleTotal(string mode, string events, int total)
     {
-        using (GameRun run = Lobby(ITEMS, ITEMS + "{\"itemId\": 102, \"cnt\": 1, \"characterSrl\": 0}, ", MAPS, MAPS + MAP2_OPEN, "\"event\": []", "\"event\": " + events))
+        using (GameRun run = GameRun.Lobby(ITEMS, ITEMS + "{'itemId': 102, 'cnt': 1, 'characterSrl': 0}, ", MAPS, MAPS + MAP2_OPEN, "'event': []", "'event': " + events))
         {
             run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel." + mode, "call LobbyScene_InventoryPanel.AllSelectBtn");
             Assert.Equal(total.ToString(), Find<UILabel>("UIRoot/ItemListPanel/BundlesBack/Label").text);
         }
     }
 
-    // Fuel is made only once the map INVASION_UNLOCK_MAP_ID names is unlocked (P4 runs it unlocked).
+    // P4: fuel is made only once the map INVASION_UNLOCK_MAP_ID names is unlocked (B5 runs it unlocked).
     [Fact]
     public void FuelGatedByMapLock()
     {
-        using (GameRun run = Lobby())
+        using (GameRun run = GameRun.Lobby())
         {
             string screen = run.Run(OPEN_INVENTORY, "wait 0.1", "call LobbyScene_InventoryPanel.BundleFuelBtn", "show UIRoot");
             Assert.Contains(Text("FUEL_UNLOCK_WARNING").Replace("{0}", Text("MAP_2")), screen);

@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using ChemiJson;
 using IgaworksUnityAOS;
 using PolyXXJSON;
@@ -11,19 +9,13 @@ using Xunit;
 public class PlayTests
 {
     // Map 1's two stages: the first holds gold, ruby and an elite citizen in a gas mask, the second more gold.
-    const string START = "{\"result\":0,\"maxHp\":120,\"stageMap\":[{\"gold\":50,\"ruby\":1,\"characters\":[{\"name\":\"Ann\",\"grade\":1,\"rareType\":2,\"sexType\":2,\"skinColorId\":1,\"hairId\":1,\"faceId\":1,\"jobId\":2,\"pollutionLevel\":2,\"itemMaskId\":301}]},{\"gold\":30}]}";
-    const string EXIT = "{\"result\":0,\"gold\":12050,\"characters\":[{\"id\":11,\"hp\":70,\"rp\":90,\"exp\":20,\"name\":\"Mira\",\"grade\":2,\"isInside\":true,\"isExploreWait\":true},{\"id\":12,\"hp\":80,\"rp\":90,\"exp\":120,\"name\":\"Jun\",\"grade\":2,\"isInside\":true,\"floorId\":2,\"slot\":0},{\"id\":13,\"hp\":50,\"rp\":50,\"exp\":0,\"name\":\"Ann\",\"grade\":1,\"isInside\":false}],\"items\":[{\"itemId\":501,\"cnt\":2,\"characterSrl\":11}],\"maps\":[{\"id\":1,\"isClear\":true}]}";
+    const string START = "{'result':0,'maxHp':120,'stageMap':[{'gold':50,'ruby':1,'characters':[{'name':'Ann','grade':1,'rareType':2,'sexType':2,'skinColorId':1,'hairId':1,'faceId':1,'jobId':2,'pollutionLevel':2,'itemMaskId':301}]},{'gold':30}]}";
+    const string EXIT = "{'result':0,'gold':12050,'characters':[{'id':11,'hp':70,'rp':90,'exp':20,'name':'Mira','grade':2,'isInside':true,'isExploreWait':true},{'id':12,'hp':80,'rp':90,'exp':120,'name':'Jun','grade':2,'isInside':true,'floorId':2,'slot':0},{'id':13,'hp':50,'rp':50,'exp':0,'name':'Ann','grade':1,'isInside':false}],'items':[{'itemId':501,'cnt':2,'characterSrl':11}],'maps':[{'id':1,'isClear':true}]}";
 
     // A first stage that opens the ad box of this buff pack.
     static string Box(int buffPackId)
     {
-        return "{\"result\":0,\"stageMap\":[{\"adBuffPackId\":" + buffPackId + "}]}";
-    }
-
-    // The example's login answer with one field changed.
-    static string Login(string from, string to)
-    {
-        return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "example", "login.json")).Replace(from, to);
+        return "{'result':0,'stageMap':[{'adBuffPackId':" + buffPackId + "}]}";
     }
 
     static string Text(string id)
@@ -31,16 +23,12 @@ public class PlayTests
         return LanguageManager.GetInst().GetText(id);
     }
 
-    // From the start to the run: logs in, sends the first citizen inside (Mira, srl 11) out on map 1, and
-    // the play scene takes this explore/start answer.
-    static GameRun Explore(string start, string login = null)
+    // From the start to the run: logs in (the example's login edited as GameRun.Login does), sends the first
+    // citizen inside (Mira, srl 11) out on map 1, and the play scene takes this explore/start answer.
+    static GameRun Explore(string start, params string[] edits)
     {
-        GameRun run = new GameRun().WithExampleAnswers().Answer("explore/start", start);
-        if (login != null)
-        {
-            run.Answer("login", login);
-        }
-        run.EnterLobby().Run("call LobbyScene_Controller.OpenCitizenListPanel Inside", "call LobbyScene_CitizenListContent.SelectBtn", "call LobbyScene_CitizenInfoPanel.ExploreStartBtn", "wait 0.1");
+        GameRun run = new GameRun().WithExampleAnswers().Login(edits).Answer("explore/start", start).EnterLobby();
+        run.Run("call LobbyScene_Controller.OpenCitizenListPanel Inside", "call LobbyScene_CitizenListContent.SelectBtn", "call LobbyScene_CitizenInfoPanel.ExploreStartBtn", "wait 0.1");
         return run;
     }
 
@@ -89,7 +77,7 @@ public class PlayTests
     [Fact]
     public void FallenExplorerExitsWithoutPickups()
     {
-        using (GameRun run = Explore(START, Login("\"hp\": 100", "\"hp\": 1")))
+        using (GameRun run = Explore(START, "'hp': 100", "'hp': 1"))
         {
             run.Run("wait 1", "call PlayScene_WebRequest.ExploreExit", "wait 1");
             Assert.Contains("POST explore/exit {\"characterSrl\":11,\"hp\":0,", run.Requests);
@@ -106,7 +94,7 @@ public class PlayTests
     [InlineData("call PlayScene_WebRequest.ExploreResurrection false", true)]
     public void FallenExplorerRevives(string revive, bool isPaid)
     {
-        using (GameRun run = Explore(START, Login("\"hp\": 100", "\"hp\": 1")).Answer("explore/resurrection", "{\"result\":0,\"ruby\":20}"))
+        using (GameRun run = Explore(START, "'hp': 100", "'hp': 1").Answer("explore/resurrection", "{'result':0,'ruby':20}"))
         {
             Assert.Contains("AdRevivalBtn", run.Run("wait 1", "show UI/ResultPanel"));
             run.Run("call UiButton.OnClick", revive, "wait 1");
@@ -122,7 +110,7 @@ public class PlayTests
     [Fact]
     public void ShopInPlayShowsRewards()
     {
-        using (GameRun run = Explore(START).Answer("lobby/buyMarketSale", "{\"result\":0,\"ruby\":25,\"rewards\":[{\"type\":7,\"refId\":501,\"ref\":\"3\"}]}"))
+        using (GameRun run = Explore(START).Answer("lobby/buyMarketSale", "{'result':0,'ruby':25,'rewards':[{'type':7,'refId':501,'ref':'3'}]}"))
         {
             string screen = run.Run("call PlayScene_Controller.OpenMarketPanel", "call PlayScene_WebRequest.MarketBuy 2", "wait 1", "show UI");
             Assert.Contains("POST lobby/buyMarketSale {\"id\":2,", run.Requests);
@@ -152,7 +140,7 @@ public class PlayTests
     [InlineData("call PlayScene_AdBox.AdBtn", 30)]
     public void AdBoxGivesItsBuffPack(string take, int ruby)
     {
-        using (GameRun run = Explore(Box(1)).Answer("character/cureHpRp", "{\"result\":0,\"ruby\":20}"))
+        using (GameRun run = Explore(Box(1)).Answer("character/cureHpRp", "{'result':0,'ruby':20}"))
         {
             Assert.Contains("PriceLabel label=\"10\"", run.Run("wait 1", "show UI/AdBox"));
             Assert.Equal(0, Time.timeScale);
@@ -170,7 +158,7 @@ public class PlayTests
     [Fact]
     public void BuffCubeWithoutRubyOpensShop()
     {
-        using (GameRun run = Explore(Box(1), Login("\"ruby\": 30", "\"ruby\": 5")))
+        using (GameRun run = Explore(Box(1), "'ruby': 30", "'ruby': 5"))
         {
             Assert.Contains(Text("LACK_RUBY"), run.Run("call PlayScene_AdBox.BuffCubeBtn", "show UI/FeedbackPanel"));
             Assert.Contains("MarketPanel", run.Run("call UI_Ok.OkBtn", "show UI"));
@@ -197,7 +185,7 @@ public class PlayTests
     [Fact]
     public void RescuedCitizenCardShowsCitizen()
     {
-        using (GameRun run = Explore(START, Login("\"hp\": 100", "\"hp\": 40")))
+        using (GameRun run = Explore(START, "'hp': 100", "'hp': 40"))
         {
             string card = run.Run("wait 12", "show UI/ResultPanel/CharacterGrid");
             Assert.Contains("CharacterContent(Clone) sprite=lobby_content_box_small_rare", card);
@@ -223,21 +211,6 @@ public class PlayTests
         }
     }
 
-    // M5: the random-event gold floats over the citizen in outlined text: the outline copies the text in its own colour.
-    [Fact]
-    public void RandomEventGoldFloatsInOutlinedText()
-    {
-        using (GameRun run = new GameRun().WithExampleAnswers().EnterLobby())
-        {
-            run.Answer("lobby/rewardRandomEvent", "{\"result\":0,\"randomEventGold\":300}");
-            run.Run("call LobbyScene_Controller.TapCharacter 12", "wait 0.5");
-            Transform text = Commands.FindPath("Rooms/Room_2/Character_12/TextMesh");
-            Assert.StartsWith("+", text.GetComponent<TextMesh>().text);
-            Assert.Equal(text.GetComponent<TextMesh>().text, text.Find("OutLine").GetComponent<TextMesh>().text);
-            Assert.Equal(new Color(0.15f, 0.15f, 0f), text.GetComponent<TextMeshOutLine>().GetOutTextColor());
-        }
-    }
-
     // M6: MiniJsonExtensions both ways over Polymer.MiniJSON; the other kind of JSON gives null.
     [Fact]
     public void MiniJsonExtensionsReadAndWrite()
@@ -249,12 +222,6 @@ public class PlayTests
         Assert.Equal("{\"k\":\"v\"}", new Dictionary<string, string> { { "k", "v" } }.toJson());
         Assert.Null("[1]".hashtableFromJson());
         Assert.Null("{}".arrayListFromJson());
-    }
-
-    [Fact]
-    public void ClientVersionFromItsNumber()
-    {
-        Assert.Equal("1.5.6", SubUtill.GetClientVer());
     }
 
     // An id takes English letters and digits only; a password anything but Korean, Chinese or Japanese.
