@@ -1,25 +1,19 @@
 // Stands in for NGUI's UILabel: a text widget. Its size follows the text as a label that resizes freely
-// would: width = characters of the longest line * fontSize, height = lines * fontSize (NGUI colour and
+// would: width = characters of the longest line * 20, height = lines * 20 (NGUI colour and
 // style codes such as [ff0000], [-], [b] take no room).
 using System.Text.RegularExpressions;
 
 public class UILabel : UIWidget
 {
+    private const int FONT_SIZE = 20;
     private static readonly Regex s_pSymbol = new Regex(@"\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bius]|/?sub|/?sup|/?c|url=[^\]]*|/url)\]");
 
     private string m_strText = string.Empty;
-    private int m_iFontSize = 20;
 
     public string text
     {
         get { return m_strText; }
         set { m_strText = value ?? string.Empty; }
-    }
-
-    public int fontSize
-    {
-        get { return m_iFontSize; }
-        set { m_iFontSize = value < 0 ? 0 : value; }
     }
 
     public override int width
@@ -35,13 +29,13 @@ public class UILabel : UIWidget
                     longest = lines[i].Length;
                 }
             }
-            return longest * m_iFontSize;
+            return longest * FONT_SIZE;
         }
     }
 
     public override int height
     {
-        get { return PrintedText().Split('\n').Length * m_iFontSize; }
+        get { return PrintedText().Split('\n').Length * FONT_SIZE; }
     }
 
     private string PrintedText()

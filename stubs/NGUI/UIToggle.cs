@@ -14,14 +14,14 @@ public class UIToggle : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private bool m_isActive;
-    private bool m_isStarted;
+    private bool m_isStartApplied;
 
     public bool value
     {
-        get { return m_isStarted ? m_isActive : startsActive; }
+        get { return m_isStartApplied ? m_isActive : startsActive; }
         set
         {
-            if (!m_isStarted)
+            if (!m_isStartApplied)
             {
                 startsActive = value;
             }
@@ -34,7 +34,7 @@ public class UIToggle : MonoBehaviour
 
     private void Start()
     {
-        m_isStarted = true;
+        m_isStartApplied = true;
         m_isActive = !startsActive;
         Set(startsActive);
     }
@@ -49,7 +49,7 @@ public class UIToggle : MonoBehaviour
         {
             foreach (UIToggle sibling in transform.parent.GetComponentsInChildren<UIToggle>(true))
             {
-                if (sibling != this && sibling.group == group && sibling.m_isStarted)
+                if (sibling != this && sibling.group == group && sibling.m_isStartApplied)
                 {
                     sibling.Set(false);
                 }

@@ -1,5 +1,5 @@
-// Stands in for NGUI's UIWidget: the base of labels and sprites. It keeps the widget's colour, size and
-// depth; nothing is drawn.
+// Stands in for NGUI's UIWidget: the base of labels and sprites. It keeps the widget's colour and size;
+// nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -7,7 +7,6 @@ public class UIWidget : MonoBehaviour
     private Color m_vColor = Color.white;
     private int m_iWidth = 100;
     private int m_iHeight = 100;
-    private int m_iDepth;
 
     public Color color
     {
@@ -31,12 +30,6 @@ public class UIWidget : MonoBehaviour
     {
         get { return m_iHeight; }
         set { m_iHeight = value < 0 ? 0 : value; }
-    }
-
-    public int depth
-    {
-        get { return m_iDepth; }
-        set { m_iDepth = value; }
     }
 
     // As NGUI: snaps the position to whole pixels and the scale to 1 (keeping its sign).

@@ -1,18 +1,17 @@
 // Stands in for the publisher's Android SDK (its activity, reached as UnityPlayer.currentActivity). Each
 // call is recorded in Calls; the SDK answers as UnitySendMessage does: on the next frame, to the object
 // named "PhoneManager", with the JSON or code its callback reads:
-//   Init               -> OnInitCallback {"resultCode":InitResultCode,"msg":...}
-//   Login              -> OnLoginCallback {"resultCode":4,"suc":"true","userId":<long>,"sdkUserID",
-//                         "username","sdkUsername","extension","token"} with the user id and token of the
-//                         settings PUBLISHER_SDK_USER_ID (a number) and PUBLISHER_SDK_TOKEN; without them
-//                         {"resultCode":5,"msg":...}
-//   LogOut             -> OnLogOutCallback()
-//   Pay                -> PayCallback {"resultCode":PayResultCode,"msg":...}: unpaid (11) unless a test
-//                         sets PayResultCode
-//   ExitSDK            -> OnExitCallback(ExitResultCode), "36" by default
-//   getMetaBooleanValue-> GetQuitMetaCallBack(MetaValue), the manifest's "1" by default
-//   OnRealNameRegister -> OnRealNameRegisterCallback(RealNameResultCode), "27" by default
-//   getInitParams      -> ParamsContentCallBack(InitParams), "{}" (no parameters configured) by default
+//   Init                -> OnInitCallback {"resultCode":InitResultCode,"msg"}
+//   Login               -> OnLoginCallback {"resultCode":4,"suc":"true","userId","sdkUserID","username",
+//                          "sdkUsername","extension","token"} with the account of the settings
+//                          PUBLISHER_SDK_USER_ID (a number) and PUBLISHER_SDK_TOKEN; without one, or when a
+//                          test sets LoginResultCode, {"resultCode":5 (or that code),"msg"}
+//   LogOut              -> OnLogOutCallback()
+//   Pay                 -> PayCallback {"resultCode":PayResultCode,"msg"}: unpaid (11) unless a test says so
+//   ExitSDK             -> OnExitCallback("36"), the exit done
+//   getMetaBooleanValue -> GetQuitMetaCallBack(MetaValue), the manifest's "1"
+//   OnRealNameRegister  -> OnRealNameRegisterCallback("27"), registered
+//   getInitParams       -> ParamsContentCallBack("{}"), no parameters configured
 //   SubmitExtraData, InstallApk: recorded only.
 // EngineLoop.Reset puts every setting back and empties Calls.
 using System;
@@ -24,46 +23,20 @@ public static class PublisherSdkStandIn
 {
     public sealed class SdkCall
     {
-        public SdkCall(string method, string arg)
-        {
-            Method = method;
-            Arg = arg;
-        }
-
-        public string Method { get; private set; }
+        public string Method;
         // The call's argument (the JSON of Pay and SubmitExtraData), null when there is none.
-        public string Arg { get; private set; }
-
-        public override string ToString()
-        {
-            return Arg == null ? Method : Method + " " + Arg;
-        }
+        public string Arg;
     }
-
-    public const string RECEIVER = "PhoneManager";
-    public const string USER_ID_SETTING = "PUBLISHER_SDK_USER_ID";
-    public const string TOKEN_SETTING = "PUBLISHER_SDK_TOKEN";
-
-    public const int CODE_INIT_SUCCESS = 1;
-    public const int CODE_LOGIN_SUCCESS = 4;
-    public const int CODE_LOGIN_FAIL = 5;
-    public const int CODE_PAY_SUCCESS = 10;
-    public const int CODE_PAY_FAIL = 11;
-    public const int CODE_REAL_NAME_REG_SUC = 27;
-    public const int CODE_EXIT_SUCCESS = 36;
 
     public static readonly List<SdkCall> Calls = new List<SdkCall>();
 
     public static int InitResultCode;
-    // Null: success (4) when the settings hold a user id and token, else failure (5). Set to force a code.
+    // Null: success (4) when the settings hold an account, else failure (5).
     public static int? LoginResultCode;
     public static int PayResultCode;
-    public static int ExitResultCode;
-    public static int RealNameResultCode;
     public static string MetaValue;
-    public static string InitParams;
 
-    private static AndroidJavaObject s_pActivity;
+    public static readonly AndroidJavaObject Activity = new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
 
     static PublisherSdkStandIn()
     {
@@ -71,32 +44,15 @@ public static class PublisherSdkStandIn
         EngineLoop.OnReset += Reset;
     }
 
-    // The SDK's activity object.
-    public static AndroidJavaObject Activity
-    {
-        get
-        {
-            if (s_pActivity == null)
-            {
-                s_pActivity = new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
-            }
-            return s_pActivity;
-        }
-    }
-
-    public static void Reset()
+    private static void Reset()
     {
         Calls.Clear();
-        InitResultCode = CODE_INIT_SUCCESS;
+        InitResultCode = 1;
         LoginResultCode = null;
-        PayResultCode = CODE_PAY_FAIL;
-        ExitResultCode = CODE_EXIT_SUCCESS;
-        RealNameResultCode = CODE_REAL_NAME_REG_SUC;
+        PayResultCode = 11;
         MetaValue = "1";
-        InitParams = "{}";
     }
 
-    // The calls of one method, in order.
     public static List<SdkCall> CallsOf(string method)
     {
         return Calls.FindAll(c => c.Method == method);
@@ -104,17 +60,15 @@ public static class PublisherSdkStandIn
 
     internal static void Call(string method, object[] args)
     {
-        string arg = args != null && args.Length > 0 ? Convert.ToString(args[0], System.Globalization.CultureInfo.InvariantCulture) : null;
-        Calls.Add(new SdkCall(method, arg));
+        SdkCall call = new SdkCall();
+        call.Method = method;
+        call.Arg = args.Length > 0 ? args[0].ToString() : null;
+        Calls.Add(call);
 
         switch (method)
         {
             case "Init":
-                Answer("OnInitCallback", Json(new Dictionary<string, object>
-                {
-                    { "resultCode", InitResultCode },
-                    { "msg", InitResultCode == CODE_INIT_SUCCESS ? "init success" : "init fail" },
-                }));
+                Answer("OnInitCallback", Json("resultCode", InitResultCode, "msg", InitResultCode == 1 ? "init success" : "init fail"));
                 break;
             case "Login":
                 Answer("OnLoginCallback", LoginAnswer());
@@ -123,23 +77,19 @@ public static class PublisherSdkStandIn
                 Answer("OnLogOutCallback", null);
                 break;
             case "Pay":
-                Answer("PayCallback", Json(new Dictionary<string, object>
-                {
-                    { "resultCode", PayResultCode },
-                    { "msg", PayResultCode == CODE_PAY_SUCCESS ? "pay success" : "pay fail" },
-                }));
+                Answer("PayCallback", Json("resultCode", PayResultCode, "msg", PayResultCode == 10 ? "pay success" : "pay fail"));
                 break;
             case "ExitSDK":
-                Answer("OnExitCallback", ExitResultCode.ToString());
+                Answer("OnExitCallback", "36");
                 break;
             case "getMetaBooleanValue":
                 Answer("GetQuitMetaCallBack", MetaValue);
                 break;
             case "OnRealNameRegister":
-                Answer("OnRealNameRegisterCallback", RealNameResultCode.ToString());
+                Answer("OnRealNameRegisterCallback", "27");
                 break;
             case "getInitParams":
-                Answer("ParamsContentCallBack", InitParams);
+                Answer("ParamsContentCallBack", "{}");
                 break;
             case "SubmitExtraData":
             case "InstallApk":
@@ -151,40 +101,26 @@ public static class PublisherSdkStandIn
 
     private static string LoginAnswer()
     {
-        string userIdText = Environment.GetEnvironmentVariable(USER_ID_SETTING);
-        string token = Environment.GetEnvironmentVariable(TOKEN_SETTING);
-        long userId;
-        bool hasAccount = !string.IsNullOrEmpty(userIdText) && !string.IsNullOrEmpty(token) && long.TryParse(userIdText.Trim(), out userId);
-        int code = LoginResultCode ?? (hasAccount ? CODE_LOGIN_SUCCESS : CODE_LOGIN_FAIL);
-
-        if (code != CODE_LOGIN_SUCCESS || !hasAccount)
+        string userId = Environment.GetEnvironmentVariable("PUBLISHER_SDK_USER_ID");
+        string token = Environment.GetEnvironmentVariable("PUBLISHER_SDK_TOKEN");
+        long id;
+        bool hasAccount = long.TryParse(userId, out id) && !string.IsNullOrEmpty(token);
+        int code = LoginResultCode ?? (hasAccount ? 4 : 5);
+        if (code != 4 || !hasAccount)
         {
-            string reason = hasAccount ? "login fail" : "no account: " + USER_ID_SETTING + " (a number) and " + TOKEN_SETTING + " are not set";
-            return Json(new Dictionary<string, object>
-            {
-                { "resultCode", code == CODE_LOGIN_SUCCESS ? CODE_LOGIN_FAIL : code },
-                { "suc", "false" },
-                { "msg", reason },
-            });
+            return Json("resultCode", code == 4 ? 5 : code, "suc", "false", "msg", hasAccount ? "login fail" : "no account in the settings");
         }
-
-        userId = long.Parse(userIdText.Trim());
-        return Json(new Dictionary<string, object>
-        {
-            { "resultCode", code },
-            { "suc", "true" },
-            { "userId", userId },
-            { "sdkUserID", userId.ToString() },
-            { "username", userId.ToString() },
-            { "sdkUsername", userId.ToString() },
-            { "extension", string.Empty },
-            { "token", token },
-        });
+        return Json("resultCode", code, "suc", "true", "userId", id, "sdkUserID", userId, "username", userId, "sdkUsername", userId, "extension", string.Empty, "token", token);
     }
 
-    private static string Json(Dictionary<string, object> fields)
+    private static string Json(params object[] fields)
     {
-        return JsonSerializer.Serialize(fields);
+        Dictionary<string, object> json = new Dictionary<string, object>();
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            json[(string)fields[i]] = fields[i + 1];
+        }
+        return JsonSerializer.Serialize(json);
     }
 
     // As UnitySendMessage: delivered at the start of the next frame, to the active object of that name.
@@ -192,17 +128,8 @@ public static class PublisherSdkStandIn
     {
         EngineLoop.Post(() =>
         {
-            GameObject receiver = GameObject.Find(RECEIVER);
-            if (receiver == null)
-            {
-                Debug.LogWarning("Publisher SDK: no object " + RECEIVER + " to receive " + callback);
-                return;
-            }
-            if (arg == null)
-            {
-                receiver.SendMessage(callback);
-            }
-            else
+            GameObject receiver = GameObject.Find("PhoneManager");
+            if (receiver != null)
             {
                 receiver.SendMessage(callback, arg);
             }

@@ -28,35 +28,11 @@ namespace UnityEngine
             return m_pGameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_pGameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_pGameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_pGameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_pGameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public void SendMessage(string methodName)
-        {
-            m_pGameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_pGameObject.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -118,6 +94,5 @@ namespace UnityEngine
     {
         public string text = string.Empty;
         public Color color = Color.white;
-        public int fontSize;
     }
 }

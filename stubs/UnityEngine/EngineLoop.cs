@@ -357,25 +357,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        internal static void StopCoroutine(Coroutine coroutine)
-        {
-            if (coroutine != null)
-            {
-                coroutine.m_isDone = true;
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in s_lCoroutines)
-            {
-                if (coroutine.m_pOwner == owner && coroutine.m_pRoot == routine)
-                {
-                    coroutine.m_isDone = true;
-                }
-            }
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine coroutine in s_lCoroutines)
@@ -495,11 +476,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string methodName)
         {
             s_lTimers.RemoveAll(t => ReferenceEquals(t.m_pOwner, owner) && (methodName == null || t.m_strMethod == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return s_lTimers.Exists(t => ReferenceEquals(t.m_pOwner, owner) && (methodName == null || t.m_strMethod == methodName));
         }
 
         private static void RunTimers()

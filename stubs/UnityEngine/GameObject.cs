@@ -102,18 +102,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component component in m_lComponents)
-            {
-                if (type.IsInstanceOfType(component) && !component.m_isDestroyed)
-                {
-                    return component;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();

@@ -14,21 +14,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero
-        {
-            get { return new Vector2(0f, 0f); }
-        }
-
-        public static Vector2 one
-        {
-            get { return new Vector2(1f, 1f); }
-        }
-
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y); }
-        }
-
         public static Vector2 operator +(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x + b.x, a.y + b.y);
@@ -100,17 +85,6 @@ namespace UnityEngine
             get { return (float)Math.Sqrt(x * x + y * y + z * z); }
         }
 
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
-        }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
         {
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
@@ -177,11 +151,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity
-        {
-            get { return new Quaternion(0f, 0f, 0f, 1f); }
-        }
-
         // Rotation by z degrees around z, then x around x, then y around y, as the engine applies them.
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -192,16 +161,6 @@ namespace UnityEngine
             Quaternion qy = new Quaternion(0f, (float)Math.Sin(ry), 0f, (float)Math.Cos(ry));
             Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(rz), (float)Math.Cos(rz));
             return qy * qx * qz;
-        }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double sinZ = 2.0 * (w * z + x * y);
-                double cosZ = 1.0 - 2.0 * (x * x + z * z);
-                return new Vector3(0f, 0f, (float)(Math.Atan2(sinZ, cosZ) * 180.0 / Math.PI));
-            }
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -248,11 +207,6 @@ namespace UnityEngine
         public static Color white
         {
             get { return new Color(1f, 1f, 1f); }
-        }
-
-        public static Color black
-        {
-            get { return new Color(0f, 0f, 0f); }
         }
 
         public static Color red
@@ -326,11 +280,6 @@ namespace UnityEngine
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
-        }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
         }
 
         public static float Abs(float f)

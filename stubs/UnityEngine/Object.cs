@@ -141,7 +141,6 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localScale = source.transform.localScale;
-            copy.transform.localRotation = source.transform.localRotation;
             foreach (Component component in source.m_lComponents)
             {
                 if (component is Transform)

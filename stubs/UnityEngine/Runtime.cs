@@ -13,9 +13,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static int frameCount { get; private set; }
 
         public static float timeScale
         {
@@ -25,17 +22,13 @@ namespace UnityEngine
 
         internal static void Advance(float realDelta)
         {
-            unscaledDeltaTime = realDelta;
-            unscaledTime += realDelta;
             deltaTime = realDelta * s_fTimeScale;
             time += deltaTime;
-            frameCount++;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
-            frameCount = 0;
+            time = deltaTime = 0f;
             s_fTimeScale = 1f;
         }
     }
@@ -44,8 +37,6 @@ namespace UnityEngine
     {
         None,
         Escape,
-        Return,
-        Space
     }
 
     public static class Input
@@ -323,10 +314,6 @@ namespace UnityEngine
             get { return m_strText; }
         }
 
-        public byte[] bytes
-        {
-            get { return Encoding.UTF8.GetBytes(m_strText); }
-        }
     }
 
     public static class Resources
@@ -334,8 +321,8 @@ namespace UnityEngine
         private static readonly string[] EXTENSIONS = { ".csv", ".txt", ".json", ".bytes" };
         private static readonly Dictionary<string, GameObject> s_dPrefabs = new Dictionary<string, GameObject>();
 
-        // Not engine API: the folder Resources.Load reads files from.
-        public static string RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        // The folder Resources.Load reads files from, beside the built game.
+        private static readonly string s_strRootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         // Not engine API: a new prefab asset registered under path (replacing an earlier one). It is kept
         // out of the scene: no callbacks, not found by Find; objects parented under it are assets too.
@@ -357,7 +344,7 @@ namespace UnityEngine
             }
             foreach (string extension in EXTENSIONS)
             {
-                string file = Path.Combine(RootFolder, path + extension);
+                string file = Path.Combine(s_strRootFolder, path + extension);
                 if (File.Exists(file))
                 {
                     TextAsset asset = new TextAsset(File.ReadAllText(file));

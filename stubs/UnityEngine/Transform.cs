@@ -4,15 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_pParent;
         internal readonly List<Transform> m_lChildren = new List<Transform>();
 
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
-
         public Vector3 position
         {
             get { return m_pParent == null ? localPosition : m_pParent.position + localPosition; }
@@ -117,9 +115,5 @@ namespace UnityEngine
             return Find(path);
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(m_lChildren).GetEnumerator();
-        }
     }
 }

@@ -132,7 +132,7 @@ namespace DG.Tweening
             return Insert(m_fLastStart, t);
         }
 
-        public Sequence Insert(float atPosition, Tween t)
+        private Sequence Insert(float atPosition, Tween t)
         {
             t.m_isInSequence = true;
             Item item = new Item();

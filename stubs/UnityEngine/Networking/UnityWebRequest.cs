@@ -1,6 +1,6 @@
 // Stands in for the engine's UnityWebRequest (UnityEngine.Networking): a real HTTP request made with
 // HttpClient. A coroutine that yields the operation SendWebRequest returns goes on once the answer is in;
-// then responseCode, error, isNetworkError, isHttpError and downloadHandler hold it, as in the engine.
+// then error, isNetworkError, isHttpError and downloadHandler hold it, as in the engine.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -57,7 +57,6 @@ namespace UnityEngine.Networking
             m_pMessage = new HttpRequestMessage(new HttpMethod(method), url);
         }
 
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
@@ -99,7 +98,6 @@ namespace UnityEngine.Networking
             try
             {
                 HttpResponseMessage response = m_pTask.GetAwaiter().GetResult();
-                responseCode = (long)response.StatusCode;
                 string body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                 if (downloadHandler != null)
                 {
@@ -108,7 +106,7 @@ namespace UnityEngine.Networking
                 if (!response.IsSuccessStatusCode)
                 {
                     isHttpError = true;
-                    error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                    error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
             catch (Exception)
