@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Catches errors the game does not handle: the error is logged and kept, and the scene shows
-/// the ERROR_EXCEPTION dialog, whose OK leaves the game.
+/// Catches errors the game does not handle: the scene shows the ERROR_EXCEPTION dialog, whose OK
+/// leaves the game.
 /// </summary>
 public class ErrorExceptionManager : MonoBehaviour
 {
@@ -21,8 +21,6 @@ public class ErrorExceptionManager : MonoBehaviour
         }
     }
 
-    public string m_strLastError;
-
     private bool m_isInit;
     private GameObject m_pShownController;
 
@@ -33,56 +31,28 @@ public class ErrorExceptionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the handlers once, however often the login scene starts. The engine stand-in
-    /// reports the exceptions of game code through EngineLoop.OnException, where the engine would
-    /// raise Application.logMessageReceived.
+    /// Registers the handler once, however often the login scene starts. The engine stand-in reports
+    /// the exceptions of game code through EngineLoop.OnException, where the engine would raise
+    /// Application.logMessageReceived.
     /// </summary>
     public void InitHandler()
     {
         if (m_isInit)
             return;
 
-        AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
-        EngineLoop.OnException += OnEngineException;
+        EngineLoop.OnException += HandleException;
         m_isInit = true;
     }
 
     private void OnDestroy()
     {
-        if (!m_isInit)
-            return;
-
-        AppDomain.CurrentDomain.UnhandledException -= OnUnhandledException;
-        EngineLoop.OnException -= OnEngineException;
-        m_isInit = false;
+        if (m_isInit)
+            EngineLoop.OnException -= HandleException;
     }
 
-    private void OnEngineException(Exception e)
+    // Shown with the ERROR_EXCEPTION dialog of the scene's controller, once a scene.
+    private void HandleException(Exception e)
     {
-        try
-        {
-            HandleException(e.Message, e.StackTrace);
-        }
-        catch (Exception inner)
-        {
-            Debug.LogError("ErrorExceptionManager: " + inner.Message);
-        }
-    }
-
-    private void OnUnhandledException(object sender, UnhandledExceptionEventArgs e)
-    {
-        m_strLastError = e.ExceptionObject.ToString();
-        Debug.LogError("Unhandled exception: " + m_strLastError);
-    }
-
-    /// <summary>
-    /// An error caught while running the game: kept, and shown with the ERROR_EXCEPTION dialog of
-    /// the scene's controller (once a scene).
-    /// </summary>
-    public void HandleException(string message, string stackTrace)
-    {
-        m_strLastError = message;
-
         GameObject controller = GameObject.Find("SceneController");
         if (controller == null || controller == m_pShownController)
             return;

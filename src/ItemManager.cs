@@ -24,10 +24,6 @@ public class ItemManager
         public int m_iId;
         public int m_iCount;
 
-        public Item()
-        {
-        }
-
         public Item(int id, int count)
         {
             m_iId = id;

@@ -26,11 +26,6 @@ public class LobbyScene_CitizenListPanel : MonoBehaviour
         m_ePanelState = state;
     }
 
-    public PanelState GetPanelState()
-    {
-        return m_ePanelState;
-    }
-
     public void OpenPanel(PanelState state)
     {
         m_pLobbyScene = GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();

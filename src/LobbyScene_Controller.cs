@@ -1407,11 +1407,6 @@ public class LobbyScene_Controller : MonoBehaviour
     {
         string id = m_pMappingLoginPanel.transform.Find("IdInput").GetComponent<UIInput>().value;
         string pw = m_pMappingLoginPanel.transform.Find("PwInput").GetComponent<UIInput>().value;
-        if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty(pw))
-        {
-            OpenOkPanel(LanguageManager.GetInst().GetText("MAPPING_INPUT_EMPTY"), UI_Ok.State.Normal);
-            return;
-        }
         m_pLobbyWebRequest.MappingGet(id, pw);
     }
 

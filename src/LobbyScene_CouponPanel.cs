@@ -13,13 +13,9 @@ public class LobbyScene_CouponPanel : MonoBehaviour
     public void OkBtn()
     {
         string code = transform.Find("Input").GetComponent<UIInput>().value;
-        if (string.IsNullOrEmpty(code) || code.Trim().Length == 0)
-        {
-            return;
-        }
         LobbyScene_Controller lobbyScene = GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();
         ClosePanel();
-        lobbyScene.m_pLobbyWebRequest.CouponInput(code.Trim());
+        lobbyScene.m_pLobbyWebRequest.CouponInput(code);
     }
 
     public void ClosePanel()

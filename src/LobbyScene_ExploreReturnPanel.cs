@@ -10,8 +10,6 @@ public class LobbyScene_ExploreReturnPanel : MonoBehaviour
     public enum Type
     {
         Normal,
-        Sell,
-        Fuel,
     }
 
     public enum PanelState
@@ -24,13 +22,11 @@ public class LobbyScene_ExploreReturnPanel : MonoBehaviour
     public GameObject m_pItemListContent;
 
     LobbyScene_Controller m_pLobbyScene;
-    Type m_eType = Type.Normal;
     PanelState m_ePanelState = PanelState.Direct;
 
     public void OpenPanel(bool isFirst, Type type, PanelState state)
     {
         m_pLobbyScene = GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();
-        m_eType = type;
         m_ePanelState = state;
         gameObject.SetActive(true);
 
@@ -56,7 +52,7 @@ public class LobbyScene_ExploreReturnPanel : MonoBehaviour
             m_pItemListTable.transform.parent.GetComponent<UIScrollView>().SetDragAmount(0f, 0f, false);
         }
         transform.Find("Empty").gameObject.SetActive(haveItems.Count == 0);
-        transform.Find("SellsBack").gameObject.SetActive(haveItems.Count != 0 && m_eType != Type.Fuel);
+        transform.Find("SellsBack").gameObject.SetActive(haveItems.Count != 0);
         transform.Find("SellsBack/Label").GetComponent<UILabel>().text = sellGold.ToString();
     }
 

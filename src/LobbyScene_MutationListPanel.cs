@@ -17,11 +17,6 @@ public class LobbyScene_MutationListPanel : MonoBehaviour
     LobbyScene_Controller m_pLobbyScene;
     PanelState m_ePanelState = PanelState.InComeWait;
 
-    public PanelState GetPanelState()
-    {
-        return m_ePanelState;
-    }
-
     // isRefresh: the list is rebuilt where it was scrolled to (after an entry); else from the top.
     public void OpenPanel(PanelState state, bool isRefresh)
     {

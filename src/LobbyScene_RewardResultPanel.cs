@@ -92,11 +92,6 @@ public class LobbyScene_RewardResultPanel : MonoBehaviour
         SoundManager.Instance.PlayShot("uw_snd_reward");
     }
 
-    public PanelState GetPanelState()
-    {
-        return m_ePanelState;
-    }
-
     public void ClosePanel()
     {
         gameObject.SetActive(false);

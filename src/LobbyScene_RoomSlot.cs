@@ -6,12 +6,10 @@ using UnityEngine;
 public class LobbyScene_RoomSlot : MonoBehaviour
 {
     public int m_iSlot;                                   // 0 for the first slot of the floor
-    public LobbyScene_Room m_pRoom;
     public CharacterManager.CharacterOwn m_pCharacterOwn; // null while the slot is free
 
     public void SetSlot(LobbyScene_Room room, int slot, CharacterManager.CharacterOwn characterOwn)
     {
-        m_pRoom = room;
         m_iSlot = slot;
         m_pCharacterOwn = characterOwn;
         transform.Find("Name").GetComponent<UILabel>().text = characterOwn != null ? characterOwn.m_pData.m_strName : LanguageManager.GetInst().GetText("SLOT_EMPTY");

@@ -23,9 +23,6 @@ public class MissionManager
         public int m_iRefId;
         public int m_iRefValue;
         public int m_iNeedCount;
-        public int m_iRewardType;
-        public int m_iRewardRefId;
-        public int m_iReward;
 
         // The player's progress (answer).
         public int m_iNowCount;

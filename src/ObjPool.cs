@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// A pool of objects made by a factory (inactive, as ObjPoolManager makes them). PopObject hands
-/// out a free one (made when none is free), still inactive; PushObject takes it back.
+/// out a free one (made when none is free), still inactive; AllPushObject takes them all back.
 /// </summary>
 public class ObjPool
 {
@@ -45,15 +45,6 @@ public class ObjPool
         GameObject made = m_pFactory();
         m_lAllObject.Add(made);
         return made;
-    }
-
-    public void PushObject(GameObject obj)
-    {
-        if (obj == null || m_sFreeObject.Contains(obj))
-            return;
-
-        obj.SetActive(false);
-        m_sFreeObject.Push(obj);
     }
 
     // Every object handed out comes back, inactive.

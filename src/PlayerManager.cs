@@ -436,9 +436,6 @@ public class PlayerManager
 		collect = (JsonArrayCollection)data["collectionReward"];
 		CollectionEventManager.Instance.ParseEventCount_Json(collect);
         SubUtill.ShowLog("Web Request Recv CollectionEvent Count: \n" + collect);
-
-		// The collection reward records, named after CollectionRewardManager.list_ServerData.
-		CollectionRewardManager.Instance.ParseEvent((JsonArrayCollection)data["serverData"]);
 		
 
 		m_pvpSearchCnt = int.Parse(user["pvpSearchCnt"].GetValue().ToString());
@@ -532,7 +529,13 @@ public class PlayerManager
 		JsonArrayCollection topCollection = (JsonArrayCollection)data["top100Ranks"];
 		for (int i = 0; i < topCollection.Count; i++)
 		{
-			m_lTopRankList.Add(ParseRankRow((JsonObjectCollection)topCollection[i]));
+			JsonObjectCollection colData = (JsonObjectCollection)topCollection[i];
+			TopRankData dd = new TopRankData();
+			dd.m_iRank = int.Parse(colData["rank"].GetValue().ToString());
+			dd.m_strName = colData["name"].GetValue().ToString();
+			dd.m_iValue = int.Parse(colData["value"].GetValue().ToString());
+
+			m_lTopRankList.Add(dd);
 		}
 
 		// Sorts by rank in ascending order so rank 1 comes first, whatever order the server sent.
@@ -549,16 +552,12 @@ public class PlayerManager
 		m_lMyRankList.Clear();
 		for (int i = 0; i < meCollection.Count; i++)
 		{
-			m_lMyRankList.Add(ParseRankRow((JsonObjectCollection)meCollection[i]));
+			JsonObjectCollection colData = (JsonObjectCollection)meCollection[i];
+			TopRankData dd = new TopRankData();
+			dd.m_iRank = int.Parse(colData["rank"].GetValue().ToString());
+			dd.m_strName = colData["name"].GetValue().ToString();
+			dd.m_iValue = int.Parse(colData["value"].GetValue().ToString());
+			m_lMyRankList.Add(dd);
 		}
-	}
-
-	static TopRankData ParseRankRow(JsonObjectCollection colData)
-	{
-		TopRankData dd = new TopRankData();
-		dd.m_iRank = int.Parse(colData["rank"].GetValue().ToString());
-		dd.m_strName = colData["name"].GetValue().ToString();
-		dd.m_iValue = int.Parse(colData["value"].GetValue().ToString());
-		return dd;
 	}
 }

@@ -14,7 +14,6 @@ public class SoundManager : MonoBehaviour
     public class PlayingSound
     {
         public string m_strName;
-        public bool m_isLoop;
     }
 
     private static SoundManager m_Instance = null;
@@ -66,13 +65,11 @@ public class SoundManager : MonoBehaviour
         PlayingSound playing;
         if (m_dPlayingSound.TryGetValue(channel, out playing) && playing.m_strName == name)
         {
-            playing.m_isLoop = isLoop;
             return;
         }
 
         playing = new PlayingSound();
         playing.m_strName = name;
-        playing.m_isLoop = isLoop;
         m_dPlayingSound[channel] = playing;
     }
 

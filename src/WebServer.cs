@@ -141,12 +141,18 @@ public class WebServer : MonoBehaviour
                 login.DownAssetBundleComplete();
                 break;
             case "login":
-                PlayerManager.GetInst().ParseLoginData(data, false, request);
-                login.LoginComplete();
-                break;
             case "regist":
-                PlayerManager.GetInst().ParseLoginData(data, true, request);
-                login.RegistComplete();
+                PlayerManager.GetInst().ParseLoginData(data, url == "regist", request);
+                // The collection reward records, named from CollectionRewardManager.list_ServerData.
+                CollectionRewardManager.Instance.ParseEvent((JsonArrayCollection)data["serverData"]);
+                if (url == "login")
+                {
+                    login.LoginComplete();
+                }
+                else
+                {
+                    login.RegistComplete();
+                }
                 break;
             case "getCountryCode":
                 PlayerManager.GetInst().ParseNationData(data);
@@ -195,14 +201,13 @@ public class WebServer : MonoBehaviour
                 }
                 break;
             case "lobby/buyMarketSale":
+                ParseRewards(data);
                 if (play != null)
                 {
-                    ParseRewards(data);
                     play.MarketBuyComplete(ToInt(request["id"]), request.ContainsKey("inAppPaidObj"));
                 }
                 else
                 {
-                    ParseRewards(data);
                     lobby.MarketBuyComplete(request);
                 }
                 break;
@@ -350,7 +355,7 @@ public class WebServer : MonoBehaviour
                 lobby.ChangeCharacterNameComplete();
                 break;
             case "character/desireReset":
-                PlayerManager.GetInst().m_iLastCreateTime = ToInt(data["lastProductTs"].GetValue());
+                PlayerManager.GetInst().SetLastCreateTime(ToInt(data["lastProductTs"].GetValue()));
                 lobby.DesireClearComplete();
                 break;
             case "event/promoUwOpenWithChemi":
@@ -872,46 +877,22 @@ public class WebServer : MonoBehaviour
         }
     }
 
+    // The scene controller's loading panel, while a request with isLoading runs.
     private void OpenLoadingPanel()
     {
         GameObject sceneController = GameObject.Find("SceneController");
-        if (sceneController == null)
+        if (sceneController != null)
         {
-            return;
-        }
-        string text = LanguageManager.GetInst().GetText("LOADING");
-        if (sceneController.GetComponent<LoginScene_Controller>() != null)
-        {
-            sceneController.GetComponent<LoginScene_Controller>().OpenLoadingPanel(text);
-        }
-        else if (sceneController.GetComponent<LobbyScene_Controller>() != null)
-        {
-            sceneController.GetComponent<LobbyScene_Controller>().OpenLoadingPanel(text);
-        }
-        else if (sceneController.GetComponent<PlayScene_Controller>() != null)
-        {
-            sceneController.GetComponent<PlayScene_Controller>().OpenLoadingPanel(text);
+            sceneController.SendMessage("OpenLoadingPanel", LanguageManager.GetInst().GetText("LOADING"));
         }
     }
 
     private void CloseLoadingPanel()
     {
         GameObject sceneController = GameObject.Find("SceneController");
-        if (sceneController == null)
+        if (sceneController != null)
         {
-            return;
-        }
-        if (sceneController.GetComponent<LoginScene_Controller>() != null)
-        {
-            sceneController.GetComponent<LoginScene_Controller>().CloseLoadingPanel();
-        }
-        else if (sceneController.GetComponent<LobbyScene_Controller>() != null)
-        {
-            sceneController.GetComponent<LobbyScene_Controller>().CloseLoadingPanel();
-        }
-        else if (sceneController.GetComponent<PlayScene_Controller>() != null)
-        {
-            sceneController.GetComponent<PlayScene_Controller>().CloseLoadingPanel();
+            sceneController.SendMessage("CloseLoadingPanel");
         }
     }
 }

@@ -7,10 +7,6 @@ namespace ChemiJson
     /// </summary>
     public class JsonArrayCollection : JsonCollection
     {
-        public JsonArrayCollection() : base(null)
-        {
-        }
-
         public JsonArrayCollection(string name) : base(name)
         {
         }

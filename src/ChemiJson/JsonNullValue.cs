@@ -5,10 +5,6 @@ namespace ChemiJson
     /// </summary>
     public class JsonNullValue : JsonObject
     {
-        public JsonNullValue() : base(null)
-        {
-        }
-
         public JsonNullValue(string name) : base(name)
         {
         }
