@@ -132,12 +132,7 @@ public class ItemManager
 
     public ItemData GetItemData(int id)
     {
-        for (int i = 0; i < m_lItemDataList.Count; i++)
-        {
-            if (m_lItemDataList[i].m_iId == id)
-                return m_lItemDataList[i];
-        }
-        return null;
+        return m_lItemDataList.Find(r => r.m_iId == id);
     }
 
     public ItemGrade GetItemGrade(int type, int grade, int gradeLevel)
@@ -153,42 +148,22 @@ public class ItemManager
 
     public ItemRecipeData GetItemRecipeData(int recipeId)
     {
-        for (int i = 0; i < m_lItemRecipeDataList.Count; i++)
-        {
-            if (m_lItemRecipeDataList[i].m_iId == recipeId)
-                return m_lItemRecipeDataList[i];
-        }
-        return null;
+        return m_lItemRecipeDataList.Find(r => r.m_iId == recipeId);
     }
 
     public ItemSuitData GetSuitItemDataByItemId(int itemId)
     {
-        for (int i = 0; i < m_lItemSuitDataList.Count; i++)
-        {
-            if (m_lItemSuitDataList[i].m_iItemId == itemId)
-                return m_lItemSuitDataList[i];
-        }
-        return null;
+        return m_lItemSuitDataList.Find(r => r.m_iItemId == itemId);
     }
 
     public ItemMaskData GetMaskItemDataByItemId(int itemId)
     {
-        for (int i = 0; i < m_lItemMaskDataList.Count; i++)
-        {
-            if (m_lItemMaskDataList[i].m_iItemId == itemId)
-                return m_lItemMaskDataList[i];
-        }
-        return null;
+        return m_lItemMaskDataList.Find(r => r.m_iItemId == itemId);
     }
 
     public ItemBotData GetBotItemDataByItemId(int itemId)
     {
-        for (int i = 0; i < m_lItemBotDataList.Count; i++)
-        {
-            if (m_lItemBotDataList[i].m_iItemId == itemId)
-                return m_lItemBotDataList[i];
-        }
-        return null;
+        return m_lItemBotDataList.Find(r => r.m_iItemId == itemId);
     }
 
     /// <summary>
