@@ -7,6 +7,7 @@ public class PhoneManager : MonoBehaviour
 
 	AndroidJavaClass JC;
 	AndroidJavaObject JO;
+	bool m_isSDKInit = false;
 	static PhoneManager m_Instance = null;
 
 	public enum LYCODE {
@@ -77,6 +78,10 @@ public class PhoneManager : MonoBehaviour
 		DontDestroyOnLoad(this);
 		
         m_Instance = this;
+
+		// The activity exists from the app's start, so every route (guest and Game Center too) reaches it.
+		JC = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		JO = JC.GetStatic<AndroidJavaObject> ("currentActivity");
 	}
 
 	/// <summary>
@@ -205,14 +210,12 @@ string _extension = _jDataJson["extension"].ToString();
 	//初始化SDK
 	public void InitAndroidYongHeSDK()
 	{
-		// JC is set only here, so a second call does not call Init again.
-		if (JC != null) {
+		// Once the SDK is initialized (a return to the login scene), only its login runs again.
+		if (m_isSDKInit) {
+			LaunchLoginActivity();
 			return;
 		}
 		
-		JC = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		JO = JC.GetStatic<AndroidJavaObject> ("currentActivity");
-		// Logs true when the activity was not found; the Init call on the next line then throws.
 		Debug.Log ("获取安卓实例化对象！！   JO：  " + (JO == null));
 		JO.Call ("Init");
 	}
@@ -238,6 +241,7 @@ string _extension = _jDataJson["extension"].ToString();
 		// Only a successful init goes on to the SDK login; any other code shows the restart panel.
 		if(_resultCode == (int)LYCODE.CODE_INIT_SUCCESS)
 		{
+			m_isSDKInit = true;
 			LaunchLoginActivity();
 		}
 		else
@@ -254,8 +258,6 @@ string _extension = _jDataJson["extension"].ToString();
 	//YongHe登陆
 	public void LaunchLoginActivity()
 	{
-		// JO is null until InitAndroidYongHeSDK runs, so this call and every JO call below throw
-		// before init.
 		JO.Call ("Login");
 		Debug.Log ("调取登录接口");
 	}
@@ -527,8 +529,7 @@ string _extension = _jDataJson["extension"].ToString();
 #endregion
 
 	/// <summary>
-	/// Reports TYPE_EXIT_GAME when the app closes normally; this throws if the SDK was never
-	/// initialized.
+	/// Reports TYPE_EXIT_GAME when the app closes normally.
 	/// </summary>
 	private void OnApplicationQuit()
 	{

@@ -48,9 +48,7 @@ public class UI_Ok : MonoBehaviour
                 PhoneManager.Instance.LaunchLoginActivity();
                 break;
             case State.ReStart:
-                // InitAndroidYongHeSDK keeps its activity and never calls Init twice, so the retry
-                // goes on where a successful init goes: the SDK login.
-                PhoneManager.Instance.LaunchLoginActivity();
+                PhoneManager.Instance.InitAndroidYongHeSDK();
                 break;
             case State.AdContinue:
                 {

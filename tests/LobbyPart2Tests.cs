@@ -260,6 +260,8 @@ public class LobbyPart2Tests
             run.Run("call UI_OkCancel.OkBtn", "wait 1");
             Sent(run, "user/changeAccount {'id':'scout02','pw':'pass5678'");
             Assert.Equal("LoginScene", EngineLoop.ActiveSceneName);
+            run.Run("wait 10");
+            Assert.Equal(2, PublisherSdkStandIn.CallsOf("Login").Count);
         }
     }
 

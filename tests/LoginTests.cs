@@ -187,6 +187,7 @@ public class LoginTests
             Assert.Contains(Text(text), run.Run("wait 10", "show " + DIALOG));
             Assert.DoesNotContain("POST login", run.Requests);
             PublisherSdkStandIn.LoginResultCode = null;
+            PublisherSdkStandIn.InitResultCode = 1;
             run.Run("call UI_Ok.OkBtn", "wait 1");
             Assert.Contains("POST login", run.Requests);
         }
@@ -208,6 +209,26 @@ public class LoginTests
             string dialog = run.Run("wait 10", "show " + DIALOG);
             Assert.Contains(channel, run.Requests);
             Assert.Equal(signedInId == null && savedId == "", dialog.Contains(Text("GAMECENTER_LOGIN_FAIL")));
+        }
+    }
+
+    // L6, L7: guest and Game Center players reach the lobby, and the back key quits through the SDK for them.
+    [Theory]
+    [InlineData("GUEST", "GuestLoginID")]
+    [InlineData("GAMECENTER", "IosLoginId")]
+    public void GuestAndGameCenterPlayersReachTheLobby(string loginType, string idKey)
+    {
+        using (GameRun run = new GameRun().WithExampleAnswers())
+        {
+            PlayerPrefs.SetString("LoginType", loginType);
+            PlayerPrefs.SetString(idKey, "g-77");
+            run.Start();
+            Assert.Contains(Text("TOUCH_SCREEN"), run.Run("wait 10", "show " + MAIN + "/StateLabel"));
+            Assert.Contains("Gold label=\"12000\"", run.Run("call LoginScene_Controller.GameStart", "wait 1", "show UIRoot/BasicPanel"));
+            Input.PressKey(KeyCode.Escape);
+            run.Run("wait 1");
+            Assert.True(Application.isQuit);
+            Assert.Empty(run.m_lExceptions);
         }
     }
 
@@ -369,7 +390,8 @@ public class LoginTests
         }
     }
 
-    // L13: logout clears the login type and goes back to the login scene; a new channel changes the prefs.
+    // L13: logout clears the login type and goes back to the login scene, where the SDK login runs again; a new
+    // channel changes the prefs.
     [Fact]
     public void LogoutAndChannelSwitch()
     {
@@ -383,6 +405,9 @@ public class LoginTests
             run.Run("call LobbyScene_Controller.OpenSettingPanel", "call LobbyScene_SettingPanel.Logout", "wait 1");
             Assert.Equal("", PlayerPrefs.GetString("LoginType"));
             Assert.NotNull(GameObject.Find("SceneController").GetComponent<LoginScene_Controller>());
+            Assert.Contains(Text("TOUCH_SCREEN"), run.Run("wait 10", "show " + MAIN + "/StateLabel"));
+            Assert.Equal(2, PublisherSdkStandIn.CallsOf("Login").Count);
+            Assert.Equal(2, run.Requests.Split("POST login {\"platformType\":1,\"channel\":[1,\"1001\",\"t1\"]").Length - 1);
         }
     }
 
