@@ -273,7 +273,7 @@ public static partial class Scenes
         LobbyScene_ExploreReturnPanel explore = controller.m_pExploreReturnPanel.AddComponent<LobbyScene_ExploreReturnPanel>();
         explore.m_pItemListTable = LobbyScrollTable(controller.m_pExploreReturnPanel);
         explore.m_pItemListContent = itemListContent;
-        Node<UILabel>("Name", controller.m_pExploreReturnPanel);
+        LobbyLabels(controller.m_pExploreReturnPanel, "Name", "Mutations");
         Node("Empty", controller.m_pExploreReturnPanel, false);
         GameObject sellsBack = Node("SellsBack", controller.m_pExploreReturnPanel);
         Node<UISprite>("Sprite", sellsBack).spriteName = "lobby_icon_gold";

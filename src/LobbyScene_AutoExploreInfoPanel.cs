@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using ChemiJson;
 
 /// <summary>
 /// The citizens auto-exploring one theme, each with the time left of its current leg. Every
@@ -120,6 +121,32 @@ public class LobbyScene_AutoExploreInfoPanel : MonoBehaviour
     public void EndBtn(int characterSrl)
     {
         m_pLobbyScene.m_pLobbyWebRequest.AutoExploreReturnEnd(characterSrl, m_iThemaId);
+    }
+
+    public void ReExploreBtn(int characterSrl)
+    {
+        SetSecondUpdateLock(true);
+        m_pLobbyScene.m_pLobbyWebRequest.AutoExploreReExplore(characterSrl, m_iThemaId);
+    }
+
+    // The ad's reward is the revival; AdManager reads the explorer and its theme from the data.
+    public void RevivalAdBtn(int characterSrl)
+    {
+        SetSecondUpdateLock(true);
+        JsonObjectCollection data = new JsonObjectCollection();
+        data.Add(new JsonNumericValue("characterSrl", characterSrl));
+        data.Add(new JsonNumericValue("themaId", m_iThemaId));
+        AdManager.Instance.PlayAd(AdManager.State.AdAutoExploreRevival, data);
+    }
+
+    public void FastReturnBtn(int characterSrl)
+    {
+        m_pLobbyScene.m_pLobbyWebRequest.AutoExploreFastReturnEnd(characterSrl, m_iThemaId);
+    }
+
+    public void GiveUpBtn(int characterSrl)
+    {
+        m_pLobbyScene.m_pLobbyWebRequest.AutoExploreGiveUp(characterSrl, m_iThemaId);
     }
 
     public void ClosePanel()

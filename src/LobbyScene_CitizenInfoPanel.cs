@@ -202,9 +202,10 @@ public class LobbyScene_CitizenInfoPanel : MonoBehaviour
         m_pLobbyScene.m_pLobbyWebRequest.ExploreStart(1);
     }
 
+    // Type 2: picked from the list of auto-explorations, whose theme panel then opens as part of that list.
     public void AutoExploreStartBtn(int themaId)
     {
-        m_pLobbyScene.m_pLobbyWebRequest.AutoExploreStart(m_pLobbyScene.m_pSelectCharacter.m_iId, themaId, 1);
+        m_pLobbyScene.m_pLobbyWebRequest.AutoExploreStart(m_pLobbyScene.m_pSelectCharacter.m_iId, themaId, m_ePanelState == PanelState.AutoExpore ? 2 : 1);
     }
 
     public void CoinPickBtn()

@@ -1265,6 +1265,14 @@ public class LobbyScene_Controller : MonoBehaviour
         }
     }
 
+    // Choosing a citizen from the list of auto-explorations, to send it on one.
+    public void SelectAutoExploreCitizen(int srl)
+    {
+        m_pSelectCharacter = PlayerManager.GetInst().GetCharacter(srl);
+        CloseAutoExploreListPanel();
+        OpenCitizenInfoPanel(LobbyScene_CitizenInfoPanel.PanelState.AutoExpore);
+    }
+
     public void CloseAutoExploreListPanel()
     {
         HidePanel(m_pAutoExploreListPanel);

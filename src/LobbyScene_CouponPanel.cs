@@ -12,7 +12,7 @@ public class LobbyScene_CouponPanel : MonoBehaviour
 
     public void OkBtn()
     {
-        string code = transform.Find("Input").GetComponent<UIInput>().value;
+        string code = transform.Find("Input").GetComponent<UIInput>().value.Trim();
         LobbyScene_Controller lobbyScene = GameObject.Find("SceneController").GetComponent<LobbyScene_Controller>();
         ClosePanel();
         lobbyScene.m_pLobbyWebRequest.CouponInput(code);

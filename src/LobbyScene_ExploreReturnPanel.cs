@@ -54,6 +54,23 @@ public class LobbyScene_ExploreReturnPanel : MonoBehaviour
         transform.Find("Empty").gameObject.SetActive(haveItems.Count == 0);
         transform.Find("SellsBack").gameObject.SetActive(haveItems.Count != 0);
         transform.Find("SellsBack/Label").GetComponent<UILabel>().text = sellGold.ToString();
+
+        // The mutations rescued from exploring wait outside; each can be banished from here.
+        System.Text.StringBuilder mutations = new System.Text.StringBuilder();
+        List<CharacterManager.CharacterOwn> waitList = PlayerManager.GetInst().m_lWaitCharacterList;
+        for (int i = 0; i < waitList.Count; i++)
+        {
+            if (waitList[i].m_pData.m_iGrade != 1)
+            {
+                continue;
+            }
+            if (mutations.Length != 0)
+            {
+                mutations.AppendLine();
+            }
+            mutations.Append(waitList[i].m_pData.m_strName);
+        }
+        transform.Find("Mutations").GetComponent<UILabel>().text = mutations.ToString();
     }
 
     public PanelState GetPanelState()
@@ -102,6 +119,11 @@ public class LobbyScene_ExploreReturnPanel : MonoBehaviour
         {
             m_pLobbyScene.m_pLobbyWebRequest.FuelItmes(items, m_pLobbyScene.m_pSelectCharacter.m_iId);
         }
+    }
+
+    public void BanishMutationBtn(int characterSrl)
+    {
+        m_pLobbyScene.m_pLobbyWebRequest.RemoveCharacter(new List<int> { characterSrl }, 4);
     }
 
     public void ReturnBtn()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using ChemiJson;
 
 /// <summary>
@@ -30,6 +31,17 @@ public class LobbyScene_PvPControl : MonoBehaviour
     {
         GetLobbyScene().m_pBlackBG.SetActive(false);
         m_pPvPPanel.SetActive(false);
+    }
+
+    // A citizen inside picked as a striker of the next battle, or put back when already picked.
+    public void SelectStrikerBtn(int characterSrl)
+    {
+        CharacterManager.CharacterOwn character = PlayerManager.GetInst().GetCharacter(characterSrl);
+        List<CharacterManager.CharacterOwn> strikers = GetLobbyScene().m_pSelectCharacterList;
+        if (!strikers.Remove(character))
+        {
+            strikers.Add(character);
+        }
     }
 
     public void MatchBtn()

@@ -248,6 +248,15 @@ public class LobbyScene_SettingPanel : MonoBehaviour {
         ClosePanel();
         m_pLobbyScene.OpenLanguagePanel();
     }
+    // The board the BP is reported to, asked with the player's own channel.
+    public void LeaderboardBtn()
+    {
+        ClosePanel();
+        PlayerManager.ChannelData channel = new PlayerManager.ChannelData();
+        channel.m_iType = PlayerManager.GetInst().ChannelType;
+        channel.m_strName = PlayerManager.GetInst().ChannelId;
+        m_pLobbyScene.m_pLobbyWebRequest.GetUserNameByChannelId(new System.Collections.Generic.List<PlayerManager.ChannelData> { channel }, "Leaderboard_2");
+    }
     public void DailyRewardBtn() 
     {
         ClosePanel();

@@ -278,7 +278,7 @@ public class LobbyPart2Tests
         }
     }
 
-    // B28: a promo code is redeemed; a coupon code is refused.
+    // B28: a promo code is redeemed; a coupon code, sent without its spaces, is refused.
     [Fact]
     public void PromoAndCouponCodes()
     {
@@ -288,7 +288,7 @@ public class LobbyPart2Tests
             Sent(run, "event/promoUwOpenWithChemi {'userCode':'UW-OPEN'");
             Assert.Contains(Text("CHEMI_PROMO_COMPLETE"), dialog);
             run.Answer("lobby/rewardCoupon", "{'result':3}");
-            dialog = run.Run("call UI_Ok.OkBtn", LOBBY + "OpenSettingPanel", "call LobbyScene_SettingPanel.CouponBtn", "input UIRoot/CouponPanel/Input C0UP0N", "call LobbyScene_CouponPanel.OkBtn", "wait 0.1", DIALOG);
+            dialog = run.Run("call UI_Ok.OkBtn", LOBBY + "OpenSettingPanel", "call LobbyScene_SettingPanel.CouponBtn", "input UIRoot/CouponPanel/Input  C0UP0N ", "call LobbyScene_CouponPanel.OkBtn", "wait 0.1", DIALOG);
             Sent(run, "lobby/rewardCoupon {'coupon':'C0UP0N'");
             Assert.Contains(Text("COUPON_INPUT_FAIL_3"), dialog);
         }
@@ -330,7 +330,8 @@ public class LobbyPart2Tests
         }
     }
 
-    // B32: the leaderboard's channel ids are named and shown as rows, the own rank among them.
+    // B32: the settings' leaderboard button asks for the BP board with the own channel; its channel ids are
+    // named and shown as rows, the own rank among them.
     [Fact]
     public void TotalLeaderboard()
     {
@@ -338,9 +339,8 @@ public class LobbyPart2Tests
         {
             run.Answer("user/getNameByChannels", "{'result':0,'userNameByChannelId':{'1001':'Scout','2002':'Rival'},'myLeaderBoardRank':2,"
                 + "'top100Ranks':[{'rank':2,'name':'1001','value':80},{'rank':1,'name':'2002','value':90}],'myRanks':{'a':{'rank':2,'name':'1001','value':80}}}");
-            Web().GetUserNameByChannelId(new List<PlayerManager.ChannelData> { new PlayerManager.ChannelData { m_iType = 1, m_strName = "2002" } }, "Leaderboard_1");
-            string panel = run.Run("wait 0.1", "show UIRoot/TotalRankPanel");
-            Sent(run, "user/getNameByChannels {'channel':[[1,'2002']],'leaderBoardId':'Leaderboard_1'");
+            string panel = run.Run(LOBBY + "OpenSettingPanel", "call LobbyScene_SettingPanel.LeaderboardBtn", "wait 0.1", "show UIRoot/TotalRankPanel");
+            Sent(run, "user/getNameByChannels {'channel':[[1,'1001']],'leaderBoardId':'Leaderboard_2'");
             Assert.True(panel.IndexOf("Name label=\"Rival\"") < panel.IndexOf("Name label=\"Scout\""));
             Assert.Contains("sprite=lobby_2_rankinfo_bg_blue", panel);
         }
@@ -361,24 +361,40 @@ public class LobbyPart2Tests
         }
     }
 
-    // B34: start, check, return, re-explore, revival, end.
-    [Fact]
-    public void AutoExploration()
+    // B34: a start from the citizen's info shows its theme's explorers; one picked from the list of
+    // auto-explorations goes back to that list.
+    [Theory]
+    [InlineData(false, 1)]
+    [InlineData(true, 2)]
+    public void AutoExploreStartByWhereTheCitizenWasPicked(bool isFromList, int type)
     {
         using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA))
         {
-            string[] urls = { "return", "reExplore", "resurrection", "start" };
+            run.Answer("autoExplore/start", "{'result':0," + EXPLORING + "}");
+            run.Run(isFromList ? new[] { LOBBY + "OpenAutoExploreListPanel", LOBBY + "SelectAutoExploreCitizen 13" } : new[] { LOBBY + "TapCharacter 13" });
+            Assert.Contains("List label=\"Ria : ", run.Run(INFO + "AutoExploreStartBtn 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
+            Sent(run, "autoExplore/start {'characterSrl':13,'themaId':1,'type':" + type);
+            Assert.Null(GameObject.Find("Character_13"));
+            Assert.Equal(isFromList, run.Run("call LobbyScene_AutoExploreInfoPanel.ClosePanel", "show UIRoot").Contains("AutoExploreListPanel"));
+        }
+    }
+
+    // B34: check, return, re-explore, revival by ad, end.
+    [Fact]
+    public void AutoExploration()
+    {
+        using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA, "'autoExplores': []", EXPLORING))
+        {
+            string[] urls = { "return", "reExplore", "resurrection" };
             foreach (string url in urls)
             {
                 run.Answer("autoExplore/" + url, "{'result':0," + EXPLORING + "}");
             }
             run.Answer("autoExplore/end", "{'result':0,'autoExplores':[]}");
-            Assert.Contains("List label=\"Ria : ", run.Run(LOBBY + "TapCharacter 13", INFO + "AutoExploreStartBtn 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
-            Assert.Null(GameObject.Find("Character_13"));
             run.Answer("autoExplore/check", "{'result':0,'autoExplores':[{'characterSrl':13,'themaId':1,'endTs':0}]}");
-            Assert.Contains(Text("AUTO_EXPLORE_ARRIVE"), run.Run("call LobbyScene_AutoExploreInfoPanel.ClosePanel", LOBBY + "SelectAutoExploreThema 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
+            Assert.Contains(Text("AUTO_EXPLORE_ARRIVE"), run.Run(LOBBY + "OpenAutoExploreListPanel", LOBBY + "SelectAutoExploreThema 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
             Sent(run, "autoExplore/check {'autoExploreDatas':[{'characterSrl':13,'themaId':1}],'type':2");
-            Assert.DoesNotContain(Text("AUTO_EXPLORE_ARRIVE"), run.Run("call LobbyScene_AutoExploreInfoPanel.ReturnBtn 13", WEB + "AutoExploreReExplore 13 1", WEB + "AutoExploreRevival 13 1", "wait 0.1", "show UIRoot/AutoExplorePanel"));
+            Assert.DoesNotContain(Text("AUTO_EXPLORE_ARRIVE"), run.Run("call LobbyScene_AutoExploreInfoPanel.ReturnBtn 13", "call LobbyScene_AutoExploreInfoPanel.ReExploreBtn 13", "call LobbyScene_AutoExploreInfoPanel.RevivalAdBtn 13", "wait 0.1", "show UIRoot/AutoExplorePanel"));
             foreach (string url in urls)
             {
                 Sent(run, "autoExplore/" + url + " {'characterSrl':13,'themaId':1");
@@ -390,14 +406,14 @@ public class LobbyPart2Tests
 
     // B34: a fast return or giving up brings the explorer home.
     [Theory]
-    [InlineData("fastReturn", "AutoExploreFastReturnEnd")]
-    [InlineData("giveup", "AutoExploreGiveUp")]
-    public void AutoExplorationEndsEarly(string url, string method)
+    [InlineData("fastReturn", "FastReturnBtn")]
+    [InlineData("giveup", "GiveUpBtn")]
+    public void AutoExplorationEndsEarly(string url, string button)
     {
         using (GameRun run = GameRun.Lobby(CHARACTERS, WITH_RIA, "'autoExplores': []", EXPLORING))
         {
             run.Answer("autoExplore/" + url, "{'result':0,'autoExplores':[]}");
-            run.Run(WEB + method + " 13 1", "wait 0.1");
+            run.Run(LOBBY + "OpenAutoExplorePanel List 1", "call LobbyScene_AutoExploreInfoPanel." + button + " 13", "wait 0.1");
             Sent(run, "autoExplore/" + url + " {'characterSrl':13,'themaId':1");
             Assert.NotNull(GameObject.Find("Character_13"));
             Assert.Contains("Hospital\n    Count label=\"2\"", run.Run("show UIRoot/BasicPanel/AlarmList").Replace("\r", ""));

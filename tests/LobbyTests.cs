@@ -309,12 +309,11 @@ public class LobbyTests
         }
     }
 
-    // B11: by UI_BanishOkCancel's type the character leaves 1 the inside list, 3 the mutation list, 4 the
-    // rescued (Mira's report chosen), 5 its info, 6 the changed citizen's info, and what follows shows.
+    // B11: by UI_BanishOkCancel's type the character leaves 1 the inside list, 3 the mutation list, 5 its info,
+    // 6 the changed citizen's info, and what follows shows.
     [Theory]
     [InlineData(1, 13, LOBBY + "OpenCitizenListPanel Inside", "BanishPointPanel", "Name label=\"Ria\"")]
     [InlineData(3, 17, LOBBY + "TapAlarm Cure", "Name label=\"Obo\"", "Name label=\"Zed\"")]
-    [InlineData(4, 17, "wait 0", "ExploreReturnPanel", "BanishPointPanel")]
     [InlineData(5, 12, LOBBY + "OpenCitizenInfoPanel DirectSelect", "BanishPointPanel", "Name label=\"Jun\"")]
     [InlineData(6, 16, LOBBY + "OpenCitizenInfoPanel ChangeCitizen", "BanishPointPanel", "ChangeCitizenBack")]
     public void RemoveCharacterByType(int type, int srl, string open, string shown, string gone)
@@ -322,7 +321,7 @@ public class LobbyTests
         using (GameRun run = Lobby())
         {
             Answer(run, "character/remove", Characters(srl, null));
-            Scene().m_pSelectCharacter = Find(type == 4 ? 11 : srl);
+            Scene().m_pSelectCharacter = Find(srl);
             run.Run(open);
             Scene().m_pLobbyWebRequest.RemoveCharacter(new List<int> { srl }, type);
             string screen = run.Run("wait 0.5", "show");
@@ -330,6 +329,21 @@ public class LobbyTests
             Assert.DoesNotContain(gone, screen);
             Assert.Null(Scene().GetCharacterUnit(srl));
             Assert.Null(Find(srl));
+        }
+    }
+
+    // B11, type 4: a rescued mutation banished from Mira's report, which comes back without it.
+    [Fact]
+    public void RescuedMutationBanishedFromTheReport()
+    {
+        using (GameRun run = Lobby())
+        {
+            Assert.Contains("Mutations label=\"Zed\\nObo\"", run.Run(LOBBY + "TapCharacter 11", "show UIRoot/ExploreReturnPanel"));
+            Answer(run, "character/remove", Characters(17, null));
+            string panel = run.Run("call LobbyScene_ExploreReturnPanel.BanishMutationBtn 17", "wait 0.5", "show UIRoot");
+            Assert.Contains("POST character/remove {'srls':[17],'type':4", Sent(run));
+            Assert.Contains("Mutations label=\"Obo\"", panel);
+            Assert.DoesNotContain("BanishPointPanel", panel);
         }
     }
 
@@ -436,7 +450,8 @@ public class LobbyTests
         }
     }
 
-    // B17: the raid's end carries what match and start answered; the weekly rank, then the raid panel.
+    // B17: the strikers picked (one put back) start the raid; its end carries what match and start answered;
+    // the weekly rank, then the raid panel.
     [Fact]
     public void PvPRequestsCarryTheAnswers()
     {
@@ -445,7 +460,7 @@ public class LobbyTests
             Answer(run, "pvp/match", "'enemyData':{'name':'Rival'}");
             Answer(run, "pvp/battleStart", "'seed':77,'myStrikers':[13]");
             Answer(run, "pvp/getWeeklyRank", "'prevSeasonRankData':3");
-            Scene().m_pSelectCharacterList.Add(PlayerManager.GetInst().GetCharacter(13));
+            run.Run("call LobbyScene_PvPControl.OpenPvPPanel", "call LobbyScene_PvPControl.SelectStrikerBtn 13", "call LobbyScene_PvPControl.SelectStrikerBtn 14", "call LobbyScene_PvPControl.SelectStrikerBtn 14");
             run.Run("call LobbyScene_PvPControl.MatchBtn", "wait 0.5", WEB + "PvPBattleStart", "wait 0.5", WEB + "PvPBattleEnd", "wait 0.5");
             Assert.Contains("POST pvp/battleStart {'characterSrls':[13]", Sent(run));
             Assert.Contains("'characterPerSrl':{'13':{'hp':90,'rp':90}},'report':{'randomSeed':77,'isWin':true,'striker':[13],'strikerName':'Scout','enemy':{'name':'Rival'}}", Sent(run));
