@@ -14,9 +14,9 @@ public class LobbyScene_LanguagePanel : MonoBehaviour
 
         gameObject.SetActive(true);
 
-        // Both language grids start hidden every time the panel opens.
+        // The global build's language grid shows every time the panel opens; the Korean one stays hidden.
         transform.Find("KoreaLanguageGrid").gameObject.SetActive(false);
-        transform.Find("GlobalLanguageGrid").gameObject.SetActive(false);
+        transform.Find("GlobalLanguageGrid").gameObject.SetActive(true);
     }
 
     public void ClosePanel()

@@ -2400,11 +2400,11 @@ public class LobbyScene_WebRequest : MonoBehaviour
                 int getCount = int.Parse(reward["ref"].GetValue().ToString());
                 if (goldGetBuff.ContainsKey(prepareBuffId))
                 {
-                    goldGetBuff[prepareBuffId] += 1;
+                    goldGetBuff[prepareBuffId] += getCount;
                 }
                 else
                 {
-                    goldGetBuff.Add(prepareBuffId, 1);
+                    goldGetBuff.Add(prepareBuffId, getCount);
 
                 }
             }

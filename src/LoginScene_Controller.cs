@@ -140,7 +140,7 @@ public class LoginScene_Controller : MonoBehaviour
                 continue;
             }
 
-            if (field[field.Length - 1][field[field.Length - 1].Length - 1] == '\n')
+            if (field[field.Length - 1].EndsWith("\n"))
             {
                 field[field.Length - 1] = field[field.Length - 1].Substring(0, field[field.Length - 1].Length - 1);
             }
@@ -166,7 +166,7 @@ public class LoginScene_Controller : MonoBehaviour
                 continue;
             }
 
-            if (field[field.Length - 1][field[field.Length - 1].Length - 1] == '\n')
+            if (field[field.Length - 1].EndsWith("\n"))
             {
                 field[field.Length - 1] = field[field.Length - 1].Substring(0, field[field.Length - 1].Length - 1);
             }

@@ -23,10 +23,9 @@ public class ObjPoolManager
 		m_pInst = null;
 	}
 	/// <summary>
-	/// The pool parameter is a copy of the caller's reference, so the new ObjPool assigned here is
-	/// not seen by the caller.
+	/// Fills the caller's pool field with a new pool of count inactive copies of obj.
 	/// </summary>
-	public void LoadPool(ObjPool pool,int count,Object obj)
+	public void LoadPool(ref ObjPool pool,int count,Object obj)
 	{
 		pool = new ObjPool(count, delegate { 
 			GameObject instance = Object.Instantiate(obj) as GameObject;

@@ -202,9 +202,7 @@ string _extension = _jDataJson["extension"].ToString();
 
 		Debug.Log ("是否开服的接口数据：  " + jdata);
 
-		// Casting the string returned by ToJson to JsonData works through LitJson's implicit
-		// string conversion, so the result holds the data as one string value.
-		JsonData _backDataJson = (JsonData)JsonMapper.ToJson (jdata);
+		JsonData _backDataJson = JsonMapper.ToObject (jdata);
 	}
 
 	//初始化SDK

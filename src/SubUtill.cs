@@ -484,7 +484,7 @@ public class SubUtill
             case ColorPreset.Sky:
                 return new Color(0.0f / 255f, 213.0f / 255f, 255.0f / 255f);
             case ColorPreset.Orange:
-                return new Color(255.0f / 255f, 213.0f / 255f, 255.0f / 255f);
+                return new Color(255.0f / 255f, 142.0f / 255f, 0.0f / 255f);
             case ColorPreset.Yellow:
                 return new Color(255.0f / 255f, 237.0f / 255f, 0.0f / 255f);
             case ColorPreset.Red:

@@ -36,6 +36,29 @@ public class LoginTests
         }
     }
 
+    // L1: a last row ending in its separator, with no line end after it, loads with an empty text.
+    [Fact]
+    public void LastLanguageRowWithEmptyColumnLoads()
+    {
+        string file = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Csv_CN", "language_fix.csv");
+        string table = File.ReadAllText(file);
+        try
+        {
+            File.WriteAllText(file, table + "EMPTY_TEXT;-;");
+            using (GameRun run = new GameRun().WithExampleAnswers())
+            {
+                run.Start();
+                Assert.Contains("Version label=", run.Run("wait 10", "show " + MAIN));
+                Assert.Equal("", Text("EMPTY_TEXT"));
+                Assert.Empty(run.m_lExceptions);
+            }
+        }
+        finally
+        {
+            File.WriteAllText(file, table);
+        }
+    }
+
     // L1 mistake: without a network the game says so and exits on OK.
     [Fact]
     public void NoNetworkOpensGameExitDialog()

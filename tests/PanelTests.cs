@@ -137,7 +137,8 @@ public class PanelTests
         using (GameRun run = GameRun.Lobby())
         {
             GameObject lobby = GameObject.Find("SceneController");
-            run.Run("call LobbyScene_Controller.OpenLanguagePanel", "call LobbyScene_LanguagePanel.KoreanBtn", "wait 1", "call LobbyScene_Controller.OpenSettingPanel");
+            Assert.Contains("GlobalLanguageGrid", run.Run("call LobbyScene_Controller.OpenLanguagePanel", "show UIRoot/LanguagePanel"));
+            run.Run("call LobbyScene_LanguagePanel.KoreanBtn", "wait 1", "call LobbyScene_Controller.OpenSettingPanel");
             Assert.True(lobby == null);
             Assert.Contains("Language label=\"한국어\"", run.Run("show UIRoot/SettingPanel"));
             Assert.Contains("MyNickName " + Label("MY_SHELTER_NICKNAME").Replace("{0}", "Scout"), run.Run("show UIRoot/SettingPanel"));

@@ -208,6 +208,9 @@ public class PlayTests
             Assert.NotNull(ObjPoolManager.GetInst().GetMissilePool("Missile_Spit"));
             run.Run("call PlayScene_WebRequest.ExploreExit", "wait 1");
             Assert.Null(ObjPoolManager.GetInst().GetMissilePool("Missile_Spit"));
+            ObjPool pool = null;
+            ObjPoolManager.GetInst().LoadPool(ref pool, 1, new GameObject("Shell"));
+            Assert.False(pool.PopObject().activeSelf);
         }
     }
 
